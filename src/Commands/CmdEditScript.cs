@@ -7,7 +7,7 @@ using Rhino.Input;
 using ScriptEditor.Forms;
 using ScriptEditor.Model;
 
-using ScriptEditor.Controls.FileServer;
+using static ScriptEditor.Controls.FileServer;
 using System.Windows.Forms;
 
 namespace Commands

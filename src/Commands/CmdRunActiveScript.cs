@@ -5,7 +5,7 @@ using Rhino.Commands;
 using Rhino.Geometry;
 using Rhino.Input;
 using ScriptEditor.Model;
-using ScriptEditor.Controls.FileServer;
+using static ScriptEditor.Controls.FileServer;
 using ScriptEditor.Forms;
 
 

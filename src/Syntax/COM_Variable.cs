@@ -1,7 +1,6 @@
 using System.ComponentModel;
 using System;
 using Microsoft.VisualBasic;
-using EditScript;
 
 namespace Syntax
 {

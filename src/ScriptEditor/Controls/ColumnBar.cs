@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Rhino;
-using ScriptEditor.Controls.GUI;
+using GUI;
 
 namespace ScriptEditor.Controls
 {

@@ -11,11 +11,12 @@ using RhinoWindows.Runtime;
 using QWhale.Syntax;
 using QWhale.Syntax.Parsers;
 using QWhale.Syntax.CodeCompletion;
-using ScriptEditor.Syntax;
+using Syntax;
 using QWhale.Editor;
 using QWhale.Editor.TextSource;
 
-using ScriptEditor.Utility;
+using Utility;
+using PersistentSettings = Utility.PersistentSettings;
 
 using ScriptEditor.Model;
 using System.Reflection;
@@ -129,6 +130,35 @@ namespace ScriptEditor.Controls
             SetupEditorKeyboardMappings(m_text_editor);
 
             m_text_editor.SearchDialog = new Forms.SearchDialog();
+            m_text_editor.GotoLineDialog = new Forms.GotoDialog();
+        }
+
+        /// <summary>
+        /// The editor's own keys for the jobs the menus' shortcut keys name; the menus take a key
+        /// first, so these act only where no menu item did.
+        /// </summary>
+        private void SetupEditorKeyboardMappings(SyntaxEdit editor)
+        {
+            editor.KeyDown -= EditorKeyDownEvent;
+            editor.KeyDown += EditorKeyDownEvent;
+        }
+
+        private void EditorKeyDownEvent(object sender, KeyEventArgs e)
+        {
+            e.Handled = true;
+            switch (e.KeyData)
+            {
+                case Keys.F3: FindNext(); break;
+                case Keys.Shift | Keys.F3: FindPrevious(); break;
+                case Keys.F5: RunScript(); break;
+                case Keys.F9: DefaultBreakPointToggle(); break;
+                case Keys.Control | Keys.F: DisplayFindDialog(); break;
+                case Keys.Control | Keys.H: DisplayReplaceDialog(); break;
+                case Keys.Control | Keys.G: DisplayGotoLineDialog(); break;
+                case Keys.Control | Keys.Z: Undo(); break;
+                case Keys.Control | Keys.Y: Redo(); break;
+                default: e.Handled = false; break;
+            }
         }
 
         public void SetMenuStrip(ContextMenuStrip strip)
@@ -955,7 +985,7 @@ namespace ScriptEditor.Controls
                 return null;
 
             // Return name if return value is sub or function...
-            if (tNode.NodeType == (int)ScriptEditor.Syntax.NodeType.Procedure)
+            if (tNode.NodeType == (int)NetNodeType.Sub)
                 return tNode.Name;
 
             // Recursively drill down if there are deeper options
@@ -992,7 +1022,7 @@ namespace ScriptEditor.Controls
         protected void AppendProcedureBlocks(ISyntaxNode tNode, System.Windows.Forms.ToolStripDropDownMenu tMenu)
         {
             // Item found: add it to the drop-down menu!
-            if (tNode.NodeType == (int)ScriptEditor.Syntax.NodeType.Procedure)
+            if (tNode.NodeType == (int)NetNodeType.Sub)
             {
                 var item = tMenu.Items.Add(tNode.Name, null /*image*/, RespondToProcBlockMenuClick);
                 // The node position stored here is read back as a Point in

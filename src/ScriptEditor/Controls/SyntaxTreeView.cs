@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Rhino.Runtime;
 
 using Syntax;
-using SyntaxParsers;
 using ScriptEditor.Model;
 using ScriptEditor.Forms;
 

@@ -2,8 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using ScriptEditor.Utility;
-using ScriptEditor.Syntax.Snippets;
+using Utility;
+using Syntax.Snippets;
 
 namespace ScriptEditor.Forms
 {
@@ -14,7 +14,7 @@ namespace ScriptEditor.Forms
     internal class SnippetEditor : Form
     {
         private System.ComponentModel.IContainer                   components;
-        protected ScriptEditor.Syntax.Snippets.IRhinoSnippet       m_Snippet;
+        protected Syntax.Snippets.IRhinoSnippet       m_Snippet;
 
         private Panel                       pnlButtons;
         private Button                      btnOK;

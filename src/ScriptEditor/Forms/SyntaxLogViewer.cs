@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Windows.Forms;
-using ScriptEditor.Syntax;
+using Syntax;
 
 namespace ScriptEditor.Forms
 {

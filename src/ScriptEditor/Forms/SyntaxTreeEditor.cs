@@ -4,7 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 using RhinoWindows.Forms;
-using ScriptEditor.Syntax;
+using Syntax;
 
 namespace ScriptEditor.Forms
 {

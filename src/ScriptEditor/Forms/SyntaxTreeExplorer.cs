@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using QWhale.Editor;
 using QWhale.Syntax;
 using QWhale.Syntax.CodeCompletion;
-using ScriptEditor.Controls.FileServer;
+using static ScriptEditor.Controls.FileServer;
 
 namespace ScriptEditor.Forms
 {

@@ -76,7 +76,7 @@ namespace ScriptEditor.Model
             + "|" + "All files (*.*)|*.*"
               ;
       }
-      else if (ScriptLanguage.VbScript == filetype)
+      else if (ScriptLanguage.RhinoScript == filetype)
       {
         openDlg.Filter = "RhinoScript files (*.rvb)|*.rvb"     // strings used for
             + "|" + "vbScript files (*.vbs)|*.vbs"            // Rhino's script
