@@ -26,9 +26,9 @@ namespace Commands
 
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
-            // When run interactively this runs the active script; any other run mode opens or
-            // shows the editor window instead.
-            if (mode == RunMode.Interactive)
+            // Run from a script or macro this runs the active script; typed interactively it opens
+            // or shows the editor window instead.
+            if (mode != RunMode.Interactive)
             {
                 //Allow for earlier execution, even when form was hidden.
                 ScriptDocument docu = Documents.ActiveDocument;

@@ -121,6 +121,8 @@ namespace Host
                 else
                     commands.Add(args[i]);
             }
+            // The VB compiler the plug-in's syntax trees need is the vbnc beside this program.
+            Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
             Application.EnableVisualStyles();
             Application.Run(new HostWindow(pluginPath, commands.ToArray()));
             return 0;

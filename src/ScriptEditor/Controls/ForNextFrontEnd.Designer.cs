@@ -5,7 +5,7 @@ using Rhino.Geometry;
 
 namespace ScriptEditor.Controls
 {
-  class ForNextFrontEnd : BaseSnippetControl
+  partial class ForNextFrontEnd : BaseSnippetControl
   {
     protected ForNextSnippet m_Snippet = new ForNextSnippet();
     /// <summary> 
@@ -28,6 +28,8 @@ namespace ScriptEditor.Controls
     public ForNextFrontEnd()
     {
       InitializeComponent();
+
+      RhinoWindows.Forms.FormUtilities.InitializeUserControl(this);
     }
 
     public override void TransposeBackEndData()
