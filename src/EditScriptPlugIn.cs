@@ -101,14 +101,12 @@ public class EditScriptPlugIn : PlugIn
         {
             ThePlugIn.SyntaxServer.IncludeAllTrees(parser);
         }
-        // FormatSpaces is already in this base set, so the auto-completion setting below adds
-        // nothing new.
         QWhale.Syntax.SyntaxOptions options = QWhale.Syntax.SyntaxOptions.Outline | QWhale.Syntax.SyntaxOptions.SmartIndent | QWhale.Syntax.SyntaxOptions.CodeCompletion |
             QWhale.Syntax.SyntaxOptions.QuickInfoTips | QWhale.Syntax.SyntaxOptions.FormatCase | QWhale.Syntax.SyntaxOptions.FormatSpaces |
             QWhale.Syntax.SyntaxOptions.CodeCompletionTabs | QWhale.Syntax.SyntaxOptions.EvaluateConditionals;
         if (Utility.PersistentSettings.Editor_AutoCompletion)
         {
-            options |= QWhale.Syntax.SyntaxOptions.FormatSpaces;
+            options |= QWhale.Syntax.SyntaxOptions.AutoCompletion;
         }
         if (Utility.PersistentSettings.Editor_SyntaxErrorsHints)
         {

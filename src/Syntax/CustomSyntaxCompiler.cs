@@ -74,10 +74,11 @@ namespace Syntax
 
         public static bool CompileSyntaxTree(SyntaxTree tree, bool memoryAssembly)
         {
-            return CompileSyntaxTree(tree, memoryAssembly, null);
+            string log = null;
+            return CompileSyntaxTree(tree, memoryAssembly, ref log);
         }
 
-        public static bool CompileSyntaxTree(SyntaxTree tree, bool memoryAssembly, string log)
+        public static bool CompileSyntaxTree(SyntaxTree tree, bool memoryAssembly, ref string log)
         {
             CompilerParameters options = new CompilerParameters();
             // An in-memory build writes no file, so it also records no version below.
@@ -130,7 +131,7 @@ namespace Syntax
                 // The stored version is what LoadShellObject compares against to reuse this file.
                 EditScriptPlugIn.ThePlugIn.Settings.SetInteger(tree.Name + "_ShellVersion", tree.Version);
             }
-            return true;
+            return !results.Errors.HasErrors;
         }
     }
 }

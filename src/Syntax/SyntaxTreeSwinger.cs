@@ -201,8 +201,6 @@ namespace Syntax
 
         #region code retrieval and analysis
 
-        static List<string> slist;
-
         public bool IsOptionExplicitDefined
         {
             get
@@ -230,14 +228,9 @@ namespace Syntax
 
         public List<string> FindGlobalVariables()
         {
-            if (SyntaxTreeSwinger.slist != null)
-                return SyntaxTreeSwinger.slist;
-
-            SyntaxTreeSwinger.slist = new List<string>();
-
-            IterateTree(this.m_Tree.Root, ParseGlobalVariables, slist);
-
-            return SyntaxTreeSwinger.slist;
+            List<string> list = new List<string>();
+            IterateTree(this.m_Tree.Root, ParseGlobalVariables, list);
+            return list;
         }
 
         public List<string> FindMemberVariables()

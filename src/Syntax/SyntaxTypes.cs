@@ -186,9 +186,8 @@ namespace Syntax
 
 				// Enumerate the procedure parameters
 				m_Params.Clear();
-				// A parameter text of a single character is ignored and leaves the member with no
-				// parameters.
-				if (procedureParams.Length > 1)
+				// An empty parameter text leaves the member with no parameters.
+				if (procedureParams.Length > 0)
 				{
 					// Each comma-separated piece is parsed independently by
 					// SyntaxParameter.Signature. RemoveEmptyEntries drops the empty pieces left by

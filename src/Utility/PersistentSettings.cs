@@ -517,17 +517,15 @@ namespace Utility
                 
                 iControl.Outlining.OutlineOptions = (OutlineOptions)14;
            
-                // These keys differ from the ones the Editor_* properties use, for example
-                // "SyntaxEdit_SyntaxErrorsHints" versus "Editor_SyntaxErrorsHints", so both must
-                // be considered when changing either.
+                // These keys are the ones Tools > Options > Editor (EditorProperties) writes.
                 Rhino.PersistentSettings ss = EditScriptPlugIn.ThePlugIn.Settings;
                 iControl.HyperText.UrlColor = ss.GetColor("Editor.HyperText.UrlColor", SystemColors.HotTrack);
-                iControl.AutoCorrection = ss.GetBool("SyntaxEdit_AutoCorrection", true);
-                iControl.SyntaxPaint.SyntaxErrorsHints = ss.GetBool("SyntaxEdit_SyntaxErrorsHints", true);
+                iControl.AutoCorrection = ss.GetBool("Editor.AutoCorrection", true);
+                iControl.SyntaxPaint.SyntaxErrorsHints = ss.GetBool("Editor.SyntaxErrorsHints", true);
                 // A stored name that does not parse throws here and aborts the remaining settings
                 // through the catch below.
                 iControl.Gutter.Options = PersistentSettings.ParseEnum("Editor.Gutter.Options", (GutterOptions)11);
-                iControl.WordWrap = ss.GetBool("SyntaxEdit_WordWrap", false);
+                iControl.WordWrap = ss.GetBool("Editor.WordWrap", false);
                 
                 iControl.Braces.BackColor = ss.GetColor("Editor.Braces.BackColor", Color.OrangeRed);
                 iControl.Braces.ForeColor = ss.GetColor("Editor.Braces.ForeColor", Color.Black);

@@ -11,6 +11,12 @@ namespace EditScript.Tests
         private static readonly object m_lock = new object();
         private static EditScriptPlugIn m_plugIn;
 
+        static HostJoin()
+        {
+            // As the host program does: the VB compiler the syntax trees need is the vbnc beside us.
+            Environment.SetEnvironmentVariable("PATH", AppDomain.CurrentDomain.BaseDirectory + System.IO.Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
         public static EditScriptPlugIn PlugIn
         {
             get

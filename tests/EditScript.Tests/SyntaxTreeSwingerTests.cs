@@ -57,6 +57,13 @@ namespace EditScript.Tests
         }
 
         [Fact]
+        public void GlobalsAreThoseOfEachScript()
+        {
+            Assert.Equal(new List<string> { "g_count", "g_names", "g_hidden" }, Parse(Script).FindGlobalVariables());
+            Assert.Equal(new List<string> { "other" }, Parse("Dim other\r\nother = 1").FindGlobalVariables());
+        }
+
+        [Fact]
         public void OptionExplicitIsFoundOnlyWhenDeclared()
         {
             Assert.True(Parse(Script).IsOptionExplicitDefined);

@@ -23,8 +23,8 @@ namespace ScriptEditor.Controls {
             /// </summary>
             public enum VariableScope {
                 Unknown = 0,
-                Global = 1,
-                Local = 2,
+                Local = 1,
+                Global = 2,
                 Parameter = 3,
                 Member = 4
             }

@@ -199,7 +199,7 @@ namespace ScriptEditor.Controls
 
         /// <summary>
         /// This is clean when not inside the script runner, or when the command stack is empty.
-        /// More than one command is never clean. A single command is clean unless it is
+        /// More than one command is never clean. A single command is clean only when it is
         /// CmdRunActiveScript itself.
         /// </summary>
         protected bool IsCleanCommandStack()
@@ -214,7 +214,7 @@ namespace ScriptEditor.Controls
                 return false;
 
             Guid me = typeof(Commands.CmdRunActiveScript).GUID;
-            return commandStack[0] != me;
+            return commandStack[0] == me;
         }
 
         /// <summary>
@@ -501,9 +501,9 @@ namespace ScriptEditor.Controls
                 return;
 
             // A breakpoint on a line that cannot hold one is removed. With
-            // BreakPoint_PreventInvalid set, it is replaced by style 2.
+            // BreakPoint_PreventInvalid off, it is replaced by the warning style 2.
             Documents.ActiveDocument.m_source.LineStyles.RemoveLineStyle(iLine);
-            if (Utility.PersistentSettings.BreakPoint_PreventInvalid)
+            if (!Utility.PersistentSettings.BreakPoint_PreventInvalid)
                 Documents.ActiveDocument.m_source.LineStyles.SetLineStyle(iLine, 2);
         }
 
@@ -1102,11 +1102,11 @@ namespace ScriptEditor.Controls
                 m_text_editor.Enabled = true;
                 m_text_editor.ReadOnly = false;
 
-                // The document's GUI state is recalled before its source is attached. Reformatting
+                // The document's GUI state is recalled once its source is attached. Reformatting
                 // and breakpoint checks run only after Source points at the document.
-                toBeSetActive.Recall_GUI_Specifics(m_text_editor);
-
                 m_text_editor.Source = toBeSetActive.m_source; // set the source pointer to the document
+
+                toBeSetActive.Recall_GUI_Specifics(m_text_editor);
 
                 m_text_editor.BackColor = PersistentSettings.Editor_BackColor;
 

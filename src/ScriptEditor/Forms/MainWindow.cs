@@ -1175,6 +1175,7 @@ namespace ScriptEditor.Forms
         private void FindNextMenuItemClickEvent(object sender, EventArgs e)
         //ReSharper restore InconsistentNaming
         {
+            m_scriptserver_control.FindNext();
         }
         //
         // ---------------------------------------------------------
@@ -1184,6 +1185,7 @@ namespace ScriptEditor.Forms
         private void FindPreviousMenuItemClickEvent(object sender, EventArgs e)
         //ReSharper restore InconsistentNaming
         {
+            m_scriptserver_control.FindPrevious();
         }
         //
         // ---------------------------------------------------------
@@ -1248,7 +1250,7 @@ namespace ScriptEditor.Forms
             MethodBrowserToolStripMenuItem.Checked = !m_docked_content.Closed;
 
             SeparatorOptions separator_options = m_scriptserver_control.TextEditor.LineSeparator.Options;
-            ProcedureSeperatorsToolStripMenuItem.Checked = (separator_options & (SeparatorOptions)4) == (SeparatorOptions)4;
+            ProcedureSeperatorsToolStripMenuItem.Checked = (separator_options & (SeparatorOptions)16) == (SeparatorOptions)16;
 
             GutterOptions gutter_options = m_scriptserver_control.TextEditor.Gutter.Options;
             // Line Numbers is checked when bit 1 of the gutter options is set.
@@ -1444,9 +1446,9 @@ namespace ScriptEditor.Forms
         {
             SeparatorOptions options = m_scriptserver_control.TextEditor.LineSeparator.Options;
             if ((options & (SeparatorOptions)16) == (SeparatorOptions)16) {
-                options = (SeparatorOptions)16;
+                options &= ~(SeparatorOptions)16;
             } else {
-                options = (SeparatorOptions)0;
+                options |= (SeparatorOptions)16;
             }
             m_scriptserver_control.TextEditor.LineSeparator.Options = options;
             EditScriptPlugIn.ThePlugIn.Settings.SetString("Editor.LineSeparator.Options", string.Format("{0}", m_scriptserver_control.TextEditor.LineSeparator.Options));

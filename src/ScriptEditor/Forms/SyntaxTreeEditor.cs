@@ -437,10 +437,11 @@ namespace ScriptEditor.Forms
         tabFields.SelectedTab = tabSource;
         return;
       }
-      if ( CustomSyntaxCompiler.CompileSyntaxTree(m_Tree, true, "") ) {
-        txtCompileLog.Text = "Source successfully compiled:\n";
+      string log = "";
+      if ( CustomSyntaxCompiler.CompileSyntaxTree(m_Tree, true, ref log) ) {
+        txtCompileLog.Text = "Source successfully compiled:\n" + log;
       } else {
-        txtCompileLog.Text = "Source could not be compiled:\n";
+        txtCompileLog.Text = "Source could not be compiled:\n" + log;
       }
       tabFields.SelectedTab = tabBuildLog;
     }

@@ -222,11 +222,8 @@ namespace ScriptEditor.Model
 
       try
       {
-        string text = m_source.Text;
-        // This path writes the plain text without breakpoint tags and uses the default encoding.
-        // SaveAs goes through WriteStreamToFile, which adds the tags and writes UTF-8.
-        File.WriteAllText(m_file.FullName, text);
-        ok = true;
+        // Written as SaveAs writes: with the breakpoint tags, in UTF-8.
+        ok = WriteStreamToFile();
       }
       catch (Exception)
       {

@@ -1,0 +1,175 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Rhino.Runtime;
+using ScriptEditor.Controls;
+using ScriptEditor.Forms;
+using ScriptEditor.Model;
+using Utility;
+using Xunit;
+
+namespace EditScript.Tests
+{
+    /// <summary>The editor's jobs, in the editor window opened by the host's EditScript command.</summary>
+    [Collection("PlugIn")]
+    public class EditorJobsTests
+    {
+        private static readonly string Folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "EditScriptJobs" + Guid.NewGuid().ToString("N"))).FullName;
+
+        internal const string DebugScript = "Option Explicit\r\nDim g\r\ng = 1\r\nCall Main()\r\nSub Main()\r\n  Dim l\r\n  l = g\r\nEnd Sub";
+
+        private static List<string> RunCapturingHost(Func<bool> job, out bool result)
+        {
+            var output = new List<string>();
+            Action<string> capture = output.Add;
+            HostSide.Output += capture;
+            try { result = job(); }
+            finally { HostSide.Output -= capture; }
+            return output;
+        }
+
+        [Fact]
+        public void NewOpenSaveSaveAsAndCloseAScriptAndTheMruList()
+        {
+            Gui.Run(() =>
+            {
+                Gui.OpenEditor();
+                string path = Path.Combine(Folder, "a.rvb");
+                File.WriteAllText(path, "Option Explicit\r\nDim a\r\na = 1\r\n'<ScriptEditor/Breakpoints>2;");
+
+                Guid id = Documents.OpenDocument(path);
+                ScriptDocument doc = Documents.ActiveDocument;
+                Assert.Equal(id, doc.Id);
+                Assert.Equal("Option Explicit\r\nDim a\r\na = 1", doc.m_source.Text);
+                Assert.Equal(0, doc.m_source.LineStyles.GetLineStyle(2));
+                Assert.Equal(path, MRUFileServer.GetMRURecords()[0].FullName);
+
+                doc.m_source.Text = "Option Explicit\r\nDim b";
+                Assert.True(doc.Modified);
+                Assert.True(doc.Save());
+                Assert.False(doc.Modified);
+                Assert.StartsWith("Option Explicit\r\nDim b", File.ReadAllText(path));
+
+                string other = Path.Combine(Folder, "b.rvb");
+                Gui.FileDialogAnswer = other;
+                try { Assert.True(doc.SaveAs()); }
+                finally { Gui.FileDialogAnswer = null; }
+                Assert.Equal(other, doc.FullPath);
+                Assert.StartsWith("Option Explicit\r\nDim b", File.ReadAllText(other));
+                Assert.Equal(other, MRUFileServer.GetMRURecords()[0].FullName);
+
+                Guid fresh = Documents.NewDefaultRhinoScript(true);
+                Assert.StartsWith("Option Explicit\r\n'Script written by", Documents.ActiveDocument.m_source.Text);
+                Documents.CloseDocument(fresh);
+                Assert.Null(Documents.DocumentFromId(fresh));
+                Assert.Equal(id, Documents.ActiveDocumentId);
+            });
+        }
+
+        [Fact]
+        public void DebugRunHandsTheHostTheScriptWithBreakPointCallsAndRoutines()
+        {
+            Gui.Run(() =>
+            {
+                Gui.OpenEditor();
+                Documents.NewDocument(DebugScript, true);
+                Documents.ActiveDocument.m_source.LineStyles.SetLineStyle(2, 0);
+
+                bool ran;
+                List<string> output = RunCapturingHost(() => FileServer.ScriptServer.RunDebugScript(), out ran);
+
+                Assert.True(ran);
+                string[] script = string.Join("\n", output).Split('\n');
+                Assert.StartsWith("! -_NoEcho -_RunScript (", script.First(l => l.StartsWith("!")));
+                Assert.Contains("Call RhinoScriptUserBreakPoint(2, Array(\"g\"), Array(g), Null, Null, Null, Null, Null, Null) : g = 1", script);
+                Assert.Contains(script, l => l.StartsWith("Call RhinoScriptAutoBreakPoint(6, Array(\"g\"), Array(g), Array(\"l\"), Array(l), ") && l.EndsWith("l = g"));
+                Assert.Contains(script, l => l.StartsWith("Sub RhinoScriptUserBreakPoint("));
+                Assert.Contains(script, l => l.Contains(EditScriptPlugIn.ThePlugIn.Id.ToString()));
+                Assert.DoesNotContain("{{PLUGINUUID}}", string.Join("\n", script));
+                Documents.CloseDocument(Documents.ActiveDocumentId);
+            });
+        }
+
+        [Fact]
+        public void DebugRunRefusesAScriptWithoutOptionExplicit()
+        {
+            Gui.Run(() =>
+            {
+                Gui.OpenEditor();
+                Documents.NewDocument("Dim g\r\ng = 1", true);
+                Gui.Answered.Clear();
+                Gui.MessageBoxAnswer = DialogResult.OK;
+
+                bool ran;
+                List<string> output = RunCapturingHost(() => FileServer.ScriptServer.RunDebugScript(), out ran);
+
+                Assert.False(ran);
+                Assert.Empty(output);
+                Assert.Contains("RhinoScript Debugger", Gui.Answered);
+                Documents.CloseDocument(Documents.ActiveDocumentId);
+            });
+        }
+
+        [Fact]
+        public void DebugFrontEndShowsTheCachedVariablesAndTakesTheUsersChoice()
+        {
+            var engine = HostJoin.PlugIn.DebugEngine;
+            var shown = new List<string>();
+            Gui.OnDialog = form =>
+            {
+                var viewer = form as BreakpointViewer;
+                if (viewer == null)
+                    return false;
+                foreach (TreeNode node in viewer.BreakPointList.tvwVariableList.Nodes)
+                    shown.Add(node.Text);
+                shown.Add(viewer.Text);
+                var button = (ToolStripButton)typeof(DebugVariableList).GetField("btnRunToEnd", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(viewer.BreakPointList);
+                button.PerformClick();
+                return true;
+            };
+            try
+            {
+                Gui.Run(() =>
+                {
+                    engine.EngineEnabled = true;
+                    engine.ClearDebugCache();
+                    engine.SetCurrentLine(3);
+                    engine.CacheGlobals(new object[] { "g" }, new object[] { 42 });
+                    engine.CacheLocals(new object[] { "l" }, new object[] { "text" });
+                    Assert.True(engine.DisplayDebugFrontEnd());
+                });
+            }
+            finally { Gui.OnDialog = null; }
+
+            Assert.Contains(shown, t => t.StartsWith("g"));
+            Assert.Contains(shown, t => t.StartsWith("l"));
+            Assert.Contains("Breakpoint at line 4", shown);
+            Assert.False(engine.Enabled());
+            engine.EngineEnabled = true;
+        }
+
+        [Fact]
+        public void ForNextFrontEndChangesReachTheInsertedSnippet()
+        {
+            Gui.OnDialog = form =>
+            {
+                if (!(form is SnippetEditor) || !form.Visible)
+                    return false;
+                ((TextBox)form.Controls.Find("txtIterationVariable", true)[0]).Text = "k";
+                ((CheckBox)form.Controls.Find("chkIntegerLoop", true)[0]).Checked = true;
+                form.DialogResult = DialogResult.OK;
+                return true;
+            };
+            string inserted = null;
+            try
+            {
+                Gui.Run(() => inserted = HostJoin.PlugIn.SnippetServer.RunSnippet("For…Next"));
+            }
+            finally { Gui.OnDialog = null; }
+
+            Assert.Contains("For k = 0 To 100", inserted);
+        }
+    }
+}
