@@ -93,6 +93,29 @@ namespace EditScript.Tests
         }
 
         [Fact]
+        public void StatusBarNamesTheProcedureAroundTheCaret()
+        {
+            Gui.Run(() =>
+            {
+                Gui.OpenEditor();
+                Documents.NewDocument(DebugScript, true);
+                FileServer server = FileServer.ScriptServer;
+                var label = server.Controls.Find("lblProcBlock", true)[0];
+
+                Documents.ActiveDocument.m_source.Position = new System.Drawing.Point(0, 6);
+                server.UpdateStatusBar();
+                Assert.Equal("Proc: Main", label.Text);
+                Documents.ActiveDocument.m_source.Position = new System.Drawing.Point(0, 2);
+                server.UpdateStatusBar();
+                Assert.Equal("Global Scope", label.Text);
+
+                var nodes = server.IterateSyntaxNodes(6).Cast<QWhale.Syntax.ISyntaxNode>();
+                Assert.Contains(nodes, n => n.Name == "Main" && n.NodeType == (int)QWhale.Syntax.NetNodeType.Sub);
+                Documents.CloseDocument(Documents.ActiveDocumentId);
+            });
+        }
+
+        [Fact]
         public void DebugRunRefusesAScriptWithoutOptionExplicit()
         {
             Gui.Run(() =>
