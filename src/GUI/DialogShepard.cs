@@ -207,6 +207,8 @@ namespace GUI
     public bool SlaughterSheep(string iTitle)
     {
       // Returns right after Remove, so the list is never enumerated again after it has changed.
+      // The form leaves the list before it is disposed, so its Disposed event finds nothing to
+      // slaughter again.
       try
       {
         foreach (FlockForm f in m_Flock)
@@ -215,8 +217,9 @@ namespace GUI
           if (f.CachedTitle == iTitle)
           {
             f.RememberPosition();
+            bool removed = m_Flock.Remove(f);
             f.Slaughter();
-            return m_Flock.Remove(f);
+            return removed;
           }
         }
         //form is NOT in list?

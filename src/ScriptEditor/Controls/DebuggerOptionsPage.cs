@@ -188,6 +188,9 @@ namespace ScriptEditor.Controls
       Controls.Add(chkEnablePerLineStepping);
       Controls.Add(pictureBox1);
       Controls.Add(Label2);
+      Controls.Add(conPerLineInfo);
+      Controls.Add(conInvalidBreakpointInfo);
+      Controls.Add(conStoreBreakpointInfo);
       Name = "DebuggerOptionsPage";
       Load += LoadEvent;
       ((System.ComponentModel.ISupportInitialize)(pictureBox1)).EndInit();

@@ -105,5 +105,31 @@ namespace ScriptEditor.Controls
         }
     }
 
+    internal class HelpOptions : IScriptEditorOptionPage
+    {
+        private HelpOptionsPage iPropObj;
+
+        public override string Name
+        {
+            get { return "Help"; }
+        }
+        public override string Description
+        {
+            get { return "Help Options"; }
+        }
+        public override Control Page
+        {
+            get
+            {
+                if (iPropObj == null) iPropObj = new HelpOptionsPage();
+                return iPropObj;
+            }
+        }
+        public override void SaveSettings()
+        {
+            if (iPropObj != null) iPropObj.SaveSettings();
+        }
+    }
+
 
 }

@@ -76,6 +76,10 @@ namespace ScriptEditor.Forms
         private ToolStripMenuItem PasteToolStripMenuItem;
         private ToolStripMenuItem DeleteToolStripMenuItem;
         private ToolStripMenuItem SelectAllToolStripMenuItem;
+        private ToolStripMenuItem SelectNoneToolStripMenuItem;
+        private ToolStripMenuItem FindInFilesToolStripMenuItem;
+        private ToolStripMenuItem ExportToolStripMenuItem;
+        private ToolStripMenuItem SyntaxTreeExplorerToolStripMenuItem;
         private ToolStripMenuItem SelectionToolStripMenuItem;
         private ToolStripMenuItem IndentBlockToolStripMenuItem;
         private ToolStripMenuItem UnindentBlockToolStripMenuItem;
@@ -1850,6 +1854,18 @@ namespace ScriptEditor.Forms
         }
         //
         // ---------------------------------------------------------
+        // SyntaxTreeExplorerToolStripMenuItem_Click : 
+        // ---------------------------------------------------------
+        private void SyntaxTreeExplorerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (WindowServer.IsSheep("Syntax Tree Explorer")) {
+                WindowServer.SlaughterSheep("Syntax Tree Explorer");
+                return;
+            }
+            WindowServer.AddSheep(new SyntaxTreeExplorer());
+        }
+        //
+        // ---------------------------------------------------------
         // FileToolStripMenuItem_DropDownOpening : 
         // ---------------------------------------------------------
         //ReSharper disable InconsistentNaming
@@ -1958,6 +1974,7 @@ namespace ScriptEditor.Forms
             SaveAsToolStripMenuItem = new ToolStripMenuItem();
             SaveAllToolStripMenuItem = new ToolStripMenuItem();
             ToolStripSeparator2 = new ToolStripSeparator();
+            ExportToolStripMenuItem = new ToolStripMenuItem();
             PrintSetupToolStripMenuItem = new ToolStripMenuItem();
             PrintPreviewToolStripMenuItem = new ToolStripMenuItem();
             PrintToolStripMenuItem = new ToolStripMenuItem();
@@ -1974,6 +1991,7 @@ namespace ScriptEditor.Forms
             ToolStripSeparator4 = new ToolStripSeparator();
             ToolbarsToolStripMenuItem = new ToolStripMenuItem();
             ConstantTableToolStripMenuItem = new ToolStripMenuItem();
+            SyntaxTreeExplorerToolStripMenuItem = new ToolStripMenuItem();
             MethodBrowserToolStripMenuItem = new ToolStripMenuItem();
             ToolStripSeparator5 = new ToolStripSeparator();
             WhiteSpaceToolStripMenuItem = new ToolStripMenuItem();
@@ -2028,6 +2046,7 @@ namespace ScriptEditor.Forms
             DeleteToolStripMenuItem = new ToolStripMenuItem();
             ToolStripSeparator15 = new ToolStripSeparator();
             SelectAllToolStripMenuItem = new ToolStripMenuItem();
+            SelectNoneToolStripMenuItem = new ToolStripMenuItem();
             SelectionToolStripMenuItem = new ToolStripMenuItem();
             CommentToolStripMenuItem = new ToolStripMenuItem();
             UncommentToolStripMenuItem = new ToolStripMenuItem();
@@ -2053,6 +2072,7 @@ namespace ScriptEditor.Forms
             FindPreviousToolStripMenuItem = new ToolStripMenuItem();
             ToolStripSeparator23 = new ToolStripSeparator();
             ReplaceToolStripMenuItem = new ToolStripMenuItem();
+            FindInFilesToolStripMenuItem = new ToolStripMenuItem();
             GotoLineToolStripMenuItem = new ToolStripMenuItem();
             ToolStripSeparator21 = new ToolStripSeparator();
             OutliningToolStripMenuItem = new ToolStripMenuItem();
@@ -2229,7 +2249,7 @@ namespace ScriptEditor.Forms
             // 
             // FileToolStripMenuItem
             // 
-            FileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { NewToolStripMenuItem, OpenToolStripMenuItem, toolStripMenuItem2, CloseToolStripMenuItem, ToolStripSeparator1, SaveToolStripMenuItem, SaveAsToolStripMenuItem, SaveAllToolStripMenuItem, ToolStripSeparator2, PrintSetupToolStripMenuItem, PrintPreviewToolStripMenuItem, PrintToolStripMenuItem, ToolStripSeparator3, RecentFilesToolStripMenuItem, toolStripMenuItem1, ExitToolStripMenuItem });
+            FileToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { NewToolStripMenuItem, OpenToolStripMenuItem, toolStripMenuItem2, CloseToolStripMenuItem, ToolStripSeparator1, SaveToolStripMenuItem, SaveAsToolStripMenuItem, SaveAllToolStripMenuItem, ToolStripSeparator2, ExportToolStripMenuItem, PrintSetupToolStripMenuItem, PrintPreviewToolStripMenuItem, PrintToolStripMenuItem, ToolStripSeparator3, RecentFilesToolStripMenuItem, toolStripMenuItem1, ExitToolStripMenuItem });
             resources.ApplyResources(FileToolStripMenuItem, "FileToolStripMenuItem");
             FileToolStripMenuItem.Name = "FileToolStripMenuItem";
             FileToolStripMenuItem.DropDownOpening += FileToolStripMenuItem_DropDownOpening;
@@ -2289,6 +2309,9 @@ namespace ScriptEditor.Forms
             // 
             // PrintSetupToolStripMenuItem
             // 
+            ExportToolStripMenuItem.Name = "ExportToolStripMenuItem";
+            resources.ApplyResources(ExportToolStripMenuItem, "ExportToolStripMenuItem");
+            ExportToolStripMenuItem.Click += ExportMenuItemClickEvent;
             PrintSetupToolStripMenuItem.Name = "PrintSetupToolStripMenuItem";
             resources.ApplyResources(PrintSetupToolStripMenuItem, "PrintSetupToolStripMenuItem");
             PrintSetupToolStripMenuItem.Click += PrintSetupMenuItemClickEvent;
@@ -2348,7 +2371,7 @@ namespace ScriptEditor.Forms
             // 
             // ViewToolStripMenuItem
             // 
-            ViewToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { LinkToRhinoToolStripMenuItem, HideDuringExecutionToolStripMenuItem, ToolStripSeparator4, ToolbarsToolStripMenuItem, ConstantTableToolStripMenuItem, MethodBrowserToolStripMenuItem, ToolStripSeparator5, WhiteSpaceToolStripMenuItem, ProcedureSeperatorsToolStripMenuItem, CodeBlocksToolStripMenuItem, LineNumbersToolStripMenuItem, ToolStripSeparator6, ColoursToolStripMenuItem, ClearAllMarkersToolStripMenuItem });
+            ViewToolStripMenuItem.DropDownItems.AddRange(new ToolStripItem[] { LinkToRhinoToolStripMenuItem, HideDuringExecutionToolStripMenuItem, ToolStripSeparator4, ToolbarsToolStripMenuItem, ConstantTableToolStripMenuItem, SyntaxTreeExplorerToolStripMenuItem, MethodBrowserToolStripMenuItem, ToolStripSeparator5, WhiteSpaceToolStripMenuItem, ProcedureSeperatorsToolStripMenuItem, CodeBlocksToolStripMenuItem, LineNumbersToolStripMenuItem, ToolStripSeparator6, ColoursToolStripMenuItem, ClearAllMarkersToolStripMenuItem });
             ViewToolStripMenuItem.Name = "ViewToolStripMenuItem";
             resources.ApplyResources(ViewToolStripMenuItem, "ViewToolStripMenuItem");
             ViewToolStripMenuItem.DropDownOpening += ViewMenuItemDropDownOpeningEvent;
@@ -2382,6 +2405,9 @@ namespace ScriptEditor.Forms
             ConstantTableToolStripMenuItem.Name = "ConstantTableToolStripMenuItem";
             resources.ApplyResources(ConstantTableToolStripMenuItem, "ConstantTableToolStripMenuItem");
             ConstantTableToolStripMenuItem.Click += ConstantTableToolStripMenuItem_Click;
+            SyntaxTreeExplorerToolStripMenuItem.Name = "SyntaxTreeExplorerToolStripMenuItem";
+            resources.ApplyResources(SyntaxTreeExplorerToolStripMenuItem, "SyntaxTreeExplorerToolStripMenuItem");
+            SyntaxTreeExplorerToolStripMenuItem.Click += SyntaxTreeExplorerToolStripMenuItem_Click;
             // 
             // MethodBrowserToolStripMenuItem
             // 
@@ -2649,7 +2675,7 @@ namespace ScriptEditor.Forms
             // 
             // m_menuEdit
             // 
-            m_menuEdit.Items.AddRange(new ToolStripItem[] { UndoToolStripMenuItem, RedoToolStripMenuItem, ToolStripSeparator14, CutToolStripMenuItem, CopyToolStripMenuItem, PasteToolStripMenuItem, DeleteToolStripMenuItem, ToolStripSeparator15, SelectAllToolStripMenuItem, SelectionToolStripMenuItem, ToolStripSeparator16, ReformatDocumentToolStripMenuItem, SnippetsToolStripMenuItem, ToolStripSeparator17, FindToolStripMenuItem, FindNextToolStripMenuItem, FindPreviousToolStripMenuItem, ToolStripSeparator23, ReplaceToolStripMenuItem, GotoLineToolStripMenuItem, ToolStripSeparator21, OutliningToolStripMenuItem });
+            m_menuEdit.Items.AddRange(new ToolStripItem[] { UndoToolStripMenuItem, RedoToolStripMenuItem, ToolStripSeparator14, CutToolStripMenuItem, CopyToolStripMenuItem, PasteToolStripMenuItem, DeleteToolStripMenuItem, ToolStripSeparator15, SelectAllToolStripMenuItem, SelectNoneToolStripMenuItem, SelectionToolStripMenuItem, ToolStripSeparator16, ReformatDocumentToolStripMenuItem, SnippetsToolStripMenuItem, ToolStripSeparator17, FindToolStripMenuItem, FindNextToolStripMenuItem, FindPreviousToolStripMenuItem, ToolStripSeparator23, ReplaceToolStripMenuItem, FindInFilesToolStripMenuItem, GotoLineToolStripMenuItem, ToolStripSeparator21, OutliningToolStripMenuItem });
             m_menuEdit.Name = "EditMenuStrip";
             resources.ApplyResources(m_menuEdit, "m_menuEdit");
             // 
@@ -2706,6 +2732,9 @@ namespace ScriptEditor.Forms
             SelectAllToolStripMenuItem.Name = "SelectAllToolStripMenuItem";
             resources.ApplyResources(SelectAllToolStripMenuItem, "SelectAllToolStripMenuItem");
             SelectAllToolStripMenuItem.Click += SelectAllMenuItemClickEvent;
+            SelectNoneToolStripMenuItem.Name = "SelectNoneToolStripMenuItem";
+            resources.ApplyResources(SelectNoneToolStripMenuItem, "SelectNoneToolStripMenuItem");
+            SelectNoneToolStripMenuItem.Click += SelectNoneMenuItemClickEvent;
             // 
             // SelectionToolStripMenuItem
             // 
@@ -2859,6 +2888,9 @@ namespace ScriptEditor.Forms
             ReplaceToolStripMenuItem.Name = "ReplaceToolStripMenuItem";
             resources.ApplyResources(ReplaceToolStripMenuItem, "ReplaceToolStripMenuItem");
             ReplaceToolStripMenuItem.Click += ReplaceMenuItemClickEvent;
+            FindInFilesToolStripMenuItem.Name = "FindInFilesToolStripMenuItem";
+            resources.ApplyResources(FindInFilesToolStripMenuItem, "FindInFilesToolStripMenuItem");
+            FindInFilesToolStripMenuItem.Click += FindInFiles1MenuItemClickEvent;
             // 
             // GotoLineToolStripMenuItem
             // 
