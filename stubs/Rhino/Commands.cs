@@ -134,18 +134,22 @@ namespace Rhino.Input.Custom
         {
             m_option = null;
             Runtime.HostSide.Prompt(m_prompt + " (" + string.Join(" ", m_options.ConvertAll(o => o.EnglishName)) + ")");
-            while (true)
+            try
             {
-                string line = Runtime.HostSide.ReadLine();
-                if (line == null)
-                    return GetResult.Cancel;
-                if (line.Trim().Length == 0)
-                    return GetResult.Nothing;
-                m_option = m_options.Find(o => string.Equals(o.EnglishName, line.Trim(), StringComparison.OrdinalIgnoreCase));
-                if (m_option != null)
-                    return GetResult.Option;
-                RhinoApp.WriteLine("Unknown command option: " + line.Trim());
+                while (true)
+                {
+                    string line = Runtime.HostSide.ReadLine();
+                    if (line == null)
+                        return GetResult.Cancel;
+                    if (line.Trim().Length == 0)
+                        return GetResult.Nothing;
+                    m_option = m_options.Find(o => string.Equals(o.EnglishName, line.Trim(), StringComparison.OrdinalIgnoreCase));
+                    if (m_option != null)
+                        return GetResult.Option;
+                    RhinoApp.WriteLine("Unknown command option: " + line.Trim());
+                }
             }
+            finally { Runtime.HostSide.ClearPrompt(); }
         }
     }
 }

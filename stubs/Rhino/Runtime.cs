@@ -43,6 +43,13 @@ namespace Rhino.Runtime
                 PromptChanged(prompt);
         }
 
+        /// <summary>Back to the plain command prompt once a question is answered.</summary>
+        internal static void ClearPrompt()
+        {
+            if (PromptChanged != null)
+                PromptChanged("");
+        }
+
         internal static bool ReceiveScript(string call, string script)
         {
             Write(call + ":");
