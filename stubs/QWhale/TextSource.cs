@@ -153,10 +153,18 @@ namespace QWhale.Editor.TextSource
         public BracesOptions BracesOptions { get; set; }
         public IndentOptions IndentOptions { get; set; }
 
+        /// <summary>Setting it loads new content: the caret goes to the start and the edit history is cleared.</summary>
         public string Text
         {
             get { return string.Join(NewLine, m_lines); }
-            set { SetText(value ?? "", true); }
+            set
+            {
+                m_undo.Clear();
+                m_redo.Clear();
+                SetLines(value ?? "");
+                Position = Point.Empty;
+                Modified = true;
+            }
         }
 
         public bool Modified
@@ -252,21 +260,15 @@ namespace QWhale.Editor.TextSource
         /// <summary>Replaces the whole text as one undoable edit; the caret goes to the absolute position.</summary>
         internal void Replace(string text, int caret)
         {
-            SetText(text, false);
-            Position = AbsolutePositionToTextPoint(caret);
-        }
-
-        private void SetText(string text, bool resetPosition)
-        {
             string old = Text;
-            if (old == Normalize(text) && !resetPosition)
-                return;
-            m_undo.Push(new KeyValuePair<string, Point>(old, m_position));
-            m_redo.Clear();
-            SetLines(text);
-            if (resetPosition)
-                Position = Point.Empty;
-            Modified = true;
+            if (old != Normalize(text))
+            {
+                m_undo.Push(new KeyValuePair<string, Point>(old, m_position));
+                m_redo.Clear();
+                SetLines(text);
+                Modified = true;
+            }
+            Position = AbsolutePositionToTextPoint(caret);
         }
 
         private static string Normalize(string text)
