@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Commands;
 using Rhino.Commands;
 using Rhino.Runtime;
@@ -83,6 +84,81 @@ namespace EditScript.Tests
                 Documents.CloseDocument(doc.Id);
             });
             Assert.EndsWith("a = 1\n'<ScriptEditor/Breakpoints>2;", File.ReadAllText(path));
+        }
+
+        [Fact]
+        public void AutoCompletionSettingReachesTheParser()
+        {
+            Assert.NotNull(HostJoin.PlugIn);
+            PersistentSettings.Editor_AutoCompletion = true;
+            Assert.True((EditScriptPlugIn.CreateDefaultVBScriptParser(false).Options & QWhale.Syntax.SyntaxOptions.AutoCompletion) != 0);
+            PersistentSettings.Editor_AutoCompletion = false;
+            Assert.True((EditScriptPlugIn.CreateDefaultVBScriptParser(false).Options & QWhale.Syntax.SyntaxOptions.AutoCompletion) == 0);
+        }
+
+        [Fact]
+        public void GlobalsAndLocalsShowTheirOwnIcons()
+        {
+            Gui.Run(() =>
+            {
+                var list = new DebugVariableList();
+                list.RegisterLocals(new List<string> { "l" }, new List<object> { 1 });
+                list.RegisterGlobals(new List<string> { "g" }, new List<object> { 2 });
+                // The image list holds the local icon at 1 and the global icon at 2.
+                var nodes = list.tvwVariableList.Nodes.Cast<System.Windows.Forms.TreeNode>();
+                Assert.Equal(1, nodes.Single(n => n.Text == "l").ImageIndex);
+                Assert.Equal(2, nodes.Single(n => n.Text == "g").ImageIndex);
+            });
+        }
+
+        [Fact]
+        public void ViewOptionsAndFindNextWorkFromTheMenusAndSurviveARestart()
+        {
+            Gui.Run(() =>
+            {
+                var window = Gui.OpenEditor();
+                var editor = FileServer.ScriptServer.TextEditor;
+                Guid id = Documents.NewDocument("apple pear apple", true);
+                Func<string, System.Windows.Forms.ToolStripMenuItem> item = name => (System.Windows.Forms.ToolStripMenuItem)window.GetType()
+                    .GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(window);
+
+                var before = editor.LineSeparator.Options & (QWhale.Editor.SeparatorOptions)16;
+                item("ProcedureSeperatorsToolStripMenuItem").PerformClick();
+                Assert.NotEqual(before, editor.LineSeparator.Options & (QWhale.Editor.SeparatorOptions)16);
+                item("ProcedureSeperatorsToolStripMenuItem").PerformClick();
+                Assert.Equal(before, editor.LineSeparator.Options & (QWhale.Editor.SeparatorOptions)16);
+
+                editor.Selection.SetSelection(QWhale.Editor.SelectionType.Stream, new System.Drawing.Point(0, 0), new System.Drawing.Point(5, 0));
+                item("FindNextToolStripMenuItem").PerformClick();
+                Assert.Equal(11, editor.Selection.SelectionStart);
+
+                HostJoin.PlugIn.Settings.SetBool("Editor.WordWrap", true);
+                PersistentSettings.LoadEditorSettings(editor);
+                Assert.True(editor.WordWrap);
+                HostJoin.PlugIn.Settings.SetBool("Editor.WordWrap", false);
+                PersistentSettings.LoadEditorSettings(editor);
+                Documents.CloseDocument(id);
+            });
+        }
+
+        [Fact]
+        public void CollapsedRegionsStayWithTheirDocumentAcrossTabs()
+        {
+            Gui.Run(() =>
+            {
+                Gui.OpenEditor();
+                var editor = FileServer.ScriptServer.TextEditor;
+                Guid first = Documents.NewDocument("Sub A()\r\n  x = 1\r\nEnd Sub", true);
+                editor.Outlining.CollapseToDefinitions();
+                Guid second = Documents.NewDocument("Dim b", true);
+                Documents.SetActiveDoc(first);
+
+                var ranges = new List<QWhale.Common.IRange>();
+                editor.Outlining.GetOutlineRanges(ranges);
+                Assert.Single(ranges);
+                Documents.CloseDocument(second);
+                Documents.CloseDocument(first);
+            });
         }
 
         [Fact]
