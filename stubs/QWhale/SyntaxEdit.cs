@@ -502,7 +502,7 @@ namespace QWhale.Editor
 
         #endregion
 
-        /// <summary>The hosted text box; it reports when it has painted.</summary>
+        /// <summary>The hosted text box; it reports when it has painted (the text box paints itself, so only WM_PAINT tells).</summary>
         internal class TextArea : RichTextBox
         {
             public event PaintEventHandler Painted;
@@ -513,13 +513,6 @@ namespace QWhale.Editor
                 if (m.Msg == 0x000F && Painted != null && IsHandleCreated)
                     using (Graphics g = CreateGraphics())
                         Painted(this, new PaintEventArgs(g, ClientRectangle));
-            }
-
-            protected override void OnPaint(PaintEventArgs e)
-            {
-                base.OnPaint(e);
-                if (Painted != null)
-                    Painted(this, e);
             }
         }
 
@@ -563,8 +556,9 @@ namespace QWhale.Editor
                         int y = m_owner.TextToScreen(new Point(0, i)).Y;
                         if ((gutter.Options & GutterOptions.PaintLineNumbers) != 0)
                             TextRenderer.DrawText(e.Graphics, (i + 1).ToString(), m_owner.m_box.Font, new Rectangle(16, y, Width - 18, m_owner.m_box.Font.Height), gutter.LineNumbersForeColor, TextFormatFlags.Right);
-                        int image = m_owner.LineStyles.ImageIndex(m_owner.Source.LineStyles.GetLineStyle(i));
-                        if (gutter.Images != null && image >= 0 && image < gutter.Images.Images.Count && m_owner.Source.LineStyles.GetLineStyle(i) >= 0)
+                        int style = m_owner.Source.LineStyles.GetLineStyle(i);
+                        int image = m_owner.LineStyles.ImageIndex(style);
+                        if (gutter.Images != null && style >= 0 && image >= 0 && image < gutter.Images.Images.Count)
                             e.Graphics.DrawImage(gutter.Images.Images[image], 1, y);
                     }
             }
