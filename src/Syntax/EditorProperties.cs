@@ -183,7 +183,7 @@ namespace Syntax
 
     // WhiteSpace properties
     [Description("Enable or disable whitespace display")]
-    [Category("WhiteSpace")]
+    [Category("White space")]
     public bool Active
     {
       get { return m_T.WhiteSpace.Visible; }
@@ -195,7 +195,7 @@ namespace Syntax
       }
     }
     [Description("The character used to represent tabs")]
-    [Category("WhiteSpace"),
+    [Category("White space"),
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_Tab
     {
@@ -208,7 +208,7 @@ namespace Syntax
       }
     }
     [Description("The character used to represent spaces")]
-    [Category("WhiteSpace"),
+    [Category("White space"),
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_Space
     {
@@ -221,7 +221,7 @@ namespace Syntax
       }
     }
     [Description("The character used to represent linefeeds")]
-    [Category("WhiteSpace"),
+    [Category("White space"),
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_Eol
     {
@@ -234,7 +234,7 @@ namespace Syntax
       }
     }
     [Description("The character used to represent file terminators")]
-    [Category("WhiteSpace"),
+    [Category("White space"),
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_Eof
     {
@@ -247,7 +247,7 @@ namespace Syntax
       }
     }
     [Description("The character used to represent word wraps")]
-    [Category("WhiteSpace"),
+    [Category("White space"),
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_WordWrap
     {
@@ -359,7 +359,7 @@ namespace Syntax
 
     // Navigation properties
     [Description("Selection behaviour")]
-    [Category("Navigation"),
+    [Category("Navigation options"),
     Editor(typeof(EnumControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public QWhale.Editor.SelectionOptions Selection
     {
@@ -372,7 +372,7 @@ namespace Syntax
       }
     }
     [Description("The number of spaces per Tab")]
-    [Category("Navigation")]
+    [Category("Navigation options")]
     public int TabSize
     {
       // Only the persisted tab stop is changed here; the editor control is not updated by this
@@ -384,7 +384,7 @@ namespace Syntax
       }
     }
     [Description("Change how indenting works")]
-    [Category("Navigation"),
+    [Category("Navigation options"),
     Editor(typeof(EnumControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public QWhale.Editor.TextSource.IndentOptions Indentation
     {
@@ -397,7 +397,7 @@ namespace Syntax
       }
     }
     [Description("Change how navigation works")]
-    [Category("Navigation"),
+    [Category("Navigation options"),
     Editor(typeof(EnumControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public QWhale.Editor.TextSource.NavigateOptions Navigation
     {

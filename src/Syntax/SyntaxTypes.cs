@@ -35,7 +35,7 @@ namespace Syntax
 		/// Gets or sets the name of this member.
 		/// </summary>
 		[Description("The name of this procedure")]
-		[Category("Signature")]
+		[Category("Procedure signature")]
 		[RefreshProperties(RefreshProperties.All)]
 		public override string Name
 		{
@@ -46,7 +46,7 @@ namespace Syntax
 		/// Gets a collection of parameters for this member.
 		/// </summary>
 		[Description("The parameters for this procedure")]
-		[Category("Signature")]
+		[Category("Procedure signature")]
 		[RefreshProperties(RefreshProperties.All)]
 		public List<SyntaxParameter> Parameters
 		{
@@ -56,7 +56,7 @@ namespace Syntax
 		/// Gets or sets the return value options.
 		/// </summary>
 		[Description("The return value of this procedure")]
-		[Category("Signature")]
+		[Category("Procedure signature")]
 		[RefreshProperties(RefreshProperties.All)]
 		[TypeConverter(typeof(ExpandableObjectConverter))]
 		public SyntaxReturnValue ReturnValue
@@ -152,7 +152,7 @@ namespace Syntax
 		/// Gets or sets the member signature.
 		/// </summary>
 		[Description("String representation of procedure signature.")]
-		[Category("Signature")]
+		[Category("Procedure signature")]
 		[RefreshProperties(RefreshProperties.All)]
 		public string Signature
 		{

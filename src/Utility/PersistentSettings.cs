@@ -142,7 +142,7 @@ namespace Utility
         /// </summary>
         public static Size BreakPointViewerSize
         {
-            get { return EditScriptPlugIn.ThePlugIn.Settings.GetSize("BreakPointViewerSize", new Size(400, 180)); }
+            get { return EditScriptPlugIn.ThePlugIn.Settings.GetSize("BreakPointViewerSize", new Size(520, 380)); }
             set { EditScriptPlugIn.ThePlugIn.Settings.SetSize("BreakPointViewerSize", value); }
         }
         /// <summary>

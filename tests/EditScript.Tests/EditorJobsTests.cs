@@ -88,6 +88,8 @@ namespace EditScript.Tests
                 Assert.Contains(script, l => l.StartsWith("Sub RhinoScriptUserBreakPoint("));
                 Assert.Contains(script, l => l.Contains(EditScriptPlugIn.ThePlugIn.Id.ToString()));
                 Assert.DoesNotContain("{{PLUGINUUID}}", string.Join("\n", script));
+                // The routines fetch the debug engine once a run, so the viewer's choice holds.
+                Assert.Single(script, l => l.Contains("Rhino.GetPlugInObject"));
                 Documents.CloseDocument(Documents.ActiveDocumentId);
             });
         }

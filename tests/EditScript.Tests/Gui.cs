@@ -117,6 +117,25 @@ namespace EditScript.Tests
             return null;
         }
 
+        /// <summary>A private field of a form or control, such as a menu item or a button.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            for (Type t = owner.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo field = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                    return (T)field.GetValue(owner);
+            }
+            throw new MissingFieldException(owner.GetType().Name, name);
+        }
+
+        /// <summary>Clicks a menu or toolbar item of a window, as the user does.</summary>
+        public static void Click(object window, string item)
+        {
+            Field<ToolStripItem>(window, item).PerformClick();
+            Application.DoEvents();
+        }
+
         /// <summary>The editor window, opened the way the host opens it: the typed EditScript command.</summary>
         public static MainWindow OpenEditor()
         {

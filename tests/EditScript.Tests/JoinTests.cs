@@ -14,19 +14,6 @@ namespace EditScript.Tests
     [Collection("PlugIn")]
     public class JoinTests
     {
-        private const BindingFlags Private = BindingFlags.NonPublic | BindingFlags.Instance;
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, Private).GetValue(owner);
-        }
-
-        private static void Click(MainWindow window, string menuItem)
-        {
-            Field<ToolStripMenuItem>(window, menuItem).PerformClick();
-            Application.DoEvents();
-        }
-
         [Fact]
         public void FindInOpenFilesListsTheMatchingLinesOfTheOpenDocuments()
         {
@@ -36,12 +23,12 @@ namespace EditScript.Tests
                 Guid first = Documents.NewDocument("Dim apple\r\napple = 1\r\nDim pear", false);
                 Guid second = Documents.NewDocument("Call Eat(apple)", true);
 
-                Click(window, "FindInFilesToolStripMenuItem");
+                Gui.Click(window, "FindInFilesToolStripMenuItem");
                 var results = Application.OpenForms.OfType<FindInFilesResults>().Single();
-                Field<ToolStripTextBox>(results, "txtNewSearch").Text = "apple";
-                Field<ToolStripButton>(results, "btnNewSearch").PerformClick();
+                Gui.Field<ToolStripTextBox>(results, "txtNewSearch").Text = "apple";
+                Gui.Field<ToolStripButton>(results, "btnNewSearch").PerformClick();
 
-                Assert.Equal(3, Field<ListView>(results, "lstResults").Items.Count);
+                Assert.Equal(3, Gui.Field<ListView>(results, "lstResults").Items.Count);
                 window.WindowServer.SlaughterSheep("Find Results");
                 Documents.CloseDocument(first);
                 Documents.CloseDocument(second);
@@ -59,7 +46,7 @@ namespace EditScript.Tests
                 selection.SelectAll();
                 Assert.False(selection.IsEmpty);
 
-                Click(window, "SelectNoneToolStripMenuItem");
+                Gui.Click(window, "SelectNoneToolStripMenuItem");
                 Assert.True(selection.IsEmpty);
                 Documents.CloseDocument(id);
             });
@@ -74,7 +61,7 @@ namespace EditScript.Tests
                 MainWindow window = Gui.OpenEditor();
                 Guid id = Documents.NewDocument("If a < b Then c", true);
                 Gui.FileDialogAnswer = path;
-                try { Click(window, "ExportToolStripMenuItem"); }
+                try { Gui.Click(window, "ExportToolStripMenuItem"); }
                 finally { Gui.FileDialogAnswer = null; }
                 Documents.CloseDocument(id);
             });
@@ -88,11 +75,11 @@ namespace EditScript.Tests
             Gui.Run(() =>
             {
                 MainWindow window = Gui.OpenEditor();
-                Click(window, "SyntaxTreeExplorerToolStripMenuItem");
+                Gui.Click(window, "SyntaxTreeExplorerToolStripMenuItem");
                 Assert.True(window.WindowServer.IsSheep("Syntax Tree Explorer"));
                 Assert.Single(Application.OpenForms.OfType<SyntaxTreeExplorer>());
 
-                Click(window, "SyntaxTreeExplorerToolStripMenuItem");
+                Gui.Click(window, "SyntaxTreeExplorerToolStripMenuItem");
                 Assert.False(window.WindowServer.IsSheep("Syntax Tree Explorer"));
             });
         }

@@ -68,7 +68,7 @@ namespace EditScript.Tests
         }
 
         [Fact]
-        public void SaveKeepsTheBreakPointTagsWhenTheyAreStored()
+        public void SaveKeepsTheBreakPointTagsWhenTheOptionPageStoresThem()
         {
             string path = Path.Combine(Folder, "tags.rvb");
             File.WriteAllText(path, "Option Explicit\r\nDim a\r\na = 1");
@@ -77,7 +77,11 @@ namespace EditScript.Tests
                 Gui.OpenEditor();
                 Documents.OpenDocument(path);
                 ScriptDocument doc = Documents.ActiveDocument;
-                PersistentSettings.BreakPoint_Store = true;
+                var page = new DebuggerOptionsPage();
+                page.CreateControl();
+                page.Show();
+                ((System.Windows.Forms.CheckBox)page.Controls.Find("chkStoreBreakpoints", true)[0]).Checked = true;
+                page.SaveSettings();
                 doc.m_source.LineStyles.SetLineStyle(2, 0);
                 doc.Modified = true;
                 Assert.True(doc.Save());

@@ -14,6 +14,7 @@ namespace ScriptEditor.Controls
     private CheckBox chkEnablePerLineStepping;
     private Label Label1;
     private CheckBox chkPreventInvalidBreakpoint;
+    private CheckBox chkStoreBreakpoints;
     private CollapseTextBlock conPerLineInfo;
     private CollapseTextBlock conStoreBreakpointInfo;
     private CollapseTextBlock conInvalidBreakpointInfo;
@@ -41,6 +42,7 @@ namespace ScriptEditor.Controls
       // breakpoints
       Utility.PersistentSettings.BreakPoint_PerLine         = chkEnablePerLineStepping.Checked;
       Utility.PersistentSettings.BreakPoint_PreventInvalid  = chkPreventInvalidBreakpoint.Checked;
+      Utility.PersistentSettings.BreakPoint_Store           = chkStoreBreakpoints.Checked;
     }
 
     /// <summary>
@@ -56,6 +58,7 @@ namespace ScriptEditor.Controls
       // breakpoints
       this.chkEnablePerLineStepping.Checked   = Utility.PersistentSettings.BreakPoint_PerLine;
       this.chkPreventInvalidBreakpoint.Checked= Utility.PersistentSettings.BreakPoint_PreventInvalid;
+      this.chkStoreBreakpoints.Checked        = Utility.PersistentSettings.BreakPoint_Store;
 
       // info texts
       conInvalidBreakpointInfo.Message = "Prevents addition of invalid breakpoint tags on lines which do not support breaking." +
@@ -66,7 +69,6 @@ namespace ScriptEditor.Controls
       conPerLineInfo.Message = "If enabled then breakpoints will be added to all lines prior to execution which enables breaking on all lines. " +
                       "Otherwise breaking is only possible on user defined lines.";
 
-      // No check box or setting on this page corresponds to this text.
       conStoreBreakpointInfo.Message = "If enabled then additional data will be written to the script file which stores custom breakpoint positions. " +
                           "This data will be removed when the file is opened in the script editor but it will show when " +
                           "the file is opened in another editor.";
@@ -86,6 +88,7 @@ namespace ScriptEditor.Controls
       chkEnablePerLineStepping = new CheckBox();
       Label1 = new Label();
       chkPreventInvalidBreakpoint = new CheckBox();
+      chkStoreBreakpoints = new CheckBox();
       Label2 = new Label();
       chkHideDuringRun = new CheckBox();
       chkReturnPrompt = new CheckBox();
@@ -114,6 +117,12 @@ namespace ScriptEditor.Controls
       resources.ApplyResources(chkPreventInvalidBreakpoint, "chkPreventInvalidBreakpoint");
       chkPreventInvalidBreakpoint.Name = "chkPreventInvalidBreakpoint";
       chkPreventInvalidBreakpoint.UseVisualStyleBackColor = true;
+      // 
+      // chkStoreBreakpoints
+      // 
+      resources.ApplyResources(chkStoreBreakpoints, "chkStoreBreakpoints");
+      chkStoreBreakpoints.Name = "chkStoreBreakpoints";
+      chkStoreBreakpoints.UseVisualStyleBackColor = true;
       // 
       // Label2
       // 
@@ -184,6 +193,7 @@ namespace ScriptEditor.Controls
       Controls.Add(chkHideDuringRun);
       Controls.Add(chkReturnPrompt);
       Controls.Add(chkPreventInvalidBreakpoint);
+      Controls.Add(chkStoreBreakpoints);
       Controls.Add(Label1);
       Controls.Add(chkEnablePerLineStepping);
       Controls.Add(pictureBox1);

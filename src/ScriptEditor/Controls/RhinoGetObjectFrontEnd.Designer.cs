@@ -70,9 +70,9 @@ namespace ScriptEditor.Controls
             resources.ApplyResources(this.lstFilter, "lstFilter");
             this.lstFilter.GridLines = true;
             this.lstFilter.Groups.AddRange(new System.Windows.Forms.ListViewGroup[] {
-            ((System.Windows.Forms.ListViewGroup)(resources.GetObject("lstFilter.Groups"))),
-            ((System.Windows.Forms.ListViewGroup)(resources.GetObject("lstFilter.Groups1"))),
-            ((System.Windows.Forms.ListViewGroup)(resources.GetObject("lstFilter.Groups2")))});
+            new System.Windows.Forms.ListViewGroup(resources.GetString("lstFilter.Groups")),
+            new System.Windows.Forms.ListViewGroup(resources.GetString("lstFilter.Groups1")),
+            new System.Windows.Forms.ListViewGroup(resources.GetString("lstFilter.Groups2"))});
             this.lstFilter.HeaderStyle = System.Windows.Forms.ColumnHeaderStyle.None;
             this.lstFilter.HideSelection = false;
             this.lstFilter.Items.AddRange(new System.Windows.Forms.ListViewItem[] {

@@ -110,7 +110,7 @@ namespace ScriptEditor.Forms
             // 
             // BreakpointViewer
             // 
-            ClientSize = new Size(400, 180);
+            ClientSize = new Size(520, 380);
             Controls.Add(m_split);
             MinimizeBox = false;
             ShowInTaskbar = false;
