@@ -193,31 +193,49 @@ namespace QWhale.Editor
         public SeparatorOptions Options { get { return m_options; } set { m_options = value; m_owner.m_box.Invalidate(); } }
     }
 
-    /// <summary>The editor's named line styles; a line's style index picks one, its image index a gutter image.</summary>
+    /// <summary>
+    /// The editor's named line styles; a line's style index picks one: the line is painted in its
+    /// colours, and its image index picks a gutter image.
+    /// </summary>
     public class LineStyleList
     {
-        internal readonly List<KeyValuePair<string, int>> m_styles = new List<KeyValuePair<string, int>>();
+        internal class LineStyle
+        {
+            public Color ForeColor;
+            public Color BackColor;
+            public int ImageIndex;
+        }
+
+        internal readonly List<LineStyle> m_styles = new List<LineStyle>();
 
         public void Clear() { m_styles.Clear(); }
 
         public void AddLineStyle(string name, Color foreColor, Color backColor, Color borderColor, int imageIndex, LineStyleOptions options)
         {
-            m_styles.Add(new KeyValuePair<string, int>(name, imageIndex));
+            m_styles.Add(new LineStyle { ForeColor = foreColor, BackColor = backColor, ImageIndex = imageIndex });
+        }
+
+        /// <summary>The style of a line's style index, or null.</summary>
+        internal LineStyle Style(int style)
+        {
+            return style >= 0 && style < m_styles.Count ? m_styles[style] : null;
         }
 
         internal int ImageIndex(int style)
         {
-            return style >= 0 && style < m_styles.Count ? m_styles[style].Value : style;
+            return Style(style) != null ? m_styles[style].ImageIndex : style;
         }
     }
 
-    /// <summary>Collapsed ranges, kept by each source.</summary>
+    /// <summary>Collapsed ranges, kept by each source; a collapsed range shows only its first line.</summary>
     public class OutliningSettings
     {
         private readonly SyntaxEdit m_owner;
+        private bool m_allowOutlining;
         internal OutliningSettings(SyntaxEdit owner) { m_owner = owner; }
 
-        public bool AllowOutlining { get; set; }
+        /// <summary>While false nothing folds: the commands do nothing and every line shows.</summary>
+        public bool AllowOutlining { get { return m_allowOutlining; } set { m_allowOutlining = value; m_owner.Refold(); } }
         public int ImageSize { get; set; }
         public Color OutlineColor { get; set; }
         public OutlineOptions OutlineOptions { get; set; }
@@ -234,33 +252,64 @@ namespace QWhale.Editor
         {
             Ranges.Clear();
             Ranges.AddRange(ranges);
-            m_owner.UpdateGutter();
+            m_owner.Refold();
         }
 
         public void FullExpand()
         {
             Ranges.Clear();
-            m_owner.UpdateGutter();
+            m_owner.Refold();
         }
 
         /// <summary>Collapses every procedure.</summary>
         public void CollapseToDefinitions()
         {
+            if (!AllowOutlining)
+                return;
             Ranges.Clear();
             foreach (ISyntaxNode node in Procedures(m_owner.Parser == null ? null : m_owner.Parser.SyntaxTree.Root))
-                Ranges.Add(node.Range);
-            m_owner.UpdateGutter();
+                Ranges.Add(new Range(node.Range.StartPoint, node.Range.EndPoint));
+            m_owner.Refold();
         }
 
         /// <summary>Expands the collapsed range at the caret, or collapses the procedure around it.</summary>
         public void ToggleOutlining()
         {
+            if (!AllowOutlining)
+                return;
             int line = m_owner.Position.Y;
             if (Ranges.RemoveAll(r => r.StartPoint.Y <= line && r.EndPoint.Y >= line) == 0)
                 foreach (ISyntaxNode node in Procedures(m_owner.Parser == null ? null : m_owner.Parser.SyntaxTree.Root))
                     if (node.Range.StartPoint.Y <= line && node.Range.EndPoint.Y >= line)
-                        Ranges.Add(node.Range);
-            m_owner.UpdateGutter();
+                        Ranges.Add(new Range(node.Range.StartPoint, node.Range.EndPoint));
+            m_owner.Refold();
+        }
+
+        /// <summary>Opens the collapsed ranges that hide a line, or that start on it when first is set; true if there was one.</summary>
+        internal bool Expand(int line, bool first)
+        {
+            return AllowOutlining && Ranges.RemoveAll(r => (first ? r.StartPoint.Y <= line : r.StartPoint.Y < line) && r.EndPoint.Y >= line) > 0;
+        }
+
+        internal bool IsCollapsedAt(int line)
+        {
+            return AllowOutlining && Ranges.Exists(r => r.StartPoint.Y == line && r.EndPoint.Y > line);
+        }
+
+        /// <summary>The source lines shown: all but those a collapsed range hides behind its first line.</summary>
+        internal List<int> ShownLines()
+        {
+            int count = m_owner.Source.Lines.Count;
+            var hidden = new bool[count];
+            if (AllowOutlining)
+                foreach (IRange r in Ranges)
+                    for (int i = r.StartPoint.Y + 1; i <= r.EndPoint.Y && i < count; i++)
+                        hidden[i] = true;
+            var shown = new List<int>();
+            for (int i = 0; i < count; i++)
+                if (!hidden[i])
+                    shown.Add(i);
+            return shown;
         }
 
         internal static IEnumerable<ISyntaxNode> Procedures(ISyntaxNode node)
@@ -331,7 +380,7 @@ namespace QWhale.Editor
         public RichTextBoxScrollBars ScrollBars { get { return m_owner.m_box.ScrollBars; } set { m_owner.m_box.ScrollBars = value; } }
 
         /// <summary>The first line shown.</summary>
-        public int WindowOriginY { get { return m_owner.m_box.GetLineFromCharIndex(m_owner.m_box.GetCharIndexFromPosition(new Point(1, 1))); } }
+        public int WindowOriginY { get { return m_owner.SourceLine(m_owner.TopBoxLine); } }
     }
 
     public class SyntaxPaintSettings
@@ -339,9 +388,14 @@ namespace QWhale.Editor
         public bool SyntaxErrorsHints { get; set; }
     }
 
+    /// <summary>While Visible, spaces and tabs show their symbols in the symbol colour.</summary>
     public class WhiteSpaceSettings
     {
-        public bool Visible { get; set; }
+        private readonly SyntaxEdit m_owner;
+        private bool m_visible;
+        internal WhiteSpaceSettings(SyntaxEdit owner) { m_owner = owner; }
+
+        public bool Visible { get { return m_visible; } set { m_visible = value; m_owner.m_box.Invalidate(); } }
         public Color SymbolColor { get; set; }
         public char TabSymbol { get; set; }
         public char SpaceSymbol { get; set; }

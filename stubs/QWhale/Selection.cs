@@ -33,21 +33,21 @@ namespace QWhale.Editor
 
         public int SelectionLength
         {
-            get { return Source.TextPointToAbsolutePosition(m_owner.BoxPoint(m_owner.m_box.SelectionStart + m_owner.m_box.SelectionLength)) - SelectionStart; }
+            get { return Source.TextPointToAbsolutePosition(m_owner.BoxPoint(m_owner.m_box.SelectionStart + m_owner.BoxSelectionLength)) - SelectionStart; }
             set { Select(SelectionStart, value); }
         }
 
-        public bool IsEmpty { get { return m_owner.m_box.SelectionLength == 0; } }
+        public bool IsEmpty { get { return m_owner.BoxSelectionLength == 0; } }
 
         public string SelectedText
         {
             get { return Source.Text.Substring(SelectionStart, SelectionLength); }
             set
             {
-                int start = SelectionStart;
+                int start = SelectionStart, length = SelectionLength;
                 string all = Source.Text;
-                Source.Replace(all.Substring(0, start) + value + all.Substring(start + SelectionLength), start);
-                Select(start, Source.Text.Length - all.Length + SelectionLength);
+                Source.Replace(all.Substring(0, start) + value + all.Substring(start + length), start);
+                Select(start, Source.Text.Length - all.Length + length);
             }
         }
 
@@ -55,8 +55,10 @@ namespace QWhale.Editor
         private void Select(int start, int length)
         {
             Point a = Source.AbsolutePositionToTextPoint(start);
+            Point b = Source.AbsolutePositionToTextPoint(start + Math.Max(0, length));
+            m_owner.Reveal(a, b);
             Source.Position = a;
-            m_owner.MoveBoxCaret(a, Source.AbsolutePositionToTextPoint(start + Math.Max(0, length)));
+            m_owner.MoveBoxCaret(a, b);
         }
 
         public void Clear() { Select(SelectionStart, 0); }
@@ -115,15 +117,15 @@ namespace QWhale.Editor
 
         private int TabSize
         {
-            get { return Source.Lines.TabStops == null || Source.Lines.TabStops.Length == 0 ? 4 : Math.Max(1, Source.Lines.TabStops[0]); }
+            get { return m_owner.TabSize; }
         }
 
         public void Indent() { TransformLines(false, (line, i) => IndentUnit + line); }
         public void UnIndent() { TransformLines(false, (line, i) => Regex.Replace(line, @"^(\t| {1," + TabSize + "})", "")); }
         public void CommentSelection() { TransformLines(false, (line, i) => "'" + line); }
         public void UncommentSelection() { TransformLines(false, (line, i) => Regex.Replace(line, @"^(\s*)'", "$1")); }
-        public void Tabify() { TransformLines(true, (line, i) => Regex.Replace(line, @"^ +", m => new string('\t', m.Length / TabSize) + new string(' ', m.Length % TabSize))); }
-        public void UnTabify() { TransformLines(true, (line, i) => Regex.Replace(line, @"^[\t ]+", m => m.Value.Replace("\t", new string(' ', TabSize)))); }
+        public void Tabify() { TransformLines(false, (line, i) => Regex.Replace(line, @"^ +", m => new string('\t', m.Length / TabSize) + new string(' ', m.Length % TabSize))); }
+        public void UnTabify() { TransformLines(false, (line, i) => Regex.Replace(line, @"^[\t ]+", m => m.Value.Replace("\t", new string(' ', TabSize)))); }
 
         /// <summary>Re-indents the selected lines (or the caret's line) by the block structure.</summary>
         public void SmartFormat()
@@ -144,7 +146,7 @@ namespace QWhale.Editor
             return code.Length == 0 ? line : string.Concat(System.Linq.Enumerable.Repeat(IndentUnit, level)) + code;
         }
 
-        /// <summary>Changes the selected lines (all lines when wholeText or no selection spans lines).</summary>
+        /// <summary>Changes the selected lines, the caret's line when nothing is selected, or all lines when wholeText; the changed lines stay selected.</summary>
         private void TransformLines(bool wholeText, Func<string, int, string> change)
         {
             Point a = Source.AbsolutePositionToTextPoint(SelectionStart);
@@ -156,8 +158,9 @@ namespace QWhale.Editor
             for (int i = first; i <= last; i++)
                 lines[i] = change(lines[i], i);
             Point caret = Source.Position;
+            bool empty = IsEmpty;
             Source.Replace(string.Join(TextSource.TextSource.NewLine, lines), 0);
-            if (IsEmpty || wholeText)
+            if (empty || wholeText)
                 Source.Position = caret;
             else
                 SetSelection(SelectionType.Stream, new Point(0, first), new Point(lines[last].Length, last));

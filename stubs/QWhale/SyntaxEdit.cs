@@ -1,10 +1,13 @@
 // Replacement for the syntax-editor component: the editor control (QWhale.Editor.SyntaxEdit).
-// It shows its TextSource in a hosted RichTextBox, coloured by the lexer's styles, with a gutter.
+// It shows its TextSource in a hosted RichTextBox, coloured by the lexer's styles, with a gutter;
+// the lines of a collapsed range stay out of the box, behind the range's first line, and tabs show
+// as spaces up to the next tab stop (Mono's text box places text after a tab wrongly).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
@@ -26,6 +29,8 @@ namespace QWhale.Editor
         private TextSource.TextSource m_source;
         private ILexer m_lexer;
         private bool m_syncing;
+        /// <summary>The source line each line of the box shows.</summary>
+        internal List<int> m_shown = new List<int> { 0 };
 
         private static string s_searchText = "";
         private static bool s_matchCase;
@@ -53,7 +58,7 @@ namespace QWhale.Editor
             Scrolling = new ScrollingSettings(this);
             Selection = new EditSelection(this);
             SyntaxPaint = new SyntaxPaintSettings();
-            WhiteSpace = new WhiteSpaceSettings();
+            WhiteSpace = new WhiteSpaceSettings(this);
 
             m_box.Dock = DockStyle.Fill;
             m_box.AcceptsTab = true;
@@ -142,6 +147,7 @@ namespace QWhale.Editor
                     m_source.ModifiedChanged -= SourceModifiedChanged;
                     m_source.PositionChanged -= SourcePositionChanged;
                     m_source.LineStyles.Changed -= SourceLineStylesChanged;
+                    m_source.BookMarks.Changed -= SourceBookMarksChanged;
                 }
                 m_source = value;
                 if (m_source != null)
@@ -150,6 +156,7 @@ namespace QWhale.Editor
                     m_source.ModifiedChanged += SourceModifiedChanged;
                     m_source.PositionChanged += SourcePositionChanged;
                     m_source.LineStyles.Changed += SourceLineStylesChanged;
+                    m_source.BookMarks.Changed += SourceBookMarksChanged;
                     if (m_source.Lexer is SyntaxParser)
                         ((SyntaxParser)m_source.Lexer).Source = m_source;
                 }
@@ -170,6 +177,13 @@ namespace QWhale.Editor
             m_box.BackColor = BackColor;
         }
 
+        /// <summary>Colours the text anew by the lexer's styles of now, and repaints.</summary>
+        public override void Refresh()
+        {
+            Colour(0, m_box.Lines.Length - 1);
+            base.Refresh();
+        }
+
         public int LinesInHeight { get { return Math.Max(1, m_box.ClientSize.Height / Math.Max(1, m_box.Font.Height)); } }
 
         #endregion
@@ -181,12 +195,30 @@ namespace QWhale.Editor
             m_syncing = true;
             try
             {
-                m_box.Lines = new List<string>(Source.Lines).ToArray();
-                Colour(0, Source.Lines.Count - 1);
+                m_shown = Outlining.ShownLines();
+                // Not Lines: under Mono that drops a last empty line.
+                m_box.Text = string.Join("\n", m_shown.ConvertAll(i => Expand(Source.Lines[i])));
+                Colour(0, m_shown.Count - 1);
+                // A caret that a collapsed range hides goes to the range's first line.
+                Source.Position = BoxPoint(BoxIndex(Source.Position));
                 MoveBoxCaret(Source.Position, Source.Position);
             }
             finally { m_syncing = false; }
-            m_gutter.Invalidate();
+            UpdateGutter();
+        }
+
+        /// <summary>Shows the lines anew after ranges were collapsed or expanded.</summary>
+        internal void Refold()
+        {
+            PushToBox();
+            RaiseState(NotifyState.PositionChanged);
+        }
+
+        /// <summary>Opens the collapsed ranges that hide the points, so that they can be shown.</summary>
+        internal void Reveal(Point start, Point end)
+        {
+            if (Outlining.Expand(start.Y, false) | Outlining.Expand(end.Y, false))
+                PushToBox();
         }
 
         private void BoxTextChanged(object sender, EventArgs e)
@@ -196,14 +228,126 @@ namespace QWhale.Editor
             m_syncing = true;
             try
             {
-                Point caret = BoxPoint(m_box.SelectionStart);
-                Source.Replace(string.Join(TextSource.TextSource.NewLine, m_box.Lines), 0);
-                Source.Position = caret;
-                Colour(caret.Y, caret.Y);
+                List<int> shown;
+                string[] box = m_box.Lines;
+                string text = Unfold(box, out shown);
+                int line = m_box.GetLineFromCharIndex(m_box.SelectionStart);
+                int caretLine = shown[Math.Min(line, shown.Count - 1)];
+                Source.Replace(text, 0);
+                m_shown = shown;
+                Source.Position = new Point(SourceColumn(Source.Lines[caretLine], m_box.SelectionStart - m_box.GetFirstCharIndexFromLine(line)), caretLine);
+                Colour(line, line);
             }
             finally { m_syncing = false; }
-            m_gutter.Invalidate();
+            // An edit that reached into a collapsed range opened it; a typed tab, or text before a tab, shows anew.
+            if (!m_shown.SequenceEqual(Outlining.ShownLines()) || !m_box.Lines.SequenceEqual(m_shown.ConvertAll(i => Expand(Source.Lines[i]))))
+                PushToBox();
+            UpdateGutter();
             RaiseState(NotifyState.TextChanged | NotifyState.PositionChanged);
+        }
+
+        /// <summary>
+        /// The source text after an edit of the box: the edited box lines replace the lines they
+        /// showed, and the lines hidden behind those stay behind the last of them. shown gets the
+        /// source line of each box line.
+        /// </summary>
+        private string Unfold(string[] box, out List<int> shown)
+        {
+            if (box.Length == 0)
+                box = new[] { "" };
+            List<int> old = m_shown;
+            int count = Source.Lines.Count;
+            int same = 0, sameAtEnd = 0;
+            while (same < box.Length && same < old.Count && box[same] == Expand(Source.Lines[old[same]]))
+                same++;
+            while (sameAtEnd < box.Length - same && sameAtEnd < old.Count - same && box[box.Length - 1 - sameAtEnd] == Expand(Source.Lines[old[old.Count - 1 - sameAtEnd]]))
+                sameAtEnd++;
+            int firstKept = old.Count - sameAtEnd;
+            Func<int, int> start = b => b < old.Count ? old[b] : count;
+
+            var lines = new List<string>();
+            shown = old.GetRange(0, same);
+            for (int i = 0; i < start(same); i++)
+                lines.Add(Source.Lines[i]);
+            var edited = new List<string>();
+            for (int b = same; b < firstKept; b++)
+                edited.Add(Source.Lines[old[b]]);
+            foreach (string line in Retype(edited, new List<string>(box).GetRange(same, box.Length - sameAtEnd - same)))
+            {
+                shown.Add(lines.Count);
+                lines.Add(line);
+            }
+            for (int b = same; b < firstKept; b++)
+                for (int i = old[b] + 1; i < start(b + 1); i++)
+                    lines.Add(Source.Lines[i]);
+            int delta = lines.Count - start(firstKept);
+            for (int i = start(firstKept); i < count; i++)
+                lines.Add(Source.Lines[i]);
+            for (int b = firstKept; b < old.Count; b++)
+                shown.Add(old[b] + delta);
+            return string.Join(TextSource.TextSource.NewLine, lines);
+        }
+
+        /// <summary>
+        /// The source lines after the box lines that showed them were edited into the new ones: the
+        /// source keeps its tabs outside the edit, and an edit that only deletes within a tab's
+        /// spaces deletes the tab.
+        /// </summary>
+        private List<string> Retype(List<string> source, List<string> box)
+        {
+            if (source.Count == 0 || box.Count == 0)
+                return box;
+            string oldSource = string.Join("\n", source), oldBox = string.Join("\n", source.ConvertAll(Expand)), newBox = string.Join("\n", box);
+            var starts = new List<int>();
+            foreach (string line in source)
+            {
+                int offset = starts.Count == 0 ? 0 : starts[starts.Count - 1] + 1, column = 0;
+                starts.Add(offset);
+                foreach (char c in line)
+                    starts.Add(offset + (column += c == '\t' ? TabSize - column % TabSize : 1));
+            }
+            int same = 0, sameAtEnd = 0;
+            while (same < oldBox.Length && same < newBox.Length && oldBox[same] == newBox[same])
+                same++;
+            while (sameAtEnd < oldBox.Length - same && sameAtEnd < newBox.Length - same && oldBox[oldBox.Length - 1 - sameAtEnd] == newBox[newBox.Length - 1 - sameAtEnd])
+                sameAtEnd++;
+            int first = starts.FindLastIndex(x => x <= same), last = starts.FindIndex(x => x >= oldBox.Length - sameAtEnd);
+            int typedEnd = newBox.Length - (oldBox.Length - starts[last]);
+            string typed = same == newBox.Length - sameAtEnd ? "" : newBox.Substring(starts[first], typedEnd - starts[first]);
+            return new List<string>((oldSource.Substring(0, first) + typed + oldSource.Substring(last)).Split('\n'));
+        }
+
+        /// <summary>The spaces of the next tab stop.</summary>
+        internal int TabSize
+        {
+            get { return Source.Lines.TabStops == null || Source.Lines.TabStops.Length == 0 ? 4 : Math.Max(1, Source.Lines.TabStops[0]); }
+        }
+
+        /// <summary>A source line as the box shows it: each tab spread to spaces up to the next tab stop.</summary>
+        internal string Expand(string line)
+        {
+            var text = new StringBuilder();
+            foreach (char c in line)
+                if (c == '\t')
+                    text.Append(' ', TabSize - text.Length % TabSize);
+                else
+                    text.Append(c);
+            return text.ToString();
+        }
+
+        /// <summary>The box column where a column of a source line is shown.</summary>
+        internal int BoxColumn(string line, int column)
+        {
+            return Expand(line.Substring(0, Math.Max(0, Math.Min(column, line.Length)))).Length;
+        }
+
+        /// <summary>The column of a source line shown at a box column: within a tab's spaces, the tab's.</summary>
+        internal int SourceColumn(string line, int boxColumn)
+        {
+            int column = 0, box = 0;
+            while (column < line.Length && (box += line[column] == '\t' ? TabSize - box % TabSize : 1) <= boxColumn)
+                column++;
+            return column;
         }
 
         private void BoxSelectionChanged(object sender, EventArgs e)
@@ -226,6 +370,7 @@ namespace QWhale.Editor
         {
             if (m_syncing)
                 return;
+            Reveal(Source.Position, Source.Position);
             m_syncing = true;
             try { MoveBoxCaret(Source.Position, Source.Position); }
             finally { m_syncing = false; }
@@ -237,7 +382,13 @@ namespace QWhale.Editor
             if (ModifiedChanged != null) ModifiedChanged(this, EventArgs.Empty);
         }
 
-        private void SourceLineStylesChanged(object sender, EventArgs e)
+        private void SourceLineStylesChanged(int line)
+        {
+            m_box.Invalidate();
+            m_gutter.Invalidate();
+        }
+
+        private void SourceBookMarksChanged(object sender, EventArgs e)
         {
             m_gutter.Invalidate();
         }
@@ -247,18 +398,38 @@ namespace QWhale.Editor
             if (SourceStateChanged != null) SourceStateChanged(this, new NotifyEventArgs(state));
         }
 
+        /// <summary>The source line that a line of the box shows.</summary>
+        internal int SourceLine(int boxLine)
+        {
+            return m_shown[Math.Max(0, Math.Min(boxLine, m_shown.Count - 1))];
+        }
+
+        /// <summary>The line of the box that shows a source line, or the first line of the collapsed range hiding it.</summary>
+        internal int BoxLine(int line)
+        {
+            int found = m_shown.BinarySearch(line);
+            return Math.Max(0, Math.Min(found >= 0 ? found : ~found - 1, m_box.Lines.Length - 1));
+        }
+
+        /// <summary>The first line of the box in view.</summary>
+        internal int TopBoxLine { get { return m_box.GetLineFromCharIndex(m_box.GetCharIndexFromPosition(new Point(1, 1))); } }
+
+        /// <summary>The selection's length in the box; its SelectionLength counts a line break twice under Mono.</summary>
+        internal int BoxSelectionLength { get { return m_box.SelectedText.Length; } }
+
         /// <summary>The text point (column, line) of an index into the text box.</summary>
         internal Point BoxPoint(int index)
         {
             int line = m_box.GetLineFromCharIndex(index);
-            return new Point(index - m_box.GetFirstCharIndexFromLine(line), line);
+            int source = SourceLine(line);
+            return new Point(SourceColumn(Source.Lines[source], index - m_box.GetFirstCharIndexFromLine(line)), source);
         }
 
         internal int BoxIndex(Point point)
         {
-            int line = Math.Max(0, Math.Min(point.Y, m_box.Lines.Length - 1));
+            int line = BoxLine(point.Y);
             int first = m_box.GetFirstCharIndexFromLine(line);
-            return first < 0 ? m_box.TextLength : first + Math.Min(point.X, m_box.Lines.Length == 0 ? 0 : m_box.Lines[line].Length);
+            return first < 0 ? m_box.TextLength : first + BoxColumn(Source.Lines[SourceLine(line)], point.X);
         }
 
         internal void MoveBoxCaret(Point start, Point end)
@@ -267,13 +438,13 @@ namespace QWhale.Editor
             m_box.Select(a, Math.Max(0, BoxIndex(end) - a));
         }
 
-        /// <summary>Colours the lines first..last by the lexer's style runs.</summary>
+        /// <summary>Colours the lines first..last of the box by the lexer's style runs.</summary>
         private void Colour(int first, int last)
         {
             SyntaxParser parser = Parser;
             bool wasSyncing = m_syncing;
             m_syncing = true;
-            int start = m_box.SelectionStart, length = m_box.SelectionLength;
+            int start = m_box.SelectionStart, length = BoxSelectionLength;
             try
             {
                 string[] lines = m_box.Lines;
@@ -335,6 +506,13 @@ namespace QWhale.Editor
                 if (e.KeyCode == Keys.Z) Source.Undo(); else Source.Redo();
                 e.Handled = e.SuppressKeyPress = true;
             }
+            else if (e.KeyCode == Keys.Tab && e.Modifiers == Keys.None && !ReadOnly)
+            {
+                // The box shows a tab as spaces: the tab goes to the source.
+                Selection.SelectedText = "\t";
+                Selection.SelectionStart = Selection.SelectionStart + 1;
+                e.Handled = e.SuppressKeyPress = true;
+            }
         }
 
         /// <summary>After "Name." the members of the object registered as Name are offered.</summary>
@@ -371,6 +549,9 @@ namespace QWhale.Editor
 
         private void BoxPainted(object sender, PaintEventArgs e)
         {
+            DrawLineStyles(e.Graphics);
+            if (WhiteSpace.Visible)
+                DrawWhiteSpace(e.Graphics);
             if ((LineSeparator.Options & SeparatorOptions.Content) != 0 && Parser != null)
                 using (var pen = new Pen(LineSeparator.ContentDividerColor.IsEmpty ? SystemColors.ControlDark : LineSeparator.ContentDividerColor))
                     foreach (ISyntaxNode node in OutliningSettings.Procedures(Parser.SyntaxTree.Root))
@@ -380,6 +561,41 @@ namespace QWhale.Editor
                     }
             if (CustomDraw != null)
                 CustomDraw(this, new CustomDrawEventArgs(DrawStage.After, DrawState.Control, new Painter(e.Graphics, m_box.Location)));
+        }
+
+        /// <summary>Paints each styled line in view, such as a breakpoint, in its style's colours across the box.</summary>
+        private void DrawLineStyles(Graphics graphics)
+        {
+            string[] lines = m_box.Lines;
+            int top = TopBoxLine;
+            for (int i = top; i < lines.Length && i <= top + LinesInHeight; i++)
+            {
+                LineStyleList.LineStyle style = LineStyles.Style(Source.LineStyles.GetLineStyle(SourceLine(i)));
+                if (style == null)
+                    continue;
+                int lineStart = m_box.GetFirstCharIndexFromLine(i);
+                using (var back = new SolidBrush(style.BackColor))
+                    graphics.FillRectangle(back, 0, m_box.GetPositionFromCharIndex(lineStart).Y, m_box.ClientSize.Width, m_box.Font.Height);
+                for (int c = 0; c < lines[i].Length; c++)
+                    if (!char.IsWhiteSpace(lines[i][c]))
+                        TextRenderer.DrawText(graphics, lines[i][c].ToString(), m_box.Font, m_box.GetPositionFromCharIndex(lineStart + c), style.ForeColor, TextFormatFlags.NoPadding);
+            }
+        }
+
+        /// <summary>Draws the white space symbols over the spaces and tabs of the lines in view.</summary>
+        private void DrawWhiteSpace(Graphics graphics)
+        {
+            string[] lines = m_box.Lines;
+            int top = TopBoxLine;
+            using (var brush = new SolidBrush(WhiteSpace.SymbolColor))
+                for (int i = top; i < lines.Length && i <= top + LinesInHeight; i++)
+                {
+                    int lineStart = m_box.GetFirstCharIndexFromLine(i);
+                    string line = Source.Lines[SourceLine(i)];
+                    for (int c = 0; c < line.Length; c++)
+                        if (line[c] == ' ' || line[c] == '\t')
+                            graphics.DrawString((line[c] == ' ' ? WhiteSpace.SpaceSymbol : WhiteSpace.TabSymbol).ToString(), m_box.Font, brush, m_box.GetPositionFromCharIndex(lineStart + BoxColumn(line, c)));
+                }
         }
 
         internal void UpdateGutter()
@@ -415,8 +631,9 @@ namespace QWhale.Editor
         /// <summary>Scrolls the point into view; the caret stays where it is.</summary>
         public void MakeVisible(Point point, bool centerLine)
         {
+            Reveal(point, point);
             m_syncing = true;
-            int start = m_box.SelectionStart, length = m_box.SelectionLength;
+            int start = m_box.SelectionStart, length = BoxSelectionLength;
             try
             {
                 m_box.Select(BoxIndex(point), 0);
@@ -516,9 +733,13 @@ namespace QWhale.Editor
             }
         }
 
-        /// <summary>Line numbers and the gutter image of each line's style.</summary>
+        /// <summary>
+        /// Line numbers, the gutter image of each line's style and of each bookmarked line, and a
+        /// mark on the first line of each collapsed range that opens it.
+        /// </summary>
         internal class GutterPanel : Panel
         {
+            private const int MarkWidth = 12;
             private readonly SyntaxEdit m_owner;
 
             public GutterPanel(SyntaxEdit owner)
@@ -534,13 +755,17 @@ namespace QWhale.Editor
                 int width = m_owner.Gutter.MinimumWidth;
                 if ((m_owner.Gutter.Options & GutterOptions.PaintLineNumbers) != 0)
                     width = Math.Max(width, TextRenderer.MeasureText(m_owner.Source.Lines.Count.ToString(), m_owner.m_box.Font).Width + 20);
-                Width = width;
+                Width = width + MarkWidth;
             }
 
             protected override void OnMouseDown(MouseEventArgs e)
             {
                 base.OnMouseDown(e);
-                m_owner.OnGutterClick();
+                int line = m_owner.ScreenToText(new Point(m_owner.m_box.Left, e.Y)).Y;
+                if (e.X >= Width - MarkWidth && m_owner.Outlining.IsCollapsedAt(line) && m_owner.Outlining.Expand(line, true))
+                    m_owner.Refold();
+                else
+                    m_owner.OnGutterClick();
             }
 
             protected override void OnPaint(PaintEventArgs e)
@@ -548,18 +773,33 @@ namespace QWhale.Editor
                 base.OnPaint(e);
                 GutterSettings gutter = m_owner.Gutter;
                 e.Graphics.Clear(gutter.LineNumbersBackColor);
-                int first = m_owner.Scrolling.WindowOriginY;
-                int last = Math.Min(m_owner.Source.Lines.Count - 1, first + m_owner.LinesInHeight + 1);
-                using (var brush = new SolidBrush(gutter.LineNumbersForeColor))
-                    for (int i = first; i <= last; i++)
+                int first = m_owner.TopBoxLine;
+                int last = Math.Min(m_owner.m_shown.Count - 1, first + m_owner.LinesInHeight + 1);
+                int height = m_owner.m_box.Font.Height;
+                using (var pen = new Pen(m_owner.Outlining.OutlineColor.IsEmpty ? SystemColors.ControlDark : m_owner.Outlining.OutlineColor))
+                    for (int b = first; b <= last; b++)
                     {
+                        int i = m_owner.m_shown[b];
                         int y = m_owner.TextToScreen(new Point(0, i)).Y;
+                        // A bookmarked line shows highlighted, with its bookmark image.
+                        bool marked = m_owner.Source.BookMarks.Contains(i);
+                        if (marked)
+                            e.Graphics.FillRectangle(SystemBrushes.Highlight, 0, y, Width - MarkWidth, height);
                         if ((gutter.Options & GutterOptions.PaintLineNumbers) != 0)
-                            TextRenderer.DrawText(e.Graphics, (i + 1).ToString(), m_owner.m_box.Font, new Rectangle(16, y, Width - 18, m_owner.m_box.Font.Height), gutter.LineNumbersForeColor, TextFormatFlags.Right);
+                            TextRenderer.DrawText(e.Graphics, (i + 1).ToString(), m_owner.m_box.Font, new Rectangle(16, y, Width - 18 - MarkWidth, height), marked ? SystemColors.HighlightText : gutter.LineNumbersForeColor, TextFormatFlags.Right);
                         int style = m_owner.Source.LineStyles.GetLineStyle(i);
                         int image = m_owner.LineStyles.ImageIndex(style);
+                        if (marked)
+                            image = style = gutter.BookMarkImageIndex;
                         if (gutter.Images != null && style >= 0 && image >= 0 && image < gutter.Images.Images.Count)
                             e.Graphics.DrawImage(gutter.Images.Images[image], 1, y);
+                        if (m_owner.Outlining.IsCollapsedAt(i))
+                        {
+                            var box = new Rectangle(Width - MarkWidth + 1, y + (height - 9) / 2, 8, 8);
+                            e.Graphics.DrawRectangle(pen, box);
+                            e.Graphics.DrawLine(pen, box.Left + 2, box.Top + 4, box.Right - 2, box.Top + 4);
+                            e.Graphics.DrawLine(pen, box.Left + 4, box.Top + 2, box.Left + 4, box.Bottom - 2);
+                        }
                     }
             }
         }

@@ -56,7 +56,8 @@ namespace QWhale.Editor.TextSource
     public class LineStyles
     {
         private readonly SortedDictionary<int, int> m_styles = new SortedDictionary<int, int>();
-        internal event EventHandler Changed;
+        /// <summary>Raised with the line whose style changed.</summary>
+        internal event Action<int> Changed;
 
         public int GetLineStyle(int line)
         {
@@ -67,13 +68,13 @@ namespace QWhale.Editor.TextSource
         public void SetLineStyle(int line, int style)
         {
             m_styles[line] = style;
-            if (Changed != null) Changed(this, EventArgs.Empty);
+            if (Changed != null) Changed(line);
         }
 
         public void RemoveLineStyle(int line)
         {
             m_styles.Remove(line);
-            if (Changed != null) Changed(this, EventArgs.Empty);
+            if (Changed != null) Changed(line);
         }
 
         /// <summary>Keeps each style on its line when lines are inserted or removed above it.</summary>
@@ -92,9 +93,12 @@ namespace QWhale.Editor.TextSource
     /// <summary>Marked lines, such as search results.</summary>
     public class BookMarks : List<int>
     {
+        internal event EventHandler Changed;
+
         public void ClearAllBookMarks()
         {
             Clear();
+            if (Changed != null) Changed(this, EventArgs.Empty);
         }
     }
 
@@ -161,6 +165,7 @@ namespace QWhale.Editor.TextSource
             {
                 m_undo.Clear();
                 m_redo.Clear();
+                m_outlineRanges.Clear();
                 SetLines(value ?? "");
                 Position = Point.Empty;
                 Modified = true;
@@ -286,7 +291,18 @@ namespace QWhale.Editor.TextSource
             // A line that only moved keeps its style: shift from it, else from the line after the edit.
             bool moved = firstChange < m_lines.Count && firstChange + delta >= 0 && firstChange + delta < lines.Length && lines[firstChange + delta] == m_lines[firstChange];
             if (delta != 0)
-                LineStyles.Shift(moved ? firstChange : firstChange + 1, delta);
+            {
+                int from = moved ? firstChange : firstChange + 1;
+                LineStyles.Shift(from, delta);
+                // A collapsed range below the edit moves with its lines; one the edit reaches into opens.
+                m_outlineRanges.RemoveAll(r => r.StartPoint.Y < from && r.EndPoint.Y >= firstChange);
+                foreach (Range r in m_outlineRanges)
+                    if (r.StartPoint.Y >= from)
+                    {
+                        r.StartPoint = new Point(r.StartPoint.X, r.StartPoint.Y + delta);
+                        r.EndPoint = new Point(r.EndPoint.X, r.EndPoint.Y + delta);
+                    }
+            }
             m_lines.Clear();
             m_lines.AddRange(lines);
             Position = m_position;

@@ -1593,6 +1593,7 @@ namespace ScriptEditor.Forms
             SetHighlighterColor(HighlightType.Whitespace, SystemColors.Control);
             SetHighlighterColor(HighlightType.StringLiterals, Color.FromArgb(128, 0, 0));
             SetHighlighterColor(HighlightType.Comments, Color.FromArgb(0, 125, 0));
+            ((Control)m_scriptserver_control.TextEditor).Refresh();
         }
         //
         // ---------------------------------------------------------

@@ -10,7 +10,7 @@ namespace ScriptEditor.Forms
 {
     /// <summary>
     /// Find and replace in the editor that opened it: next and previous, match case, whole word,
-    /// replace and replace all. A search text that isn't found is reported in the dialog.
+    /// mark all, replace and replace all. A search text that isn't found is reported in the dialog.
     /// </summary>
     internal class SearchDialog : Form, ISearchDialog
     {
@@ -24,6 +24,7 @@ namespace ScriptEditor.Forms
         private Button btnFindPrevious;
         private Button btnReplace;
         private Button btnReplaceAll;
+        private Button btnMarkAll;
         private Label lblStatus;
 
         public SearchDialog()
@@ -64,15 +65,39 @@ namespace ScriptEditor.Forms
             FindText(false);
         }
 
+        private Regex SearchPattern()
+        {
+            string pattern = Regex.Escape(txtFind.Text);
+            if (chkWholeWord.Checked)
+                pattern = @"\b" + pattern + @"\b";
+            return new Regex(pattern, chkMatchCase.Checked ? RegexOptions.None : RegexOptions.IgnoreCase);
+        }
+
+        /// <summary>Bookmarks each line that holds a match and says how many lines that is.</summary>
+        public int MarkAll()
+        {
+            if (txtFind.Text.Length == 0)
+                return 0;
+            var marks = m_editor.Source.BookMarks;
+            int count = 0;
+            foreach (Match match in SearchPattern().Matches(m_editor.Source.Text))
+            {
+                int line = m_editor.Source.AbsolutePositionToTextPoint(match.Index).Y;
+                if (!marks.Contains(line))
+                    marks.Add(line);
+                count++;
+            }
+            m_editor.Refresh();
+            lblStatus.Text = count == 0 ? string.Format("\"{0}\" was not found.", txtFind.Text) : string.Format("{0} marked.", count);
+            return count;
+        }
+
         /// <summary>Replaces every match in one edit and says how many there were.</summary>
         public int ReplaceAll()
         {
             if (txtFind.Text.Length == 0)
                 return 0;
-            string pattern = Regex.Escape(txtFind.Text);
-            if (chkWholeWord.Checked)
-                pattern = @"\b" + pattern + @"\b";
-            var regex = new Regex(pattern, chkMatchCase.Checked ? RegexOptions.None : RegexOptions.IgnoreCase);
+            var regex = SearchPattern();
             int count = regex.Matches(m_editor.Source.Text).Count;
             if (count > 0)
             {
@@ -108,13 +133,15 @@ namespace ScriptEditor.Forms
             btnFindPrevious = new Button { Text = "Find previous", Location = new Point(328, 34), Width = 100 };
             btnReplace = new Button { Text = "Replace", Location = new Point(328, 62), Width = 100 };
             btnReplaceAll = new Button { Text = "Replace all", Location = new Point(328, 90), Width = 100 };
+            btnMarkAll = new Button { Text = "Mark all", Location = new Point(224, 62), Width = 92 };
             btnFindNext.Click += (s, e) => FindText(false);
             btnFindPrevious.Click += (s, e) => FindText(true);
             btnReplace.Click += (s, e) => ReplaceText();
             btnReplaceAll.Click += (s, e) => ReplaceAll();
+            btnMarkAll.Click += (s, e) => MarkAll();
             AcceptButton = btnFindNext;
             ClientSize = new Size(436, 124);
-            Controls.AddRange(new Control[] { lblFind, txtFind, lblReplace, txtReplace, chkMatchCase, chkWholeWord, lblStatus, btnFindNext, btnFindPrevious, btnReplace, btnReplaceAll });
+            Controls.AddRange(new Control[] { lblFind, txtFind, lblReplace, txtReplace, chkMatchCase, chkWholeWord, lblStatus, btnFindNext, btnFindPrevious, btnReplace, btnReplaceAll, btnMarkAll });
             FormBorderStyle = FormBorderStyle.FixedToolWindow;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
