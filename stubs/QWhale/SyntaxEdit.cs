@@ -229,13 +229,12 @@ namespace QWhale.Editor
             try
             {
                 List<int> shown;
-                string[] box = m_box.Lines;
-                string text = Unfold(box, out shown);
+                Point caret;
                 int line = m_box.GetLineFromCharIndex(m_box.SelectionStart);
-                int caretLine = shown[Math.Min(line, shown.Count - 1)];
+                string text = Unfold(m_box.Lines, new Point(m_box.SelectionStart - m_box.GetFirstCharIndexFromLine(line), line), out shown, out caret);
                 Source.Replace(text, 0);
                 m_shown = shown;
-                Source.Position = new Point(SourceColumn(Source.Lines[caretLine], m_box.SelectionStart - m_box.GetFirstCharIndexFromLine(line)), caretLine);
+                Source.Position = caret;
                 Colour(line, line);
             }
             finally { m_syncing = false; }
@@ -249,9 +248,9 @@ namespace QWhale.Editor
         /// <summary>
         /// The source text after an edit of the box: the edited box lines replace the lines they
         /// showed, and the lines hidden behind those stay behind the last of them. shown gets the
-        /// source line of each box line.
+        /// source line of each box line, caret the source point of the box's caret.
         /// </summary>
-        private string Unfold(string[] box, out List<int> shown)
+        private string Unfold(string[] box, Point boxCaret, out List<int> shown, out Point caret)
         {
             if (box.Length == 0)
                 box = new[] { "" };
@@ -272,11 +271,22 @@ namespace QWhale.Editor
             var edited = new List<string>();
             for (int b = same; b < firstKept; b++)
                 edited.Add(Source.Lines[old[b]]);
-            foreach (string line in Retype(edited, new List<string>(box).GetRange(same, box.Length - sameAtEnd - same)))
+            // The caret, when among the edited lines, as a position in them joined by line breaks.
+            int at = -1, firstEdited = lines.Count;
+            if (boxCaret.Y >= same && boxCaret.Y < box.Length - sameAtEnd)
+            {
+                at = boxCaret.X;
+                for (int b = same; b < boxCaret.Y; b++)
+                    at += box[b].Length + 1;
+            }
+            foreach (string line in Retype(edited, new List<string>(box).GetRange(same, box.Length - sameAtEnd - same), ref at))
             {
                 shown.Add(lines.Count);
                 lines.Add(line);
             }
+            int caretLine = firstEdited;
+            while (at >= 0 && at > lines[caretLine].Length)
+                at -= lines[caretLine++].Length + 1;
             for (int b = same; b < firstKept; b++)
                 for (int i = old[b] + 1; i < start(b + 1); i++)
                     lines.Add(Source.Lines[i]);
@@ -285,15 +295,19 @@ namespace QWhale.Editor
                 lines.Add(Source.Lines[i]);
             for (int b = firstKept; b < old.Count; b++)
                 shown.Add(old[b] + delta);
+            if (at < 0)
+                caretLine = shown[Math.Min(boxCaret.Y, shown.Count - 1)];
+            caret = new Point(at < 0 ? SourceColumn(lines[caretLine], boxCaret.X) : at, caretLine);
             return string.Join(TextSource.TextSource.NewLine, lines);
         }
 
         /// <summary>
         /// The source lines after the box lines that showed them were edited into the new ones: the
         /// source keeps its tabs outside the edit, and an edit that only deletes within a tab's
-        /// spaces deletes the tab.
+        /// spaces deletes the tab. caret goes from a position in the new box lines to one in the
+        /// source lines, each joined by line breaks.
         /// </summary>
-        private List<string> Retype(List<string> source, List<string> box)
+        private List<string> Retype(List<string> source, List<string> box, ref int caret)
         {
             if (source.Count == 0 || box.Count == 0)
                 return box;
@@ -314,6 +328,11 @@ namespace QWhale.Editor
             int first = starts.FindLastIndex(x => x <= same), last = starts.FindIndex(x => x >= oldBox.Length - sameAtEnd);
             int typedEnd = newBox.Length - (oldBox.Length - starts[last]);
             string typed = same == newBox.Length - sameAtEnd ? "" : newBox.Substring(starts[first], typedEnd - starts[first]);
+            int at = caret;
+            if (at >= 0)
+                caret = at <= starts[first] ? starts.FindLastIndex(x => x <= at)
+                    : at <= typedEnd ? first + Math.Min(at - starts[first], typed.Length)
+                    : first + typed.Length + starts.FindLastIndex(x => x <= at - typedEnd + starts[last]) - last;
             return new List<string>((oldSource.Substring(0, first) + typed + oldSource.Substring(last)).Split('\n'));
         }
 
