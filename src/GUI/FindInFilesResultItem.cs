@@ -69,9 +69,13 @@ namespace GUI
         // to this file.
         Documents.SetActiveDoc(m_File.Id);
         SyntaxEdit scriptEditor = FileServer.ScriptServer.TextEditor;
-        scriptEditor.Selection.SelectionStart = m_CharIndex;
+        // Activation may reformat the script, so the hit is found again on its line.
+        string line = ((IList<string>)m_File.m_source.Lines)[m_Position.Y];
+        int column = line.IndexOf(m_Line.Substring(m_Position.X, m_Length), System.Math.Max(0, m_Position.X - (m_Line.Length - line.Length)));
+        int index = m_File.m_source.TextPointToAbsolutePosition(new Point(column, m_Position.Y));
+        scriptEditor.Selection.SelectionStart = index;
         scriptEditor.Selection.SelectionLength = m_Length;
-        scriptEditor.MakeVisible(scriptEditor.Lines.AbsolutePositionToTextPoint(m_CharIndex));
+        scriptEditor.MakeVisible(scriptEditor.Lines.AbsolutePositionToTextPoint(index));
         scriptEditor.Refresh();
         return true;
       }

@@ -437,7 +437,7 @@ namespace Syntax
 
     /// <summary>
     /// Generates the VB source and also writes it beside CompilePath with a .vb extension. If Path
-    /// is unset, CompilePath is null and opening the file throws.
+    /// is unset, CompilePath is null and no file is written.
     /// </summary>
     public string DotNETSource()
     {
@@ -464,10 +464,13 @@ namespace Syntax
       }
       // End the class
       script.AppendLine("End Class");
-      // Write a file
-      var file = new StreamWriter(System.IO.Path.ChangeExtension(CompilePath, ".vb"));
-      file.Write(script.ToString());
-      file.Close();
+      // Write a file, beside the compiled library of a tree that has a path
+      if (CompilePath != null)
+      {
+        var file = new StreamWriter(System.IO.Path.ChangeExtension(CompilePath, ".vb"));
+        file.Write(script.ToString());
+        file.Close();
+      }
       return script.ToString();
     }
 

@@ -191,5 +191,214 @@ namespace EditScript.Tests
             Assert.Contains("Compiler error", log);
             Assert.Contains("Message: ", log);
         }
+        [Fact]
+        public void RemoveTrailingSpacesTrimsEverySelectedLine()
+        {
+            Gui.Run(() =>
+            {
+                var window = Gui.OpenEditor();
+                Guid id = Documents.NewDocument("a = 1  \r\nb = 2 \r\nc = 3  ", true);
+                FileServer.ScriptServer.TextEditor.Selection.SelectAll();
+                Gui.Click(window, "RemoveTrailingSpacesToolStripMenuItem");
+                Assert.Equal("a = 1\r\nb = 2\r\nc = 3", Documents.ActiveDocument.m_source.Text);
+                Documents.ActiveDocument.Modified = false;
+                Documents.CloseDocument(id);
+            });
+        }
+
+        [Fact]
+        public void AFindInFilesHitInAnotherScriptSelectsTheWordFound()
+        {
+            Gui.Run(() =>
+            {
+                var window = Gui.OpenEditor();
+                Guid other = Documents.NewDocument("Sub A()\r\n  apple = 1\r\nEnd Sub", false);
+                Guid active = Documents.NewDocument("Dim pear", true);
+                Gui.Click(window, "FindInFilesToolStripMenuItem");
+                var results = System.Windows.Forms.Application.OpenForms.OfType<ScriptEditor.Forms.FindInFilesResults>().Single();
+                Gui.Field<System.Windows.Forms.ToolStripTextBox>(results, "txtNewSearch").Text = "apple";
+                Gui.Field<System.Windows.Forms.ToolStripButton>(results, "btnNewSearch").PerformClick();
+                var list = Gui.Field<System.Windows.Forms.ListView>(results, "lstResults");
+                list.SelectedIndices.Clear();
+                list.SelectedIndices.Add(0);
+                Gui.Field<System.Windows.Forms.ToolStripButton>(results, "btnHighlightCurrent").PerformClick();
+
+                Assert.Equal(other, Documents.ActiveDocumentId);
+                Assert.Equal("apple", FileServer.ScriptServer.TextEditor.Selection.SelectedText);
+                window.WindowServer.SlaughterSheep("Find Results");
+                Documents.CloseDocument(active);
+                Documents.CloseDocument(other);
+            });
+        }
+
+        [Fact]
+        public void AShortcutKeyRunsItsMenuItemOnce()
+        {
+            Gui.Run(() =>
+            {
+                Gui.OpenEditor();
+                var editor = FileServer.ScriptServer.TextEditor;
+                Guid id = Documents.NewDocument("Option Explicit\r\nDim a\r\na = 1", true);
+                Documents.ActiveDocument.m_source.Position = new System.Drawing.Point(0, 2);
+                // F9 reaches the editor as a key press does: the form previews it first.
+                var press = System.Windows.Forms.Message.Create(editor.Handle, 0x0100, (IntPtr)System.Windows.Forms.Keys.F9, IntPtr.Zero);
+                typeof(System.Windows.Forms.Control).GetMethod("ProcessKeyMessage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(editor, new object[] { press });
+                Assert.Equal(0, Documents.ActiveDocument.m_source.LineStyles.GetLineStyle(2));
+                Documents.ActiveDocument.Modified = false;
+                Documents.CloseDocument(id);
+            });
+        }
+
+        [Fact]
+        public void YesThenCancelKeepsTheScriptOpenAndModified()
+        {
+            Gui.OnDialog = form =>
+            {
+                if (form.Text != "Save Script")
+                    return false;
+                form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                return true;
+            };
+            try
+            {
+                Gui.Run(() =>
+                {
+                    var window = Gui.OpenEditor();
+                    Guid id = Documents.NewDocument("Dim a", true);
+                    Documents.ActiveDocument.m_source.Text = "Dim b";
+                    Gui.MessageBoxAnswer = System.Windows.Forms.DialogResult.Yes;
+                    Gui.Click(window, "CloseToolStripMenuItem");
+                    Assert.Equal(id, Documents.ActiveDocumentId);
+                    Assert.True(Documents.ActiveDocument.Modified);
+                    Documents.ActiveDocument.Modified = false;
+                    Documents.CloseDocument(id);
+                });
+            }
+            finally { Gui.OnDialog = null; }
+        }
+
+        [Fact]
+        public void AFileOpenedFromTheRecentListReplacesAnUntouchedNewScript()
+        {
+            string path = Path.Combine(Folder, "recent.rvb");
+            File.WriteAllText(path, "Dim recent");
+            Gui.Run(() =>
+            {
+                Gui.OpenEditor();
+                foreach (var doc in Documents.OpenDocuments.ToList())
+                {
+                    doc.Modified = false;
+                    Documents.CloseDocument(doc.Id);
+                }
+                Guid untouched = Documents.ActiveDocumentId;
+                System.Threading.Thread.Sleep(1100);
+                Guid id = Documents.OpenDocument(path);
+                Assert.Null(Documents.DocumentFromId(untouched));
+                Assert.Equal(1, Documents.DocumentCount);
+                Documents.CloseDocument(id);
+            });
+        }
+
+        [Fact]
+        public void ATreeThatWasNeverSavedShowsItsSourceAndCompiles()
+        {
+            Gui.Run(() =>
+            {
+                using (var editor = new ScriptEditor.Forms.SyntaxTreeEditor())
+                {
+                    editor.Show();
+                    Gui.Click(editor, "btnNewTree");
+                    Gui.Click(editor, "btnNewMember");
+                    Gui.Click(editor, "btnAttemptCompile");
+                    Assert.StartsWith("Source successfully compiled", Gui.Field<System.Windows.Forms.TextBox>(editor, "txtCompileLog").Text);
+                    var tabs = Gui.Field<System.Windows.Forms.TabControl>(editor, "tabFields");
+                    tabs.SelectedTab = Gui.Field<System.Windows.Forms.TabPage>(editor, "tabSource");
+                    Assert.Contains("Public Class untitled", Gui.Field<System.Windows.Forms.TextBox>(editor, "txtTreeSource").Text);
+                    editor.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public void AnOpenedTreeClosesWithoutASavePrompt()
+        {
+            string path = Path.Combine(Folder, "Opened.syntaxml");
+            File.WriteAllText(path, "<syntaxtree><properties><name>Opened</name><version>1</version></properties>" +
+                "<category><properties><name>Misc</name></properties></category></syntaxtree>");
+            Gui.Run(() =>
+            {
+                var editor = new ScriptEditor.Forms.SyntaxTreeEditor();
+                editor.Show();
+                Gui.Click(editor, "btnNewMember");
+                Gui.Answered.Clear();
+                Gui.MessageBoxAnswer = System.Windows.Forms.DialogResult.No;
+                Gui.FileDialogAnswer = path;
+                try { Gui.Click(editor, "btnOpen"); }
+                finally { Gui.FileDialogAnswer = null; }
+                Assert.Equal("<" + path + ">", Gui.Field<System.Windows.Forms.Label>(editor, "lblPath").Text);
+                editor.Close();
+                Assert.True(editor.IsDisposed);
+                Assert.Single(Gui.Answered, "Save?");
+            });
+        }
+
+        [Fact]
+        public void AnAdvancedSearchWithoutHitsSaysItFoundNone()
+        {
+            var counts = new List<string>();
+            Gui.OnDialog = form =>
+            {
+                if (!(form is ScriptEditor.Forms.GroupLibraryAdvancedSearch) || !form.Visible)
+                    return false;
+                foreach (string terms in new[] { "GETOBJECT", "NOSUCHMETHOD" })
+                {
+                    Gui.Field<System.Windows.Forms.TextBox>(form, "txtSearchTerms").Text = terms;
+                    counts.Add(Gui.Field<System.Windows.Forms.Label>(form, "lblResult").Text);
+                }
+                form.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+                return true;
+            };
+            try
+            {
+                Gui.Run(() =>
+                {
+                    var window = Gui.OpenEditor();
+                    var browser = (System.Windows.Forms.Control)Gui.Field<DockedContent>(window, "m_docked_content").FrameContent;
+                    ((System.Windows.Forms.Button)browser.Controls.Find("btnAdvancedSearch", true)[0]).PerformClick();
+                });
+            }
+            finally { Gui.OnDialog = null; }
+            Assert.StartsWith("Found 0 out of ", counts[1]);
+            Assert.NotEqual(counts[0], counts[1]);
+        }
+
+        [Fact]
+        public void UnlinkingShowsTheEditorWithoutAnOwner()
+        {
+            Gui.Run(() =>
+            {
+                var window = Gui.OpenEditor();
+                var host = new System.Windows.Forms.Form();
+                host.Show();
+                HostSide.MainWindow = host;
+                try
+                {
+                    PersistentSettings.LinkToRhinoMainWnd = true;
+                    window.WindowServer.HideShepard();
+                    window.WindowServer.ShowShepard();
+                    Assert.Same(host, window.Owner);
+                    Gui.Click(window, "LinkToRhinoToolStripMenuItem");
+                    Assert.False(PersistentSettings.LinkToRhinoMainWnd);
+                    Assert.Null(window.Owner);
+                    Assert.True(window.Visible);
+                }
+                finally
+                {
+                    HostSide.MainWindow = null;
+                    host.Dispose();
+                }
+            });
+        }
     }
 }

@@ -655,10 +655,10 @@ namespace ScriptEditor.Controls
             if (lines == null)
                 return;
 
-            // Only spaces are trimmed. A trailing '\r' from the "\n" split stays and stops
-            // trimming of spaces before it.
+            // Only spaces are trimmed, those before the '\r' that the "\n" split leaves on each
+            // line but the last.
             for (int i = 0; i < lines.Length; i++)
-                lines[i] = lines[i].TrimEnd(" ".ToCharArray());
+                lines[i] = lines[i].TrimEnd('\r').TrimEnd(" ".ToCharArray()) + (lines[i].EndsWith("\r") ? "\r" : "");
 
             text = string.Join("\n", lines);
             m_text_editor.Selection.SelectedText = text;

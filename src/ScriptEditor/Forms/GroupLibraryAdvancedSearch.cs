@@ -114,6 +114,7 @@ namespace ScriptEditor.Forms
         {
             // Clear out any old search.
             this.lstResult.Items.Clear();
+            this.lblResult.Text = string.Format("Found 0 out of {0}", this.m_listIn.Count);
 
             // Make sure we have search terms to cycle through
             if (string.IsNullOrEmpty(this.txtSearchTerms.Text))

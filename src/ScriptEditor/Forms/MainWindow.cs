@@ -304,10 +304,11 @@ namespace ScriptEditor.Forms
             }
             // Unmodified keys reach the shortcut lookup only for F1, F3, F5, F9, Delete and
             // Backspace, so plain typing is never matched against menu shortcuts. KeyPreview is
-            // set in InitializeComponent, so the form sees these keys before the editor.
+            // set in InitializeComponent, so the form sees these keys before the editor, and a key
+            // that a menu item took ends here: the editor does not act on it again.
             if (Control.ModifierKeys == Keys.None && e.KeyCode != Keys.F1 && e.KeyCode != Keys.F3 && e.KeyCode != Keys.F5 && e.KeyCode != Keys.F9 && e.KeyCode != Keys.Delete && e.KeyCode != Keys.Back)
                 return;
-            MenuShortcutManager.GenerateShortcutCommand(e.KeyData, m_main_menu);
+            e.Handled = e.SuppressKeyPress = MenuShortcutManager.GenerateShortcutCommand(e.KeyData, m_main_menu);
         }
 
         //
@@ -963,7 +964,7 @@ namespace ScriptEditor.Forms
             try {
                 m_scriptserver_control.TextEditor.Printing.Print();
             } catch (Exception ex) {
-                MessageBox.Show("Printing preview failed with the following error:\n" + ex.Message, "Script printing", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show("Printing failed with the following error:\n" + ex.Message, "Script printing", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
         }
         //

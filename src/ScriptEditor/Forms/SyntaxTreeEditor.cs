@@ -33,6 +33,7 @@ namespace ScriptEditor.Forms
       m_Tree.AppendToTree(tvwTree);
       tvwTree.ExpandAll();
       FixPathLabel();
+      m_Saved = true;
     }
 
     bool UI_SaveTree()
@@ -92,6 +93,7 @@ namespace ScriptEditor.Forms
       m_Tree.AppendToTree(tvwTree);
       tvwTree.ExpandAll();
       FixPathLabel();
+      m_Saved = true;
     }
 
     bool UI_IsOKToCloseEditor()

@@ -232,8 +232,13 @@ namespace ScriptEditor.Model
         // Cancel keeps the document open. Answering No closes it and discards the edits.
         if (result == DialogResult.Cancel)
           return;
+        // A save that was cancelled or failed keeps the document open with its edits.
         if (result == DialogResult.Yes)
+        {
           Documents.SaveDocument(scriptId, false);
+          if (doc.Modified)
+            return;
+        }
       }
 
       //Close it...

@@ -180,14 +180,9 @@ namespace ScriptEditor.Model
         if (!String.IsNullOrEmpty(FullPath)) 
           return false;
 
-        string novalue = FileServer.CustomScriptHeader(true);
-        string thisText = m_source.Text;
-        // Text equal to the default header, compared ignoring case, still counts as empty. So an
-        // untouched new script can be replaced.
-        if (!String.IsNullOrEmpty(thisText) && !thisText.Equals(novalue, StringComparison.OrdinalIgnoreCase))
-          return false;
-
-        return true;
+        // An untouched new script is untitled and not modified, as the Open dialog tells it, so it
+        // can be replaced however long ago its header's date and time were filled in.
+        return !Modified;
       }
     }
     #endregion
