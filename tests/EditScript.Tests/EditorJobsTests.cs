@@ -20,16 +20,6 @@ namespace EditScript.Tests
 
         internal const string DebugScript = "Option Explicit\r\nDim g\r\ng = 1\r\nCall Main()\r\nSub Main()\r\n  Dim l\r\n  l = g\r\nEnd Sub";
 
-        private static List<string> RunCapturingHost(Func<bool> job, out bool result)
-        {
-            var output = new List<string>();
-            Action<string> capture = output.Add;
-            HostSide.Output += capture;
-            try { result = job(); }
-            finally { HostSide.Output -= capture; }
-            return output;
-        }
-
         [Fact]
         public void NewOpenSaveSaveAsAndCloseAScriptAndTheMruList()
         {
@@ -77,8 +67,8 @@ namespace EditScript.Tests
                 Documents.NewDocument(DebugScript, true);
                 Documents.ActiveDocument.m_source.LineStyles.SetLineStyle(2, 0);
 
-                bool ran;
-                List<string> output = RunCapturingHost(() => FileServer.ScriptServer.RunDebugScript(), out ran);
+                bool ran = false;
+                List<string> output = Gui.HostOutput(() => ran = FileServer.ScriptServer.RunDebugScript());
 
                 Assert.True(ran);
                 string[] script = string.Join("\n", output).Split('\n');
@@ -127,8 +117,8 @@ namespace EditScript.Tests
                 Gui.Answered.Clear();
                 Gui.MessageBoxAnswer = DialogResult.OK;
 
-                bool ran;
-                List<string> output = RunCapturingHost(() => FileServer.ScriptServer.RunDebugScript(), out ran);
+                bool ran = false;
+                List<string> output = Gui.HostOutput(() => ran = FileServer.ScriptServer.RunDebugScript());
 
                 Assert.False(ran);
                 Assert.Empty(output);

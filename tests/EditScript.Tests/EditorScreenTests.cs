@@ -52,25 +52,10 @@ namespace EditScript.Tests
             return false;
         }
 
-        private static void WithScript(string text, Action<MainWindow> job)
-        {
-            Gui.Run(() =>
-            {
-                MainWindow window = Gui.OpenEditor();
-                Guid id = Documents.NewDocument(text, true);
-                try { job(window); }
-                finally
-                {
-                    Documents.ActiveDocument.Modified = false;
-                    Documents.CloseDocument(id);
-                }
-            });
-        }
-
         [Fact]
         public void CopyTakesExactlyTheSelectedLines()
         {
-            WithScript("Dim a\r\nDim b\r\nDim c", window =>
+            Gui.WithScript("Dim a\r\nDim b\r\nDim c", window =>
             {
                 Select(0, 1);
                 Gui.Click(window, "CopyToolStripMenuItem");
@@ -81,7 +66,7 @@ namespace EditScript.Tests
         [Fact]
         public void MultiLineEditsKeepTheirLinesSelected()
         {
-            WithScript("a = 1\r\nb = 2\r\nc = 3\r\nd = 4", window =>
+            Gui.WithScript("a = 1\r\nb = 2\r\nc = 3\r\nd = 4", window =>
             {
                 Select(0, 2);
                 Gui.Click(window, "CommentToolStripMenuItem");
@@ -93,13 +78,81 @@ namespace EditScript.Tests
                 Gui.Click(window, "IndentBlockToolStripMenuItem");
                 Assert.All(Text.Split('\n').Take(3), line => Assert.StartsWith("\t\t", line));
                 Assert.EndsWith("\nd = 4", Text);
+                Gui.Click(window, "UnindentBlockToolStripMenuItem");
+                Assert.Equal("\ta = 1\r\n\tb = 2\r\n\tc = 3\r\nd = 4", Text);
+            });
+        }
+
+        [Fact]
+        public void UndoAndRedoStepThroughAnEdit()
+        {
+            Gui.WithScript("Dim a", window =>
+            {
+                Editor.Selection.SelectAll();
+                Gui.Click(window, "ToUpperCaseToolStripMenuItem");
+                Assert.Equal("DIM A", Text);
+                Gui.Click(window, "UndoToolStripMenuItem");
+                Assert.Equal("Dim a", Text);
+                Gui.Click(window, "RedoToolStripMenuItem");
+                Assert.Equal("DIM A", Text);
+            });
+        }
+
+        [Fact]
+        public void CutCopyPasteDeleteAndSelectAllWorkOnTheSelection()
+        {
+            Gui.WithScript("Dim apple\r\nDim pear", window =>
+            {
+                Editor.Selection.SetSelection(SelectionType.Stream, new Point(4, 0), new Point(9, 0));
+                Gui.Click(window, "CutToolStripMenuItem");
+                Assert.Equal("Dim \r\nDim pear", Text);
+                Editor.Selection.SetSelection(SelectionType.Stream, new Point(4, 1), new Point(8, 1));
+                Gui.Click(window, "PasteToolStripMenuItem");
+                Assert.Equal("Dim \r\nDim apple", Text);
+                Editor.Selection.SetSelection(SelectionType.Stream, new Point(0, 0), new Point(4, 0));
+                Gui.Click(window, "DeleteToolStripMenuItem");
+                Assert.Equal("\r\nDim apple", Text);
+                Gui.Click(window, "SelectAllToolStripMenuItem");
+                Gui.Click(window, "CopyToolStripMenuItem");
+                Assert.Equal("\nDim apple", Clipboard.GetText().Replace("\r\n", "\n"));
+            });
+        }
+
+        [Fact]
+        public void CaseChangesActOnTheSelection()
+        {
+            Gui.WithScript("call rhino.print(\"one two\")\r\nx = 1", window =>
+            {
+                Select(0, 0);
+                Gui.Click(window, "ToUpperCaseToolStripMenuItem");
+                Assert.Equal("CALL RHINO.PRINT(\"ONE TWO\")\r\nx = 1", Text);
+                Gui.Click(window, "ToLowerCaseToolStripMenuItem");
+                Assert.Equal("call rhino.print(\"one two\")\r\nx = 1", Text);
+                Gui.Click(window, "ToPascalCaseToolStripMenuItem");
+                Assert.Equal("Call Rhino.Print(\"One Two\")\r\nx = 1", Text);
+            });
+        }
+
+        [Fact]
+        public void ReformatIndentsTheBlocksAndLeadingSpacesGo()
+        {
+            Gui.WithScript("", window =>
+            {
+                Documents.ActiveDocument.m_source.Text = "Sub A()\r\nx = 1\r\nEnd Sub\r\n  y = 2";
+                Gui.Click(window, "ReformatDocumentToolStripMenuItem");
+                Assert.Equal("Sub A()\r\n\tx = 1\r\nEnd Sub\r\ny = 2", Text);
+
+                Documents.ActiveDocument.m_source.Text = "  a = 1\r\n  b = 2";
+                Editor.Selection.SelectAll();
+                Gui.Click(window, "RemoveLeadingSpacesToolStripMenuItem");
+                Assert.Equal("a = 1\r\nb = 2", Text);
             });
         }
 
         [Fact]
         public void TabsAndSpacesConvertOnlyTheSelectedLines()
         {
-            WithScript("Sub A()\r\n\ta = 1\r\n\tb = 2\r\nEnd Sub", window =>
+            Gui.WithScript("Sub A()\r\n\ta = 1\r\n\tb = 2\r\nEnd Sub", window =>
             {
                 Select(1, 1);
                 Gui.Click(window, "ConvertTabsToSpacesToolStripMenuItem");
@@ -112,7 +165,7 @@ namespace EditScript.Tests
         [Fact]
         public void ABreakpointPaintsItsLine()
         {
-            WithScript("Option Explicit\r\nDim a\r\na = 1", window =>
+            Gui.WithScript("Option Explicit\r\nDim a\r\na = 1", window =>
             {
                 Assert.False(RowShows(Shot(), 2, Color.Maroon));
                 Documents.ActiveDocument.m_source.Position = new Point(0, 2);
@@ -127,7 +180,7 @@ namespace EditScript.Tests
         public void WhiteSpaceShowsItsSymbolsWhileVisible()
         {
             Color symbol = Color.FromArgb(255, 255, 0, 0);
-            WithScript("a = 1", window =>
+            Gui.WithScript("a = 1", window =>
             {
                 Color before = window.GetHighlighterColor(MainWindow.HighlightType.Whitespace);
                 window.SetHighlighterColor(MainWindow.HighlightType.Whitespace, symbol);
@@ -147,7 +200,7 @@ namespace EditScript.Tests
         [Fact]
         public void OutliningFoldsAProcedureBehindItsFirstLineOnlyWhileCodeBlocksAreOn()
         {
-            WithScript("Dim a\r\nSub Main()\r\n\ta = 1\r\nEnd Sub\r\nCall Main()", window =>
+            Gui.WithScript("Dim a\r\nSub Main()\r\n\ta = 1\r\nEnd Sub\r\nCall Main()", window =>
             {
                 Func<int, int> row = line => Editor.TextToScreen(new Point(0, line)).Y;
                 Documents.ActiveDocument.m_source.Position = new Point(0, 2);
@@ -176,7 +229,7 @@ namespace EditScript.Tests
         public void ResetColoursRecoloursTheTextOnScreen()
         {
             Color keyword = Color.FromArgb(255, 255, 0, 0);
-            WithScript("Dim a", window =>
+            Gui.WithScript("Dim a", window =>
             {
                 window.SetHighlighterColor(MainWindow.HighlightType.Keywords, keyword);
                 Editor.Refresh();
@@ -189,7 +242,7 @@ namespace EditScript.Tests
         [Fact]
         public void TheGutterWidensForTwoDigitLineNumbers()
         {
-            WithScript(string.Join("\r\n", Enumerable.Repeat("Dim a", 9)), window =>
+            Gui.WithScript(string.Join("\r\n", Enumerable.Repeat("Dim a", 9)), window =>
             {
                 int width = Editor.Gutter.Width;
                 Clipboard.SetText("Dim b\r\nDim c\r\n");
@@ -203,7 +256,7 @@ namespace EditScript.Tests
         [Fact]
         public void MarkAllBookmarksTheLinesWithAMatchUntilTheMarkersAreCleared()
         {
-            WithScript("Dim apple\r\nDim pear\r\napple = 1", window =>
+            Gui.WithScript("Dim apple\r\nDim pear\r\napple = 1", window =>
             {
                 Gui.Click(window, "FindToolStripMenuItem");
                 var search = Application.OpenForms.OfType<SearchDialog>().Single();

@@ -82,7 +82,7 @@ namespace EditScript.Tests
                     Answered.Add(form.Text);
                     form.DialogResult = MessageBoxAnswer;
                 }
-                else if (FileDialogAnswer != null && FindFileDialog(form) != null)
+                else if (FileDialogAnswer != null && Dialog<FileDialog>(form) != null)
                 {
                     // The file dialog takes the typed name and its Save or Open button.
                     foreach (Control control in AllControls(form))
@@ -108,13 +108,25 @@ namespace EditScript.Tests
             }
         }
 
-        private static FileDialog FindFileDialog(Form form)
+        /// <summary>The common dialog (file, colour) whose window the form is, or null.</summary>
+        public static T Dialog<T>(Form form) where T : CommonDialog
         {
             for (Type t = form.GetType(); t != null; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
-                    if (f.GetValue(form) is FileDialog)
-                        return (FileDialog)f.GetValue(form);
+                    if (f.GetValue(form) is T)
+                        return (T)f.GetValue(form);
             return null;
+        }
+
+        /// <summary>The lines the host writes to its output while the job runs.</summary>
+        public static List<string> HostOutput(Action job)
+        {
+            var output = new List<string>();
+            Action<string> capture = output.Add;
+            Rhino.Runtime.HostSide.Output += capture;
+            try { job(); }
+            finally { Rhino.Runtime.HostSide.Output -= capture; }
+            return output;
         }
 
         /// <summary>A private field of a form or control, such as a menu item or a button.</summary>
@@ -134,6 +146,24 @@ namespace EditScript.Tests
         {
             Field<ToolStripItem>(window, item).PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>Runs a job in the editor on a new script of the text, which is closed afterwards.</summary>
+        public static void WithScript(string text, Action<MainWindow> job)
+        {
+            Run(() =>
+            {
+                MainWindow window = OpenEditor();
+                Guid id = ScriptEditor.Model.Documents.NewDocument(text, true);
+                try { job(window); }
+                finally
+                {
+                    var script = ScriptEditor.Model.Documents.DocumentFromId(id);
+                    if (script != null)
+                        script.Modified = false;
+                    ScriptEditor.Model.Documents.CloseDocument(id);
+                }
+            });
         }
 
         /// <summary>The editor window, opened the way the host opens it: the typed EditScript command.</summary>
