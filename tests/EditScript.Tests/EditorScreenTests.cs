@@ -222,6 +222,14 @@ namespace EditScript.Tests
                 Assert.Equal(row(1), row(3));
                 Gui.Click(window, "StopOutliningToolStripMenuItem");
                 Assert.True(row(3) > row(2));
+
+                // The mark beside a folded line opens it, and sets no breakpoint.
+                Gui.Click(window, "CollapseToDefinitionsToolStripMenuItem");
+                var gutter = Gui.Field<Control>(Editor, "m_gutter");
+                typeof(Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(gutter, new object[] { new MouseEventArgs(MouseButtons.Left, 1, gutter.Width - 6, row(1) + 4, 0) });
+                Assert.True(row(3) > row(2));
+                Assert.Equal(-1, Documents.ActiveDocument.m_source.LineStyles.GetLineStyle(1));
             });
         }
 
