@@ -223,7 +223,8 @@ namespace QWhale.Editor
 
         internal int ImageIndex(int style)
         {
-            return Style(style) != null ? m_styles[style].ImageIndex : style;
+            LineStyle found = Style(style);
+            return found != null ? found.ImageIndex : style;
         }
     }
 

@@ -225,13 +225,14 @@ namespace QWhale.Editor
         {
             if (m_syncing)
                 return;
+            bool reshow;
             m_syncing = true;
             try
             {
                 List<int> shown;
                 Point caret;
                 int line = m_box.GetLineFromCharIndex(m_box.SelectionStart);
-                string text = Unfold(m_box.Lines, new Point(m_box.SelectionStart - m_box.GetFirstCharIndexFromLine(line), line), out shown, out caret);
+                string text = Unfold(m_box.Lines, new Point(m_box.SelectionStart - m_box.GetFirstCharIndexFromLine(line), line), out shown, out caret, out reshow);
                 Source.Replace(text, 0);
                 m_shown = shown;
                 Source.Position = caret;
@@ -239,7 +240,7 @@ namespace QWhale.Editor
             }
             finally { m_syncing = false; }
             // An edit that reached into a collapsed range opened it; a typed tab, or text before a tab, shows anew.
-            if (!m_shown.SequenceEqual(Outlining.ShownLines()) || !m_box.Lines.SequenceEqual(m_shown.ConvertAll(i => Expand(Source.Lines[i]))))
+            if (reshow || !m_shown.SequenceEqual(Outlining.ShownLines()))
                 PushToBox();
             UpdateGutter();
             RaiseState(NotifyState.TextChanged | NotifyState.PositionChanged);
@@ -248,9 +249,10 @@ namespace QWhale.Editor
         /// <summary>
         /// The source text after an edit of the box: the edited box lines replace the lines they
         /// showed, and the lines hidden behind those stay behind the last of them. shown gets the
-        /// source line of each box line, caret the source point of the box's caret.
+        /// source line of each box line, caret the source point of the box's caret; reshow is set
+        /// when an edited line shows otherwise than it was typed (a typed tab, text before a tab).
         /// </summary>
-        private string Unfold(string[] box, Point boxCaret, out List<int> shown, out Point caret)
+        private string Unfold(string[] box, Point boxCaret, out List<int> shown, out Point caret, out bool reshow)
         {
             if (box.Length == 0)
                 box = new[] { "" };
@@ -279,8 +281,10 @@ namespace QWhale.Editor
                 for (int b = same; b < boxCaret.Y; b++)
                     at += box[b].Length + 1;
             }
+            reshow = false;
             foreach (string line in Retype(edited, new List<string>(box).GetRange(same, box.Length - sameAtEnd - same), ref at))
             {
+                reshow |= Expand(line) != box[same + lines.Count - firstEdited];
                 shown.Add(lines.Count);
                 lines.Add(line);
             }
@@ -318,7 +322,7 @@ namespace QWhale.Editor
                 int offset = starts.Count == 0 ? 0 : starts[starts.Count - 1] + 1, column = 0;
                 starts.Add(offset);
                 foreach (char c in line)
-                    starts.Add(offset + (column += c == '\t' ? TabSize - column % TabSize : 1));
+                    starts.Add(offset + (column = NextColumn(column, c)));
             }
             int same = 0, sameAtEnd = 0;
             while (same < oldBox.Length && same < newBox.Length && oldBox[same] == newBox[same])
@@ -342,13 +346,19 @@ namespace QWhale.Editor
             get { return Source.Lines.TabStops == null || Source.Lines.TabStops.Length == 0 ? 4 : Math.Max(1, Source.Lines.TabStops[0]); }
         }
 
+        /// <summary>The box column after a character shown from a box column: a tab reaches the next tab stop.</summary>
+        internal int NextColumn(int boxColumn, char c)
+        {
+            return c == '\t' ? boxColumn + TabSize - boxColumn % TabSize : boxColumn + 1;
+        }
+
         /// <summary>A source line as the box shows it: each tab spread to spaces up to the next tab stop.</summary>
         internal string Expand(string line)
         {
             var text = new StringBuilder();
             foreach (char c in line)
                 if (c == '\t')
-                    text.Append(' ', TabSize - text.Length % TabSize);
+                    text.Append(' ', NextColumn(text.Length, c) - text.Length);
                 else
                     text.Append(c);
             return text.ToString();
@@ -357,14 +367,17 @@ namespace QWhale.Editor
         /// <summary>The box column where a column of a source line is shown.</summary>
         internal int BoxColumn(string line, int column)
         {
-            return Expand(line.Substring(0, Math.Max(0, Math.Min(column, line.Length)))).Length;
+            int box = 0;
+            for (int i = 0; i < column && i < line.Length; i++)
+                box = NextColumn(box, line[i]);
+            return box;
         }
 
         /// <summary>The column of a source line shown at a box column: within a tab's spaces, the tab's.</summary>
         internal int SourceColumn(string line, int boxColumn)
         {
             int column = 0, box = 0;
-            while (column < line.Length && (box += line[column] == '\t' ? TabSize - box % TabSize : 1) <= boxColumn)
+            while (column < line.Length && (box = NextColumn(box, line[column])) <= boxColumn)
                 column++;
             return column;
         }
@@ -611,9 +624,9 @@ namespace QWhale.Editor
                 {
                     int lineStart = m_box.GetFirstCharIndexFromLine(i);
                     string line = Source.Lines[SourceLine(i)];
-                    for (int c = 0; c < line.Length; c++)
+                    for (int c = 0, column = 0; c < line.Length; column = NextColumn(column, line[c++]))
                         if (line[c] == ' ' || line[c] == '\t')
-                            graphics.DrawString((line[c] == ' ' ? WhiteSpace.SpaceSymbol : WhiteSpace.TabSymbol).ToString(), m_box.Font, brush, m_box.GetPositionFromCharIndex(lineStart + BoxColumn(line, c)));
+                            graphics.DrawString((line[c] == ' ' ? WhiteSpace.SpaceSymbol : WhiteSpace.TabSymbol).ToString(), m_box.Font, brush, m_box.GetPositionFromCharIndex(lineStart + column));
                 }
         }
 
