@@ -136,7 +136,7 @@ namespace GUI
       }
       else
       {
-        if (!m_BaseWindow.Visible) { m_BaseWindow.Owner = null; m_BaseWindow.Show(); }
+        if (!m_BaseWindow.Visible) { m_BaseWindow.Show(); }
       }
       EditScriptPlugIn.ThePlugIn.MainForm.Select();
     }

@@ -124,8 +124,6 @@ namespace EditScript.Tests
             var grid = Gui.Field<PropertyGrid>(editor, "gridProperties");
             var member = (SyntaxMember)grid.SelectedObject;
             TypeDescriptor.GetProperties(member)["Name"].SetValue(member, name);
-            typeof(PropertyGrid).GetMethod("OnPropertyValueChanged", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(grid, new object[] { new PropertyValueChangedEventArgs(grid.SelectedGridItem, "_unnamed_") });
             return member;
         }
 
@@ -163,6 +161,36 @@ namespace EditScript.Tests
                     finally { Gui.FileDialogAnswer = null; }
                     Assert.Contains(TreeTexts(editor), t => t.StartsWith("Thrice"));
                     editor.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public void ASignatureTypedIntoTheGridRenamesTheNodeAndAsksToSave()
+        {
+            string path = Path.Combine(Folder, "Signed.syntaxml");
+            Gui.Run(() =>
+            {
+                using (var editor = new SyntaxTreeEditor())
+                {
+                    editor.Show();
+                    Gui.Click(editor, "btnNewTree");
+                    Gui.Click(editor, "btnNewCategory");
+                    SyntaxMember member = Member(editor, "Unsigned");
+                    Gui.FileDialogAnswer = path;
+                    try { Gui.Click(editor, "btnSaveAs"); }
+                    finally { Gui.FileDialogAnswer = null; }
+
+                    // The grid sets the typed text through the property's descriptor, and the
+                    // property reads back its normalised form.
+                    TypeDescriptor.GetProperties(member)["Signature"].SetValue(member, "AddLine(arrStart, arrEnd) As String");
+                    Assert.NotEqual("AddLine(arrStart, arrEnd) As String", member.Signature);
+                    Assert.StartsWith("AddLine", member.TreeNode.Text.Trim());
+                    Gui.Answered.Clear();
+                    Gui.MessageBoxAnswer = DialogResult.No;
+                    try { editor.Close(); }
+                    finally { Gui.MessageBoxAnswer = DialogResult.Yes; }
+                    Assert.Single(Gui.Answered, "Save?");
                 }
             });
         }

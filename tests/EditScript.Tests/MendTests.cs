@@ -373,8 +373,19 @@ namespace EditScript.Tests
             Assert.NotEqual(counts[0], counts[1]);
         }
 
+        /// <summary>The menu bar of the editor as the screen shows it.</summary>
+        private static System.Drawing.Bitmap MenuOnScreen(System.Windows.Forms.Form window)
+        {
+            for (int i = 0; i < 10; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(30); }
+            var menu = window.Controls.OfType<System.Windows.Forms.MenuStrip>().First();
+            var shot = new System.Drawing.Bitmap(menu.Width, menu.Height);
+            using (var graphics = System.Drawing.Graphics.FromImage(shot))
+                graphics.CopyFromScreen(menu.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, shot.Size);
+            return shot;
+        }
+
         [Fact]
-        public void UnlinkingShowsTheEditorWithoutAnOwner()
+        public void UnlinkingKeepsTheEditorOnScreen()
         {
             Gui.Run(() =>
             {
@@ -388,10 +399,13 @@ namespace EditScript.Tests
                     window.WindowServer.HideShepard();
                     window.WindowServer.ShowShepard();
                     Assert.Same(host, window.Owner);
+                    var linked = MenuOnScreen(window);
                     Gui.Click(window, "LinkToRhinoToolStripMenuItem");
                     Assert.False(PersistentSettings.LinkToRhinoMainWnd);
-                    Assert.Null(window.Owner);
-                    Assert.True(window.Visible);
+                    var unlinked = MenuOnScreen(window);
+                    for (int x = 0; x < linked.Width; x++)
+                        for (int y = 0; y < linked.Height; y++)
+                            Assert.Equal(linked.GetPixel(x, y), unlinked.GetPixel(x, y));
                 }
                 finally
                 {

@@ -1401,8 +1401,9 @@ namespace ScriptEditor.Forms
         private void LinkToRhinoMenuItemClickEvent(object sender, EventArgs e)
         {
             PersistentSettings.LinkToRhinoMainWnd = !PersistentSettings.LinkToRhinoMainWnd;
-            // The window is hidden and shown again right after the flag flips, so it reappears
-            // under the new setting.
+            // The window is hidden and shown again right after the flag flips. Unlinked, it keeps
+            // its owner until the next start, which shows it with none: under Mono, clearing the
+            // owner of a shown window moves it out of sight.
             WindowServer.HideShepard();
             WindowServer.ShowShepard();
         }

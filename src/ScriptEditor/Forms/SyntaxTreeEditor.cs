@@ -520,7 +520,20 @@ namespace ScriptEditor.Forms
       IXMLCapableData ixml = e.Node.Tag as IXMLCapableData;
       if ( ixml != null ) {
         ixml.RegisterWithPropertyGrid(gridProperties);
+        // Mono's grid raises PropertyValueChanged, and shows the other properties anew, only when
+        // a property reads back the very text typed, and a signature reads back normalised, so
+        // each property's own change notice runs the handler and shows the grid anew too.
+        foreach ( PropertyDescriptor pd in TypeDescriptor.GetProperties(ixml) ) {
+          pd.RemoveValueChanged(ixml, GridItemValueChangedEvent);
+          pd.AddValueChanged(ixml, GridItemValueChangedEvent);
+        }
       }
+    }
+
+    void GridItemValueChangedEvent(object sender, EventArgs e)
+    {
+      GridPropertiesPropertyValueChangedEvent(sender, null);
+      gridProperties.Refresh();
     }
     #endregion ---------------------------------------------------------------------- FORM & BUTTON EVENTS
 
