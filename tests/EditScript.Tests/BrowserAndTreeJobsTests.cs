@@ -145,9 +145,7 @@ namespace EditScript.Tests
                     Gui.Click(editor, "btnNewCategory");
                     Member(editor, "Twice");
                     Assert.Contains(TreeTexts(editor), t => t.StartsWith("Twice"));
-                    Gui.FileDialogAnswer = path;
-                    try { Gui.Click(editor, "btnSaveAs"); }
-                    finally { Gui.FileDialogAnswer = null; }
+                    Gui.Click(editor, "btnSaveAs", path);
                     Assert.Contains("Twice", File.ReadAllText(path));
 
                     Member(editor, "Thrice");
@@ -156,9 +154,7 @@ namespace EditScript.Tests
 
                     Gui.Click(editor, "btnNewTree");
                     Assert.DoesNotContain(TreeTexts(editor), t => t.StartsWith("Twice"));
-                    Gui.FileDialogAnswer = path;
-                    try { Gui.Click(editor, "btnOpen"); }
-                    finally { Gui.FileDialogAnswer = null; }
+                    Gui.Click(editor, "btnOpen", path);
                     Assert.Contains(TreeTexts(editor), t => t.StartsWith("Thrice"));
                     editor.Dispose();
                 }
@@ -177,9 +173,7 @@ namespace EditScript.Tests
                     Gui.Click(editor, "btnNewTree");
                     Gui.Click(editor, "btnNewCategory");
                     SyntaxMember member = Member(editor, "Unsigned");
-                    Gui.FileDialogAnswer = path;
-                    try { Gui.Click(editor, "btnSaveAs"); }
-                    finally { Gui.FileDialogAnswer = null; }
+                    Gui.Click(editor, "btnSaveAs", path);
 
                     // The grid sets the typed text through the property's descriptor, and the
                     // property reads back its normalised form.
@@ -241,14 +235,10 @@ namespace EditScript.Tests
                     Gui.Click(editor, "btnAttemptCompile");
                     var tabs = Gui.Field<TabControl>(editor, "tabFields");
                     Assert.Same(Gui.Field<TabPage>(editor, "tabBuildLog"), tabs.SelectedTab);
-                    Gui.FileDialogAnswer = log;
-                    try { Gui.Click(editor, "btnSaveAs"); }
-                    finally { Gui.FileDialogAnswer = null; }
+                    Gui.Click(editor, "btnSaveAs", log);
 
                     tabs.SelectedTab = Gui.Field<TabPage>(editor, "tabSource");
-                    Gui.FileDialogAnswer = source;
-                    try { Gui.Click(editor, "btnSaveAs"); }
-                    finally { Gui.FileDialogAnswer = null; }
+                    Gui.Click(editor, "btnSaveAs", source);
                     editor.Dispose();
                 }
             });
@@ -281,9 +271,7 @@ namespace EditScript.Tests
                     {
                         editor.Show();
                         Gui.MessageBoxAnswer = DialogResult.Yes;
-                        Gui.FileDialogAnswer = path;
-                        try { Gui.Click(editor, "btnOpen"); }
-                        finally { Gui.FileDialogAnswer = null; }
+                        Gui.Click(editor, "btnOpen", path);
                         editor.Dispose();
                     }
                 });

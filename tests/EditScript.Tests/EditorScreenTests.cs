@@ -23,21 +23,6 @@ namespace EditScript.Tests
             Editor.Selection.SetSelection(SelectionType.Stream, new Point(0, fromLine), new Point(Editor.Lines[toLine].Length, toLine));
         }
 
-        /// <summary>What the editor shows on screen once its paints are done.</summary>
-        private static Bitmap Shot()
-        {
-            Editor.Invalidate(true);
-            for (int i = 0; i < 10; i++)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(20);
-            }
-            var shot = new Bitmap(Editor.Width, Editor.Height);
-            using (Graphics graphics = Graphics.FromImage(shot))
-                graphics.CopyFromScreen(Editor.PointToScreen(Point.Empty), Point.Empty, shot.Size);
-            return shot;
-        }
-
         /// <summary>True when a pixel of the line's row on screen has the colour, or nearly (text is smoothed).</summary>
         private static bool RowShows(Bitmap shot, int line, Color colour)
         {
@@ -167,11 +152,11 @@ namespace EditScript.Tests
         {
             Gui.WithScript("Option Explicit\r\nDim a\r\na = 1", window =>
             {
-                Assert.False(RowShows(Shot(), 2, Color.Maroon));
+                Assert.False(RowShows(Gui.OnScreen(Editor), 2, Color.Maroon));
                 Documents.ActiveDocument.m_source.Position = new Point(0, 2);
                 Gui.Click(window, "ToggleBreakpointToolStripMenuItem");
-                Assert.True(RowShows(Shot(), 2, Color.Maroon));
-                Assert.False(RowShows(Shot(), 1, Color.Maroon));
+                Assert.True(RowShows(Gui.OnScreen(Editor), 2, Color.Maroon));
+                Assert.False(RowShows(Gui.OnScreen(Editor), 1, Color.Maroon));
                 Gui.Click(window, "ToggleBreakpointToolStripMenuItem");
             });
         }
@@ -188,9 +173,9 @@ namespace EditScript.Tests
                 {
                     if (Editor.WhiteSpace.Visible)
                         Gui.Click(window, "WhiteSpaceToolStripMenuItem");
-                    Assert.False(RowShows(Shot(), 0, symbol));
+                    Assert.False(RowShows(Gui.OnScreen(Editor), 0, symbol));
                     Gui.Click(window, "WhiteSpaceToolStripMenuItem");
-                    Assert.True(RowShows(Shot(), 0, symbol));
+                    Assert.True(RowShows(Gui.OnScreen(Editor), 0, symbol));
                     Gui.Click(window, "WhiteSpaceToolStripMenuItem");
                 }
                 finally { window.SetHighlighterColor(MainWindow.HighlightType.Whitespace, before); }
@@ -241,9 +226,9 @@ namespace EditScript.Tests
             {
                 window.SetHighlighterColor(MainWindow.HighlightType.Keywords, keyword);
                 Editor.Refresh();
-                Assert.True(RowShows(Shot(), 0, keyword));
+                Assert.True(RowShows(Gui.OnScreen(Editor), 0, keyword));
                 Gui.Click(window, "ResetToDefaultsToolStripMenuItem");
-                Assert.False(RowShows(Shot(), 0, keyword));
+                Assert.False(RowShows(Gui.OnScreen(Editor), 0, keyword));
             });
         }
 

@@ -141,11 +141,34 @@ namespace EditScript.Tests
             throw new MissingFieldException(owner.GetType().Name, name);
         }
 
+        /// <summary>What a control shows on screen once its paints are done.</summary>
+        public static System.Drawing.Bitmap OnScreen(Control control)
+        {
+            control.Invalidate(true);
+            for (int i = 0; i < 10; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            var shot = new System.Drawing.Bitmap(control.Width, control.Height);
+            using (var graphics = System.Drawing.Graphics.FromImage(shot))
+                graphics.CopyFromScreen(control.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, shot.Size);
+            return shot;
+        }
+
         /// <summary>Clicks a menu or toolbar item of a window, as the user does.</summary>
         public static void Click(object window, string item)
         {
             Field<ToolStripItem>(window, item).PerformClick();
             Application.DoEvents();
+        }
+
+        /// <summary>Clicks an item whose job asks for a file, and answers the file dialog with the path.</summary>
+        public static void Click(object window, string item, string path)
+        {
+            FileDialogAnswer = path;
+            try { Click(window, item); }
+            finally { FileDialogAnswer = null; }
         }
 
         /// <summary>Runs a job in the editor on a new script of the text, which is closed afterwards.</summary>

@@ -60,9 +60,7 @@ namespace EditScript.Tests
             {
                 MainWindow window = Gui.OpenEditor();
                 Guid id = Documents.NewDocument("If a < b Then c", true);
-                Gui.FileDialogAnswer = path;
-                try { Gui.Click(window, "ExportToolStripMenuItem"); }
-                finally { Gui.FileDialogAnswer = null; }
+                Gui.Click(window, "ExportToolStripMenuItem", path);
                 Documents.CloseDocument(id);
             });
             Assert.Contains("<pre>", File.ReadAllText(path));

@@ -333,9 +333,7 @@ namespace EditScript.Tests
                 Gui.Click(editor, "btnNewMember");
                 Gui.Answered.Clear();
                 Gui.MessageBoxAnswer = System.Windows.Forms.DialogResult.No;
-                Gui.FileDialogAnswer = path;
-                try { Gui.Click(editor, "btnOpen"); }
-                finally { Gui.FileDialogAnswer = null; }
+                Gui.Click(editor, "btnOpen", path);
                 Assert.Equal("<" + path + ">", Gui.Field<System.Windows.Forms.Label>(editor, "lblPath").Text);
                 editor.Close();
                 Assert.True(editor.IsDisposed);
@@ -373,17 +371,6 @@ namespace EditScript.Tests
             Assert.NotEqual(counts[0], counts[1]);
         }
 
-        /// <summary>The menu bar of the editor as the screen shows it.</summary>
-        private static System.Drawing.Bitmap MenuOnScreen(System.Windows.Forms.Form window)
-        {
-            for (int i = 0; i < 10; i++) { System.Windows.Forms.Application.DoEvents(); System.Threading.Thread.Sleep(30); }
-            var menu = window.Controls.OfType<System.Windows.Forms.MenuStrip>().First();
-            var shot = new System.Drawing.Bitmap(menu.Width, menu.Height);
-            using (var graphics = System.Drawing.Graphics.FromImage(shot))
-                graphics.CopyFromScreen(menu.PointToScreen(System.Drawing.Point.Empty), System.Drawing.Point.Empty, shot.Size);
-            return shot;
-        }
-
         [Fact]
         public void UnlinkingKeepsTheEditorOnScreen()
         {
@@ -399,10 +386,11 @@ namespace EditScript.Tests
                     window.WindowServer.HideShepard();
                     window.WindowServer.ShowShepard();
                     Assert.Same(host, window.Owner);
-                    var linked = MenuOnScreen(window);
+                    var menu = window.Controls.OfType<System.Windows.Forms.MenuStrip>().First();
+                    var linked = Gui.OnScreen(menu);
                     Gui.Click(window, "LinkToRhinoToolStripMenuItem");
                     Assert.False(PersistentSettings.LinkToRhinoMainWnd);
-                    var unlinked = MenuOnScreen(window);
+                    var unlinked = Gui.OnScreen(menu);
                     for (int x = 0; x < linked.Width; x++)
                         for (int y = 0; y < linked.Height; y++)
                             Assert.Equal(linked.GetPixel(x, y), unlinked.GetPixel(x, y));
