@@ -370,12 +370,12 @@ namespace Controls
 			e.Graphics.Clear(SystemColors.Control);
 
 			// Initial color definition used by painting
-			var outlinePen = new Pen(SystemColors.ControlDarkDark, 1);
-			var outlineSolidBrush = new SolidBrush(SystemColors.Control);
-			var bkgrdSolidBrush = new SolidBrush(SystemColors.Window);
-			var fontSolidBrush = new SolidBrush(ForeColor);
-			var asciiSolidBrush = new SolidBrush(SystemColors.ControlDark);
-			var asciiFont = new Font(Font.FontFamily, 6f, FontStyle.Regular, GraphicsUnit.Point);
+			using var outlinePen = new Pen(SystemColors.ControlDarkDark, 1);
+			using var outlineSolidBrush = new SolidBrush(SystemColors.Control);
+			using var bkgrdSolidBrush = new SolidBrush(SystemColors.Window);
+			using var fontSolidBrush = new SolidBrush(ForeColor);
+			using var asciiSolidBrush = new SolidBrush(SystemColors.ControlDark);
+			using var asciiFont = new Font(Font.FontFamily, 6f, FontStyle.Regular, GraphicsUnit.Point);
 
 			// Paint the grid
 			for (int i = 0; i <= m_Cells.GetUpperBound(0); i++)
@@ -410,6 +410,12 @@ namespace Controls
 					cell.Bottom - 1.2f * size.Height
 				);
 				e.Graphics.DrawString(Convert.ToString(i), asciiFont, theAsciiSolidBrush, cell.X + 1, cell.Y + 1);
+				if ((i == m_Active))
+				{
+					thisBkgrdSolidBrush.Dispose();
+					thisOutlineSolidBrush.Dispose();
+					thefontSolidBrush.Dispose();
+				}
 			}
 		}
 

@@ -108,7 +108,7 @@ namespace Syntax
     {
       sig = ParserUtil.StripWhiteSpace(sig);
       // Any "()" anywhere in the signature marks an array, and every occurrence is removed. For
-      // example, "x() As Double" becomes "xAsDouble" once spaces are stripped.
+      // example, the return part " As Double()" becomes "As Double"; runs of spaces are kept as one.
       if(sig.Contains("()"))
       {
         sig = sig.Replace("()", "");
@@ -117,8 +117,7 @@ namespace Syntax
       else
         IsArray = false;
 
-      // Whitespace is already stripped here, so the pattern "as " with its space can only match if
-      // StripWhiteSpace leaves some spaces in place.
+      // StripWhiteSpace keeps single spaces, so "as " matches the keyword before the type name.
       sig = ParserUtil.ReplaceIgnoreCase(sig, "as ", "");
       
       m_Type = ParseTypeName(sig);

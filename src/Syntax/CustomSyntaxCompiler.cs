@@ -126,7 +126,7 @@ namespace Syntax
                     log = log + " Message: " + error.ErrorText + "\r\n";
                 }
             }
-            if (!memoryAssembly)
+            if (!memoryAssembly && !results.Errors.HasErrors)
             {
                 // The stored version is what LoadShellObject compares against to reuse this file.
                 EditScriptPlugIn.ThePlugIn.Settings.SetInteger(tree.Name + "_ShellVersion", tree.Version);

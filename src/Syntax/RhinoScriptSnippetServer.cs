@@ -96,7 +96,7 @@ namespace Syntax
       {
         if (I.Name == iName)
         {
-          ScriptEditor.Forms.SnippetEditor SnippetEditor = new ScriptEditor.Forms.SnippetEditor();
+          using ScriptEditor.Forms.SnippetEditor SnippetEditor = new ScriptEditor.Forms.SnippetEditor();
           SnippetEditor.LoadSnippet(I);
           if (SnippetEditor.ShowDialog() == DialogResult.OK)
           {

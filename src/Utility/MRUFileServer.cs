@@ -166,7 +166,7 @@ namespace Utility
                                     bool add = true;
                                     for (int j = 0; j < info.Count; j++)
                                     {
-                                        if (goodfile.Equals(info[j]))
+                                        if (goodfile.FullName.Equals(info[j].FullName, StringComparison.InvariantCultureIgnoreCase))
                                         {
                                             add = false;
                                             break;

@@ -49,6 +49,8 @@ namespace EditScript.Tests
                 Assert.Equal(other, doc.FullPath);
                 Assert.StartsWith("Option Explicit\r\nDim b", File.ReadAllText(other));
                 Assert.Equal(other, MRUFileServer.GetMRURecords()[0].FullName);
+                File.WriteAllLines(Path.Combine(EditScriptPlugIn.ConfigDirectory(true), "mrurecords.txt"), new[] { other, path, other });
+                Assert.Equal(2, MRUFileServer.MruRecordCount());
 
                 Guid fresh = Documents.NewDefaultRhinoScript(true);
                 Assert.StartsWith("Option Explicit\r\n'Script written by", Documents.ActiveDocument.m_source.Text);
@@ -185,6 +187,24 @@ namespace EditScript.Tests
             finally { Gui.OnDialog = null; }
 
             Assert.Contains("For k = 0 To 100", inserted);
+
+            Gui.OnDialog = form =>
+            {
+                if (!(form is SnippetEditor) || !form.Visible)
+                    return false;
+                ((CheckBox)form.Controls.Find("chkIntegerLoop", true)[0]).Checked = false;
+                ((NumericUpDown)form.Controls.Find("numStart", true)[0]).Value = 0.25m;
+                ((NumericUpDown)form.Controls.Find("numStep", true)[0]).Value = 0.01m;
+                form.DialogResult = DialogResult.OK;
+                return true;
+            };
+            try
+            {
+                Gui.Run(() => inserted = HostJoin.PlugIn.SnippetServer.RunSnippet("For…Next"));
+            }
+            finally { Gui.OnDialog = null; }
+
+            Assert.Contains("For i = 0.25 To 100.0 Step 0.01", inserted);
         }
     }
 }

@@ -190,6 +190,10 @@ namespace EditScript.Tests
             Assert.False(CustomSyntaxCompiler.CompileSyntaxTree(tree, true, ref log));
             Assert.Contains("Compiler error", log);
             Assert.Contains("Message: ", log);
+
+            // Built to its file for the method browser, the failed tree records no version to reuse.
+            Gui.Run(() => Assert.False(tree.InstantiateInstance()));
+            Assert.Equal(-1, HostJoin.PlugIn.Settings.GetInteger("Broken_ShellVersion", -1));
         }
         [Fact]
         public void RemoveTrailingSpacesTrimsEverySelectedLine()

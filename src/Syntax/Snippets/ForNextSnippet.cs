@@ -50,7 +50,7 @@ namespace Syntax.Snippets
             // To 1.0 + 0.5*0.1".
             if (m_EnsureLastIteration)
             {
-                formattedText = $"For {m_VariableName} = {m_StartValue:#0.0} To {m_EndValue:#0.0} + 0.5*{m_StepValue}";
+                formattedText = $"For {m_VariableName} = {m_StartValue:#0.0####} To {m_EndValue:#0.0####} + 0.5*{m_StepValue}";
             }
             else if (m_IsInteger)
             {
@@ -58,9 +58,9 @@ namespace Syntax.Snippets
             }
             else
             {
-                // "#0.0" prints one decimal place: 2 becomes "2.0" and 2.25 is rounded to one
-                // decimal.
-                formattedText = $"For {m_VariableName} = {m_StartValue:#0.0} To {m_EndValue:#0.0}";
+                // "#0.0####" prints at least one decimal place and up to the front end's five: 2
+                // becomes "2.0" and 2.25 stays "2.25".
+                formattedText = $"For {m_VariableName} = {m_StartValue:#0.0####} To {m_EndValue:#0.0####}";
             }
 
 
@@ -74,7 +74,7 @@ namespace Syntax.Snippets
                 }
                 else
                 {
-                    formattedText += $" Step {m_StepValue:#0.0}";
+                    formattedText += $" Step {m_StepValue:#0.0####}";
                 }
             }
 
