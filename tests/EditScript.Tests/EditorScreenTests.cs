@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using QWhale.Editor;
 using ScriptEditor.Controls;
@@ -100,6 +101,19 @@ namespace EditScript.Tests
                 Gui.Click(window, "SelectAllToolStripMenuItem");
                 Gui.Click(window, "CopyToolStripMenuItem");
                 Assert.Equal("\nDim apple", Clipboard.GetText().Replace("\r\n", "\n"));
+            });
+        }
+
+        [Fact]
+        public void TextDraggedOverTheEditorAndAwayLeavesTheSelection()
+        {
+            Gui.WithScript("Dim apple", window =>
+            {
+                Editor.Selection.SetSelection(SelectionType.Stream, new Point(4, 0), new Point(9, 0));
+                var drag = new DragEventArgs(new DataObject(DataFormats.Text, "pear"), 0, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+                typeof(Control).GetMethod("OnDragEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Editor, new object[] { drag });
+                typeof(Control).GetMethod("OnDragLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Editor, new object[] { EventArgs.Empty });
+                Assert.Equal("apple", Editor.Selection.SelectedText);
             });
         }
 

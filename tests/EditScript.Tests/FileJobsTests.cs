@@ -77,6 +77,9 @@ namespace EditScript.Tests
             {
                 Gui.OpenEditor();
                 var strip = Gui.Field<Control>(FileServer.ScriptServer, "FileTab");
+                var enter = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Copy | DragDropEffects.Move, DragDropEffects.None);
+                typeof(Control).GetMethod("OnDragEnter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { enter });
+                Assert.Equal(DragDropEffects.Copy, enter.Effect);
                 var drop = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { path }), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move);
                 typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(strip, new object[] { drop });
                 Assert.Equal(path, Documents.OpenDocuments[0].FullPath);

@@ -519,7 +519,7 @@ namespace ScriptEditor.Controls {
             RectangleF r;
 
             // Pre-define the common drawing objects we'll need
-            SolidBrush qText = new SolidBrush(ForeColor);
+            using SolidBrush qText = new SolidBrush(ForeColor);
             Font qFont = tvwVariableList.Font;
             
             // Empty, Null and object values get a bold font and a hatched background across the
@@ -527,18 +527,20 @@ namespace ScriptEditor.Controls {
             switch (n.Type) {
                 // This block resolve issues identifying uninitialized items (either null and never initialized, or not defined)
                 case ValueNode.VariableType.Empty:
-                    qText = new SolidBrush(Color.Red);
+                    qText.Color = Color.Red;
                     qFont = new Font(qFont, FontStyle.Bold);
                     HatchBrush h = new HatchBrush(HatchStyle.Percent20, Color.FromArgb(100, 0, 0, 0), BackColor);
                     r = new RectangleF(Column_Data.Left, e.Bounds.Top, Column_Data.Width, e.Bounds.Height);
                     e.Graphics.FillRectangle(h, r);
+                    h.Dispose();
                     break;
                 case ValueNode.VariableType.Null:
-                    qText = new SolidBrush(Color.Red);
+                    qText.Color = Color.Red;
                     qFont = new Font(qFont, FontStyle.Bold);
                     HatchBrush d = new HatchBrush(HatchStyle.WideUpwardDiagonal, Color.White, Color.Red);
                     r = new RectangleF(Column_Data.Left, e.Bounds.Top, Column_Data.Width, e.Bounds.Height);
                     e.Graphics.FillRectangle(d, r);
+                    d.Dispose();
                     break;
                 case ValueNode.VariableType.Object:
                 case ValueNode.VariableType.DataObject:
@@ -546,12 +548,13 @@ namespace ScriptEditor.Controls {
                     HatchBrush g = new HatchBrush(HatchStyle.WideUpwardDiagonal, Color.DarkOrange, Color.Gold);
                     r = new RectangleF(Column_Data.Left, e.Bounds.Top, Column_Data.Width, e.Bounds.Height);
                     e.Graphics.FillRectangle(g, r);
+                    g.Dispose();
                     break;
             }
 
             // Text is kept on one line and trimmed with an ellipsis so a long value never spills
             // into the next column.
-            StringFormat s = new StringFormat {
+            using StringFormat s = new StringFormat {
                 Alignment = StringAlignment.Near,
                 LineAlignment = StringAlignment.Center,
                 Trimming = StringTrimming.EllipsisCharacter,
@@ -570,19 +573,24 @@ namespace ScriptEditor.Controls {
             r = new RectangleF(Column_Type.Left + 3, e.Bounds.Top, Column_Type.Width - 3, e.Bounds.Height);
             e.Graphics.DrawString(n.TypeName, qFont, qText, r, s);
 
+            // The bold font is the node's own; the tree's font stays.
+            if (qFont != tvwVariableList.Font)
+                qFont.Dispose();
+
             // Draw bottom panel row dividers and column breaks
-            e.Graphics.DrawLine(new Pen(SystemColors.ControlDark), 0, e.Bounds.Bottom - 1,
+            using Pen dark = new Pen(SystemColors.ControlDark), light = new Pen(SystemColors.ControlLightLight);
+            e.Graphics.DrawLine(dark, 0, e.Bounds.Bottom - 1,
                 tvwVariableList.Width, e.Bounds.Bottom - 1);
 
             // Each column break is a dark line with a light line one pixel to its right, which
             // gives an etched look.
-            e.Graphics.DrawLine(new Pen(SystemColors.ControlDark), Column_Data.Left, e.Bounds.Top,
+            e.Graphics.DrawLine(dark, Column_Data.Left, e.Bounds.Top,
                 Column_Data.Left, e.Bounds.Bottom);
-            e.Graphics.DrawLine(new Pen(SystemColors.ControlLightLight), Column_Data.Left + 1, e.Bounds.Top,
+            e.Graphics.DrawLine(light, Column_Data.Left + 1, e.Bounds.Top,
                 Column_Data.Left + 1, e.Bounds.Bottom);
-            e.Graphics.DrawLine(new Pen(SystemColors.ControlDark), Column_Type.Left, e.Bounds.Top,
+            e.Graphics.DrawLine(dark, Column_Type.Left, e.Bounds.Top,
                 Column_Type.Left, e.Bounds.Bottom);
-            e.Graphics.DrawLine(new Pen(SystemColors.ControlLightLight), Column_Type.Left + 1, e.Bounds.Top,
+            e.Graphics.DrawLine(light, Column_Type.Left + 1, e.Bounds.Top,
                 Column_Type.Left + 1, e.Bounds.Bottom);
         }
         

@@ -150,6 +150,62 @@ namespace ScriptEditor.Controls
 				}
 			}
 		}
+
+		/// <summary>
+		/// Docked top or bottom the breadth is the height; docked left or right, the width.
+		/// </summary>
+		bool IsDockedAcross()
+		{
+			return this.Dock == DockStyle.Top || this.Dock == DockStyle.Bottom;
+		}
+
+		int Breadth
+		{
+			get { return IsDockedAcross() ? this.Height : this.Width; }
+			set { if (IsDockedAcross()) this.Height = value; else this.Width = value; }
+		}
+
+		/// <summary>
+		/// The padding strip on the side facing the editor, which holds the grip.
+		/// </summary>
+		Rectangle GripStrip()
+		{
+			switch (this.Dock)
+			{
+				case DockStyle.Right: return new Rectangle(0, 0, this.Padding.Left, this.Height);
+				case DockStyle.Bottom: return new Rectangle(0, 0, this.Width, this.Padding.Top);
+				case DockStyle.Top: return new Rectangle(0, this.Height - this.Padding.Bottom, this.Width, this.Padding.Bottom);
+				default: return new Rectangle(this.Width - this.Padding.Right, 0, this.Padding.Right, this.Height);
+			}
+		}
+
+		int StripBreadth()
+		{
+			return IsDockedAcross() ? GripStrip().Height : GripStrip().Width;
+		}
+
+		bool OnFoldGrip(Point p)
+		{
+			if (IsDockedAcross())
+				return p.X >= recFoldGrip.Left && p.X <= recFoldGrip.Right;
+			return p.Y >= recFoldGrip.Top && p.Y <= recFoldGrip.Bottom;
+		}
+
+		/// <summary>
+		/// A point's screen coordinate across the strip, negated where the content grows towards
+		/// smaller coordinates (docked right or bottom), so that it grows with the breadth.
+		/// </summary>
+		int Reach(Point p)
+		{
+			Point screen = this.PointToScreen(p);
+			switch (this.Dock)
+			{
+				case DockStyle.Right: return -screen.X;
+				case DockStyle.Top: return screen.Y;
+				case DockStyle.Bottom: return -screen.Y;
+				default: return screen.X;
+			}
+		}
 		#endregion
 
 		#region events
@@ -174,25 +230,25 @@ namespace ScriptEditor.Controls
 			}
 		}
 		/// <summary>
-		/// Only presses inside the right padding strip count; the grip's vertical span comes from
-		/// the last paint.
+		/// Only presses inside the grip strip count; the grip's span along the strip comes from the
+		/// last paint.
 		/// </summary>
 		void MouseDownEvent(Object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			//Check if the click was in the border-area
-			if (e.X < this.Width - this.Padding.Right) return;
+			if (!GripStrip().Contains(e.Location)) return;
 
 			//Check if the click was on the button
-			if (e.Y >= recFoldGrip.Top && e.Y <= recFoldGrip.Bottom)
+			if (OnFoldGrip(e.Location))
 			{
 				if (m_folded)
-					this.Width = m_prevwidth;
+					Breadth = m_prevwidth;
 				else
 				{
-					m_prevwidth = this.Width;
-					// Folded width equals the strip width, which MouseUpEvent reads back as
+					m_prevwidth = Breadth;
+					// Folded breadth equals the strip breadth, which MouseUpEvent reads back as
 					// folded.
-					this.Width = this.Padding.Right;
+					Breadth = StripBreadth();
 				}
 				m_folded = !m_folded;
 				this.Refresh();
@@ -204,24 +260,23 @@ namespace ScriptEditor.Controls
 			m_dragging = true;
 			// Kept in screen coordinates so the reference point does not move as the control
 			// resizes under the cursor.
-			m_dragstartx = this.PointToScreen(new Point(e.X, e.Y)).X;
-			m_dragstartwidth = this.Width;
+			m_dragstartx = Reach(new Point(e.X, e.Y));
+			m_dragstartwidth = Breadth;
 		}
 		void MouseMoveEvent(Object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if (m_dragging)
 			{
 				//Modify if we are dragging.
-				Point ptScreen = this.PointToScreen(new Point(e.X, e.Y));
-				int offset = m_dragstartx - ptScreen.X;
+				int offset = m_dragstartx - Reach(new Point(e.X, e.Y));
 				// E.g. drag started at screen x 500 with width 200; cursor now at 530 gives offset
 				// -30 and breadth 230.
 				int newbreadth = m_dragstartwidth - offset;
 
 				//Limit to Maximum & Minimum
-				newbreadth = System.Math.Max(newbreadth, this.Padding.Right);
+				newbreadth = System.Math.Max(newbreadth, StripBreadth());
 				newbreadth = System.Math.Min(newbreadth, m_maxwidth);
-				this.Width = newbreadth;
+				Breadth = newbreadth;
 				// The whole form is refreshed so neighbouring controls repaint while the panel
 				// changes size.
 				ForceSystemWideUpdate();
@@ -229,17 +284,17 @@ namespace ScriptEditor.Controls
 			else
 			{
 				//Change the cursor if mouse is over button.
-				if (e.Y >= recFoldGrip.Top && e.Y <= recFoldGrip.Bottom)
+				if (OnFoldGrip(e.Location))
 					this.Cursor = Cursors.Default;
 				else
-					this.Cursor = Cursors.VSplit;
+					this.Cursor = IsDockedAcross() ? Cursors.HSplit : Cursors.VSplit;
 			}
 		}
 		void MouseUpEvent(Object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			m_dragging = false;
-			// Releasing at the strip width counts as folded; any other width unfolds.
-			m_folded = (this.Width == this.Padding.Right);
+			// Releasing at the strip breadth counts as folded; any other breadth unfolds.
+			m_folded = (Breadth == StripBreadth());
 			this.Refresh();
 		}
 		void SizeChangedEvent(Object sender, System.EventArgs e)
@@ -269,29 +324,30 @@ namespace ScriptEditor.Controls
 			e.Graphics.Clear(this.BackColor);
 
 			var rec = this.ClientRectangle;
+			using Bitmap grip = IsDockedAcross() ? Properties.Resources.Dock_Grip2 : Properties.Resources.Dock_Grip;
 			switch(this.Dock)
 			{
 				case DockStyle.Left:
 					// Grip centred along the height, 2 pixels in from the inner edge.
-					recFoldGrip = new Rectangle(this.ClientRectangle.Right - Properties.Resources.Dock_Grip.Width - 2, Convert.ToInt32((this.Height / 2) - (Properties.Resources.Dock_Grip.Height / 2)), Properties.Resources.Dock_Grip.Width, Properties.Resources.Dock_Grip.Height);
-					e.Graphics.DrawImage(Properties.Resources.Dock_Grip, recFoldGrip);
+					recFoldGrip = new Rectangle(this.ClientRectangle.Right - grip.Width - 2, Convert.ToInt32((this.Height / 2) - (grip.Height / 2)), grip.Width, grip.Height);
+					e.Graphics.DrawImage(grip, recFoldGrip);
 					rec.Width -= this.Padding.Right;
 					break;
 				case DockStyle.Right:
-					recFoldGrip = new Rectangle(this.ClientRectangle.Left + 2, Convert.ToInt32((this.Height / 2) - (Properties.Resources.Dock_Grip.Height / 2)), Properties.Resources.Dock_Grip.Width, Properties.Resources.Dock_Grip.Height);
-					e.Graphics.DrawImage(Properties.Resources.Dock_Grip, recFoldGrip);
+					recFoldGrip = new Rectangle(this.ClientRectangle.Left + 2, Convert.ToInt32((this.Height / 2) - (grip.Height / 2)), grip.Width, grip.Height);
+					e.Graphics.DrawImage(grip, recFoldGrip);
 					rec.Width -= this.Padding.Left;
 					rec.X += this.Padding.Left;
 					break;
 				case DockStyle.Bottom:
-					recFoldGrip = new Rectangle(Convert.ToInt32((this.Width / 2) - (Properties.Resources.Dock_Grip2.Width / 2)), this.ClientRectangle.Top + 2, Properties.Resources.Dock_Grip2.Width, Properties.Resources.Dock_Grip2.Height);
-					e.Graphics.DrawImage(Properties.Resources.Dock_Grip2, recFoldGrip);
+					recFoldGrip = new Rectangle(Convert.ToInt32((this.Width / 2) - (grip.Width / 2)), this.ClientRectangle.Top + 2, grip.Width, grip.Height);
+					e.Graphics.DrawImage(grip, recFoldGrip);
 					rec.Height -= this.Padding.Top;
 					rec.Y += this.Padding.Top;
 					break;
 				case DockStyle.Top:
-					recFoldGrip = new Rectangle(Convert.ToInt32((this.Width / 2) - (Properties.Resources.Dock_Grip2.Width / 2)), this.ClientRectangle.Bottom - Properties.Resources.Dock_Grip2.Height - 2, Properties.Resources.Dock_Grip2.Width, Properties.Resources.Dock_Grip2.Height);
-					e.Graphics.DrawImage(Properties.Resources.Dock_Grip2, recFoldGrip);
+					recFoldGrip = new Rectangle(Convert.ToInt32((this.Width / 2) - (grip.Width / 2)), this.ClientRectangle.Bottom - grip.Height - 2, grip.Width, grip.Height);
+					e.Graphics.DrawImage(grip, recFoldGrip);
 					rec.Height -= this.Padding.Bottom;
 					break;
 			}

@@ -807,10 +807,15 @@ namespace ScriptEditor.Controls
                 dragdrop_SelLength = m_text_editor.Selection.SelectionLength;
                 m_text_editor.Selection.SelectionLength = 0;
             }
+            else
+                dragdrop_SelStart = int.MinValue;
         }
 
         private void EditorDragLeaveEvent(object sender, EventArgs e)
         {
+            // Any other drag saved no selection, and leaves the selection as it is.
+            if (dragdrop_SelStart == int.MinValue)
+                return;
             m_text_editor.Selection.SelectionStart = dragdrop_SelStart;
             m_text_editor.Selection.SelectionLength = dragdrop_SelLength;
         }

@@ -438,10 +438,11 @@ namespace ScriptEditor.Controls
     {
       if (m_tabs == null || m_tabs.Count == 0)
       {
-        ComputeFileTabRectangles(CreateGraphics());
+        using Graphics graphics = CreateGraphics();
+        ComputeFileTabRectangles(graphics);
       }
 
-      Point point_for_check = new Point(iXOnClient, this.Top + this.Height / 2);
+      Point point_for_check = new Point(iXOnClient, this.Height / 2);
 
       foreach (var tab in m_tabs)
       {
@@ -456,9 +457,9 @@ namespace ScriptEditor.Controls
     {
       if (Enabled)
       {
-        // Only file drops are accepted. Anything else gets no drop effect.
+        // Only file drops are accepted, and opened as copies. Anything else gets no drop effect.
         if (e.Data.GetDataPresent(DataFormats.FileDrop))
-          e.Effect = DragDropEffects.Move;
+          e.Effect = DragDropEffects.Copy;
         else
           e.Effect = DragDropEffects.None;
       }

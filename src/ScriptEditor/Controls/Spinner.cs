@@ -104,6 +104,7 @@ namespace ScriptEditor.Controls
 		/// </summary>
 		public void StartSpin()
 		{
+			m_Timer?.Dispose();
 			m_Timer = new Timer();
 			m_Timer.Interval = 50;
 			m_Timer.Tick += Timer_Tick;
@@ -126,8 +127,8 @@ namespace ScriptEditor.Controls
 			e.Graphics.SmoothingMode = SmoothingMode.HighQuality;
 			e.Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 
-			SolidBrush sb = new SolidBrush(ForeColor);
-			GraphicsPath gp = new GraphicsPath();
+			using SolidBrush sb = new SolidBrush(ForeColor);
+			using GraphicsPath gp = new GraphicsPath();
 			bool exit = false;
 
 			// Nothing is drawn at 0 or 100. 50 is drawn as two ellipses because a 360° arc path
@@ -139,7 +140,7 @@ namespace ScriptEditor.Controls
 			else if (m_Progress == 50)
 			{
 				e.Graphics.FillEllipse(sb, 0, 0, Width - 1, Height - 1);
-				e.Graphics.FillEllipse(new SolidBrush(BackColor), m_RingWidth, m_RingWidth, Width - 2 * m_RingWidth - 1, Height - 2 * m_RingWidth - 1);
+				using (SolidBrush back = new SolidBrush(BackColor)) e.Graphics.FillEllipse(back, m_RingWidth, m_RingWidth, Width - 2 * m_RingWidth - 1, Height - 2 * m_RingWidth - 1);
 				exit = true;
 			}
 			else if (m_Progress < 50)
@@ -184,6 +185,7 @@ namespace ScriptEditor.Controls
 				{
 					components.Dispose();
 				}
+				m_Timer?.Dispose();
 			}
 			base.Dispose(disposing);
 		}

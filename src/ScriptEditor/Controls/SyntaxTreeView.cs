@@ -495,7 +495,7 @@ namespace ScriptEditor.Controls
 
 		void AdvancedSearchButtonClickEvent(object sender, EventArgs e)
 		{
-			Forms.GroupLibraryAdvancedSearch frm = new GroupLibraryAdvancedSearch();
+			using Forms.GroupLibraryAdvancedSearch frm = new GroupLibraryAdvancedSearch();
 			frm.SetBaseItems(m_items);
 			if (frm.ShowDialog() == DialogResult.OK)
 			{
