@@ -48,6 +48,9 @@ namespace EditScript.Tests
                 if (counter.Length > 0)
                 {
                     ((CheckBox)counter[0]).Checked = true;
+                    ((CheckBox)form.Controls.Find("chkEnableFailSafe", true)[0]).Checked = true;
+                    var threshold = (NumericUpDown)form.Controls.Find("numFailSafeThreshold", true)[0];
+                    threshold.Value = Math.Min(5000000000m, threshold.Maximum);
                     ((TextBox)form.Controls.Find("txtIterationVariable", true)[0]).Text = "n";
                 }
                 else
@@ -65,6 +68,7 @@ namespace EditScript.Tests
 
                     items.Single(i => i.Text == "Do…Loop").PerformClick();
                     Assert.Contains("n = n + 1", Text);
+                    Assert.Contains("If n > 2147483647 Then Exit Do", Text);
                     items.Single(i => i.Text == "Nested array iteration").PerformClick();
                     Assert.Contains("UBound(arrPoints)", Text);
                 });
@@ -286,6 +290,9 @@ namespace EditScript.Tests
             Assert.NotNull(HostJoin.PlugIn);
             string header = PersistentSettings.DefaultHeader;
             bool prompt = PersistentSettings.DisplayReturnPrompt;
+            string helpPath = PersistentSettings.CustomHelpPath, helpTag = PersistentSettings.CustomHelpTag;
+            // The Help page's missing help file message comes once a session: here, not inside the dialog.
+            Gui.Run(() => PersistentSettings.FindDefaultRhinoScriptHelpFile());
             Gui.OnDialog = form =>
             {
                 var options = form as OptionsServer;
@@ -300,6 +307,10 @@ namespace EditScript.Tests
                 options.GotoPage("Run & Debug");
                 var check = (CheckBox)container.Controls.Find("chkReturnPrompt", true)[0];
                 check.Checked = !check.Checked;
+                options.GotoPage("Help");
+                container.Controls.Find("txtCustomHelpFile", true)[0].Text = "a.chm";
+                container.Controls.Find("txtCustomHelpTag", true)[0].Text = "Mine";
+                container.Controls.Find("txtCustomHelpFile", true)[0].Text = "ab.chm";
                 Gui.Field<Button>(options, "btnOK").PerformClick();
                 return true;
             };
@@ -314,6 +325,7 @@ namespace EditScript.Tests
                     PersistentSettings.LoadEditorSettings(restarted);
                     Assert.Equal(QWhale.Editor.GutterOptions.None, restarted.Gutter.Options & QWhale.Editor.GutterOptions.PaintLineNumbers);
                     Assert.NotEqual(prompt, PersistentSettings.DisplayReturnPrompt);
+                    Assert.Equal("Mine", PersistentSettings.CustomHelpTag);
 
                     Gui.Click(window, "NewToolStripMenuItem");
                     Assert.Equal("'Made by the options page", Text);
@@ -325,6 +337,8 @@ namespace EditScript.Tests
                 Gui.OnDialog = null;
                 PersistentSettings.DefaultHeader = header;
                 PersistentSettings.DisplayReturnPrompt = prompt;
+                PersistentSettings.CustomHelpPath = helpPath;
+                PersistentSettings.CustomHelpTag = helpTag;
                 HostJoin.PlugIn.Settings.SetString("Editor.Gutter.Options", "PaintLineNumbers, PaintLineModificators, PaintLinesOnGutter");
                 Gui.Run(() => PersistentSettings.LoadEditorSettings(FileServer.ScriptServer.TextEditor));
             }

@@ -90,6 +90,7 @@ namespace ScriptEditor.Controls
 
       // Painting draws through m_Graphics rather than e.Graphics, so it is rebuilt after every
       // size change.
+      m_Graphics?.Dispose();
       m_Graphics = CreateGraphics();
       m_Graphics.SmoothingMode = SmoothingMode.HighQuality;
       m_Graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
@@ -100,6 +101,7 @@ namespace ScriptEditor.Controls
       int dia = (2 * m_Radius);
       int pad = (dia + 1);
 
+      m_BorderPath?.Dispose();
       m_BorderPath = new GraphicsPath();
       // The frame starts at y = 5, leaving the button and title straddling the top edge.
       m_BorderPath.AddArc(Width - pad - 1, 5, dia, dia, 270, 90);
@@ -168,7 +170,7 @@ namespace ScriptEditor.Controls
       m_Graphics.Clear(BackColor);
 
       // Draw border
-      var p = new Pen(ForeColor, 1);
+      using var p = new Pen(ForeColor, 1);
       m_Graphics.DrawPath(p, m_BorderPath);
 
       // Draw button
@@ -182,8 +184,9 @@ namespace ScriptEditor.Controls
           var size = m_Graphics.MeasureString(m_Title, Font);
 
           // Blanks the part of the border behind the title, so the text appears to break the line.
-          m_Graphics.FillRectangle(new SolidBrush(BackColor), m_ButtonRec.Right + 3, 0, size.Width + 2, 8);
-          m_Graphics.DrawString(m_Title, Font, new SolidBrush(ForeColor), m_ButtonRec.Right + 4, -1);
+          using SolidBrush back = new SolidBrush(BackColor), fore = new SolidBrush(ForeColor);
+          m_Graphics.FillRectangle(back, m_ButtonRec.Right + 3, 0, size.Width + 2, 8);
+          m_Graphics.DrawString(m_Title, Font, fore, m_ButtonRec.Right + 4, -1);
         }
       }
 

@@ -34,7 +34,7 @@ namespace ScriptEditor.Controls
 		protected override void PaintGuts()
 		{
 			if (!m_Collapsed)
-        m_Graphics.DrawString(m_Text, Font, new SolidBrush(ForeColor), new RectangleF(5, 12, Width - 10, Height - 12));
+        using (SolidBrush fore = new SolidBrush(ForeColor)) m_Graphics.DrawString(m_Text, Font, fore, new RectangleF(5, 12, Width - 10, Height - 12));
 		}
 	}
 }

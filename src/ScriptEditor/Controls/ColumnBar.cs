@@ -118,7 +118,9 @@ namespace ScriptEditor.Controls
 			if (ColumnCount > 0)
 			{
 				// Create a string-format to deal with text clipping
-				var strformat = new StringFormat();
+				using var strformat = new StringFormat();
+				using SolidBrush fore = new SolidBrush(ForeColor);
+				using Pen dark = new Pen(SystemColors.ControlDark), light = new Pen(SystemColors.ControlLightLight);
 
 				strformat.Alignment = StringAlignment.Center;
 				strformat.LineAlignment = StringAlignment.Center;
@@ -132,7 +134,7 @@ namespace ScriptEditor.Controls
 					e.Graphics.DrawString(
 						m_Columns[col_index].Header,
 						Font,
-						new SolidBrush(ForeColor),
+						fore,
 						m_Columns[col_index].Block,
 						strformat);
 
@@ -141,7 +143,7 @@ namespace ScriptEditor.Controls
 					{
 						// Darker vertical line
 						e.Graphics.DrawLine(
-							new Pen(SystemColors.ControlDark),
+							dark,
 							m_Columns[col_index].Block.Right,
 							m_Columns[col_index].Block.Top,
 							m_Columns[col_index].Block.Right,
@@ -149,7 +151,7 @@ namespace ScriptEditor.Controls
 
 						// Lighter vertical line
 						e.Graphics.DrawLine(
-							new Pen(SystemColors.ControlLightLight),
+							light,
 							m_Columns[col_index].Block.Right + 1,
 							m_Columns[col_index].Block.Top,
 							m_Columns[col_index].Block.Right + 1,
@@ -159,7 +161,7 @@ namespace ScriptEditor.Controls
 			}
 
 			// Bottom dash line
-			var line = new Pen(SystemColors.ControlText);
+			using var line = new Pen(SystemColors.ControlText);
 			line.DashStyle = DashStyle.Dash;
 
 			e.Graphics.DrawLine(

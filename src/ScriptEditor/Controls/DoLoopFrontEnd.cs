@@ -36,9 +36,8 @@ namespace ScriptEditor.Controls
 
 				chkCountIterations.Checked = Snippet.m_IterationCounter;
 				chkEnableFailSafe.Checked = Snippet.m_EnableFailSafe;
-				// Outside the control's Minimum of 1 or its Maximum this throws, and the remaining
-				// fields are not loaded.
-				numFailSafeThreshold.Value = Convert.ToDecimal(Snippet.m_FailSafeThreshold);
+				// Kept inside the control's Minimum of 1 and its Maximum, which would throw.
+				numFailSafeThreshold.Value = Math.Min(Math.Max(Convert.ToDecimal(Snippet.m_FailSafeThreshold), numFailSafeThreshold.Minimum), numFailSafeThreshold.Maximum);
 				txtIterationVariable.Text = Snippet.m_VariableName;
 
 				m_Snippet = Snippet;
@@ -138,8 +137,8 @@ namespace ScriptEditor.Controls
             // 
             resources.ApplyResources(this.numFailSafeThreshold, "numFailSafeThreshold");
             this.numFailSafeThreshold.Maximum = new decimal(new int[] {
-            1410065408,
-            2,
+            2147483647,
+            0,
             0,
             0});
             this.numFailSafeThreshold.Minimum = new decimal(new int[] {

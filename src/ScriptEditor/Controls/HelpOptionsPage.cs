@@ -41,10 +41,10 @@ namespace ScriptEditor.Controls {
         {
             Utility.PersistentSettings.RhinoScriptHelpPath = this.txtRhinoScriptHelpPath.Text; 
             Utility.PersistentSettings.MSDNHelpUrl = this.txtMSDNHelpUrl.Text;
-            // If the custom help path is empty, the tag box may still hold the "Custom help..."
-            // placeholder, and that text is stored as the tag.
+            // While the custom help path is empty, the tag box shows the "Custom help..."
+            // placeholder and the user's label waits in its Tag.
             Utility.PersistentSettings.CustomHelpPath = this.txtCustomHelpFile.Text;
-            Utility.PersistentSettings.CustomHelpTag = this.txtCustomHelpTag.Text;
+            Utility.PersistentSettings.CustomHelpTag = this.txtCustomHelpTag.Enabled ? this.txtCustomHelpTag.Text : string.Format("{0}", this.txtCustomHelpTag.Tag);
         }
 
 
@@ -83,7 +83,7 @@ namespace ScriptEditor.Controls {
 
         private void BrowseForRSHelpButtonClickEvent(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog = new OpenFileDialog();
+            using OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Title = "Locate a RhinoScript helpfile you want to use";
             openFileDialog.FileName = this.txtRhinoScriptHelpPath.Text;
             openFileDialog.Filter = "Compiled Html help (*.chm)|*.chm|General help (*.chm; *.hlp; *.pdf; *.exe)|*.chm;*.hlp;*.pdf;*.exe|All files (*.*)|*.*";
@@ -96,7 +96,7 @@ namespace ScriptEditor.Controls {
 
         private void BrowseCustomHelpButtonClickEvent(object sender, EventArgs e)
         {
-            OpenFileDialog openFileDialog = new OpenFileDialog();
+            using OpenFileDialog openFileDialog = new OpenFileDialog();
             openFileDialog.Title = "Locate a helpfile you want to use";
             openFileDialog.FileName = this.txtCustomHelpFile.Text;
             openFileDialog.Filter = "Compiled Html help (*.chm)|*.chm|General help (*.chm; *.hlp; *.pdf; *.exe)|*.chm;*.hlp;*.pdf;*.exe|All files (*.*)|*.*";
@@ -119,8 +119,11 @@ namespace ScriptEditor.Controls {
                 this.txtCustomHelpTag.Text = "Custom help...";
                 return;
             }
+            // Only a label stashed while the path was empty comes back; edits to a path keep the
+            // label. Formatting Tag turns a null Tag into an empty string rather than throwing.
+            if (this.txtCustomHelpTag.Enabled)
+                return;
             this.txtCustomHelpTag.Enabled = true;
-            // Formatting Tag turns a null Tag into an empty string rather than throwing.
             this.txtCustomHelpTag.Text = string.Format("{0}", this.txtCustomHelpTag.Tag);
         }
 
