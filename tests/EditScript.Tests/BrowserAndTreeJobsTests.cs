@@ -234,10 +234,13 @@ namespace EditScript.Tests
                 using (var editor = new SyntaxTreeEditor())
                 {
                     editor.Show();
+                    var tabs = Gui.Field<TabControl>(editor, "tabFields");
+                    tabs.SelectedTab = Gui.Field<TabPage>(editor, "tabSource");
+                    Gui.Click(editor, "btnSaveAs");
+                    tabs.SelectedTab = Gui.Field<TabPage>(editor, "tabTree");
                     Gui.Click(editor, "btnNewTree");
                     Member(editor, "Twice");
                     Gui.Click(editor, "btnAttemptCompile");
-                    var tabs = Gui.Field<TabControl>(editor, "tabFields");
                     Assert.Same(Gui.Field<TabPage>(editor, "tabBuildLog"), tabs.SelectedTab);
                     Gui.Click(editor, "btnSaveAs", log);
 

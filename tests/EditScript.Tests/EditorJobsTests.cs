@@ -49,6 +49,35 @@ namespace EditScript.Tests
                 Assert.Equal(other, doc.FullPath);
                 Assert.StartsWith("Option Explicit\r\nDim b", File.ReadAllText(other));
                 Assert.Equal(other, MRUFileServer.GetMRURecords()[0].FullName);
+
+                // A write that fails, here to a file another program holds, keeps the script modified under its name.
+                doc.m_source.Text += "\r\nDim c";
+                string held = Path.Combine(Folder, "held.rvb");
+                Gui.OnDialog = form =>
+                {
+                    if (Gui.Dialog<FileDialog>(form) == null || form.Tag != null)
+                        return false;
+                    // The held file exists, so Save asks to replace it: the click comes after this answer.
+                    form.Tag = held;
+                    foreach (Control control in Gui.AllControls(form))
+                        if (control is ComboBox box && box.DropDownStyle != ComboBoxStyle.DropDownList)
+                            box.Text = held;
+                        else if (control is Button button && button.Text == "Save")
+                            form.BeginInvoke(new Action(button.PerformClick));
+                    return true;
+                };
+                try
+                {
+                    using (File.Open(held, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
+                    {
+                        Assert.False(doc.SaveAs());
+                        Documents.SaveDocument(id, true);
+                    }
+                }
+                finally { Gui.OnDialog = null; }
+                Assert.Equal(other, doc.FullPath);
+                Assert.True(doc.Modified);
+                Assert.True(doc.Save());
                 File.WriteAllLines(Path.Combine(EditScriptPlugIn.ConfigDirectory(true), "mrurecords.txt"), new[] { other, path, other });
                 Assert.Equal(2, MRUFileServer.MruRecordCount());
 

@@ -98,7 +98,7 @@ namespace EditScript.Tests
             }
         }
 
-        private static IEnumerable<Control> AllControls(Control parent)
+        internal static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control child in parent.Controls)
             {

@@ -265,7 +265,6 @@ namespace ScriptEditor.Forms
                         break;
                     }
                 case Keys.Enter:
-                case Keys.End:
                     {
                         this.btnNewSearch.PerformClick();
                         break;

@@ -895,7 +895,7 @@ namespace ScriptEditor.Forms
             ScriptDocument script = Documents.ActiveDocument;
             if (script == null)
                 return;
-            SaveFileDialog dialogue = new SaveFileDialog
+            using SaveFileDialog dialogue = new SaveFileDialog
             {
                 Title = "Export the script source"
             };
@@ -920,6 +920,7 @@ namespace ScriptEditor.Forms
                     // noop
                 } else {
                     MessageBox.Show("unknown file format specified:\n" + dialogue.FileName, "uanble to export");
+                    return;
                 }
                 // A null exporter, as for .txt, writes plain text with Encoding.Unicode (UTF-16).
                 if (exporter == null) {
@@ -1295,12 +1296,12 @@ namespace ScriptEditor.Forms
             // sizes scale with DPI.
             int size = ScaleInt(16);
             Bitmap mapout = new Bitmap(size, size, PixelFormat.Format32bppArgb);
-            Graphics image = Graphics.FromImage(mapout);
+            using Graphics image = Graphics.FromImage(mapout);
             Rectangle rectOutter = new Rectangle(0, 0, size, size);
-            image.FillRectangle(new SolidBrush(Color.Black), rectOutter); //Outter Rectangle
+            image.FillRectangle(Brushes.Black, rectOutter); //Outter Rectangle
             int gap = ScaleInt(2);
             rectOutter.Inflate(new Size(-gap, -gap));
-            image.FillRectangle(new SolidBrush(iColour), rectOutter); //Middle Rectangle
+            using (SolidBrush middle = new SolidBrush(iColour)) image.FillRectangle(middle, rectOutter); //Middle Rectangle
             return mapout;
         }
         //
@@ -1685,7 +1686,7 @@ namespace ScriptEditor.Forms
         // ---------------------------------------------------------
         private void OptionsMenuItemClickEvent(object sender, EventArgs e)
         {
-            OptionsServer options_server = new OptionsServer();
+            using OptionsServer options_server = new OptionsServer();
             options_server.ShowDialog(this);
             // After the modal dialog returns, the temporary editor is dropped and the menu check
             // marks are re-read from settings.

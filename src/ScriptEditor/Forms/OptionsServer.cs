@@ -139,17 +139,16 @@ namespace ScriptEditor.Forms
 
         private void CloseButtonClickEvent(object sender, EventArgs e)
         {
-            // Every page saves its settings, not just the one on screen.
-            foreach (IScriptEditorOptionPage page in PageList)
-                page.SaveSettings();
-
+            // Closing saves the settings.
             Close();
         }
 
         private void FormClosingEvent(object sender, FormClosingEventArgs e)
         {
-            // make sure all settings are saved!
-            CloseButtonClickEvent(sender, e);
+            // make sure all settings are saved! Every page saves its settings, not just the one on
+            // screen.
+            foreach (IScriptEditorOptionPage page in PageList)
+                page.SaveSettings();
         }
 
         /// <summary>
@@ -163,6 +162,9 @@ namespace ScriptEditor.Forms
                 {
                     components.Dispose();
                 }
+                // The root page's bold font.
+                if (PageTree?.Nodes.Count > 0)
+                    PageTree.Nodes[0].NodeFont?.Dispose();
             }
             base.Dispose( disposing );
         }

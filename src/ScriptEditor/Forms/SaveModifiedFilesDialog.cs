@@ -100,7 +100,7 @@ namespace ScriptEditor.Forms
                     m_last_prompt_list.Add(modified[i].Id);
             }
 
-            var form = new SaveModifiedFilesDialog(modified);
+            using var form = new SaveModifiedFilesDialog(modified);
             // The dialog appears in the taskbar only during plug-in shutdown.
             form.ShowInTaskbar = bCalledFromPlugInShutDown;
 

@@ -282,6 +282,8 @@ namespace ScriptEditor.Forms
 
     void SaveAsButtonClickEvent(object sender, EventArgs e)
     {
+      // With no tree loaded there is nothing to save, on any tab.
+      if ( m_Tree == null ) return;
       if (tabFields.SelectedTab == null) {
         UI_SaveTree();
         return;

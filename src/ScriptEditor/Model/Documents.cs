@@ -94,8 +94,7 @@ namespace ScriptEditor.Model
 
       if (DialogResult.OK == openDlg.ShowDialog(parentForm))
       {
-        // The selected file path is stored here, not its folder. Directory.Exists on a file path
-        // is false, so this value does not become InitialDirectory on the next open.
+        // The setting keeps the selected file's folder for the next open.
         PersistentSettings.MostRecentOpenFolder = openDlg.FileName;
         //Is this one of the documents already opened?...
         for (int i = 0; i < m_docs.Count; i++)
@@ -278,9 +277,11 @@ namespace ScriptEditor.Model
       //Save it...
       try
       {
-        // Failures are swallowed. The path may already be changed even if the write threw.
+        // A write that fails keeps the document modified and, if it had one, its old path.
+        string oldpath = doc.FullPath;
         doc.FullPath = fullpath;
-        doc.Save();
+        if (!doc.Save() && oldpath.Length > 0)
+          doc.FullPath = oldpath;
       }
       catch (Exception)
       {

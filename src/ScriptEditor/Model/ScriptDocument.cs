@@ -302,10 +302,23 @@ namespace ScriptEditor.Model
       Utility.PersistentSettings.MostRecentSaveFolder = saveDlg.FileName;
       path = saveDlg.FileName;
 
-      // Try to write the file...
+      // Try to write the file... A write that fails or throws keeps the old path.
+      string oldPath = FullPath;
       FullPath = path;
-      if (!WriteStreamToFile())
+      bool written = false;
+      try
+      {
+        written = WriteStreamToFile();
+      }
+      catch (Exception)
+      {
+      }
+      if (!written)
+      {
+        if (oldPath.Length > 0)
+          FullPath = oldPath;
         return false;
+      }
 
       Modified = false;
       DocumentEvents.FireSaveDocument(m_id);
