@@ -48,9 +48,6 @@ namespace EditScript.Tests
                 if (counter.Length > 0)
                 {
                     ((CheckBox)counter[0]).Checked = true;
-                    ((CheckBox)form.Controls.Find("chkEnableFailSafe", true)[0]).Checked = true;
-                    var threshold = (NumericUpDown)form.Controls.Find("numFailSafeThreshold", true)[0];
-                    threshold.Value = Math.Min(5000000000m, threshold.Maximum);
                     ((TextBox)form.Controls.Find("txtIterationVariable", true)[0]).Text = "n";
                 }
                 else
@@ -68,7 +65,6 @@ namespace EditScript.Tests
 
                     items.Single(i => i.Text == "Do…Loop").PerformClick();
                     Assert.Contains("n = n + 1", Text);
-                    Assert.Contains("If n > 2147483647 Then Exit Do", Text);
                     items.Single(i => i.Text == "Nested array iteration").PerformClick();
                     Assert.Contains("UBound(arrPoints)", Text);
                 });

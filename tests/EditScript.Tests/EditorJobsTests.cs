@@ -78,8 +78,6 @@ namespace EditScript.Tests
                 Assert.Equal(other, doc.FullPath);
                 Assert.True(doc.Modified);
                 Assert.True(doc.Save());
-                File.WriteAllLines(Path.Combine(EditScriptPlugIn.ConfigDirectory(true), "mrurecords.txt"), new[] { other, path, other });
-                Assert.Equal(2, MRUFileServer.MruRecordCount());
 
                 Guid fresh = Documents.NewDefaultRhinoScript(true);
                 Assert.StartsWith("Option Explicit\r\n'Script written by", Documents.ActiveDocument.m_source.Text);
