@@ -53,19 +53,7 @@ namespace EditScript.Tests
                 // A write that fails, here to a file another program holds, keeps the script modified under its name.
                 doc.m_source.Text += "\r\nDim c";
                 string held = Path.Combine(Folder, "held.rvb");
-                Gui.OnDialog = form =>
-                {
-                    if (Gui.Dialog<FileDialog>(form) == null || form.Tag != null)
-                        return false;
-                    // The held file exists, so Save asks to replace it: the click comes after this answer.
-                    form.Tag = held;
-                    foreach (Control control in Gui.AllControls(form))
-                        if (control is ComboBox box && box.DropDownStyle != ComboBoxStyle.DropDownList)
-                            box.Text = held;
-                        else if (control is Button button && button.Text == "Save")
-                            form.BeginInvoke(new Action(button.PerformClick));
-                    return true;
-                };
+                Gui.FileDialogAnswer = held;
                 try
                 {
                     using (File.Open(held, FileMode.Create, FileAccess.ReadWrite, FileShare.None))
@@ -74,7 +62,7 @@ namespace EditScript.Tests
                         Documents.SaveDocument(id, true);
                     }
                 }
-                finally { Gui.OnDialog = null; }
+                finally { Gui.FileDialogAnswer = null; }
                 Assert.Equal(other, doc.FullPath);
                 Assert.True(doc.Modified);
                 Assert.True(doc.Save());
@@ -197,12 +185,27 @@ namespace EditScript.Tests
         [Fact]
         public void ForNextFrontEndChangesReachTheInsertedSnippet()
         {
+            Assert.Contains("For k = 0 To 100", InsertForNext(form =>
+            {
+                ((TextBox)form.Controls.Find("txtIterationVariable", true)[0]).Text = "k";
+                ((CheckBox)form.Controls.Find("chkIntegerLoop", true)[0]).Checked = true;
+            }));
+            Assert.Contains("For i = 0.25 To 100.0 Step 0.01", InsertForNext(form =>
+            {
+                ((CheckBox)form.Controls.Find("chkIntegerLoop", true)[0]).Checked = false;
+                ((NumericUpDown)form.Controls.Find("numStart", true)[0]).Value = 0.25m;
+                ((NumericUpDown)form.Controls.Find("numStep", true)[0]).Value = 0.01m;
+            }));
+        }
+
+        /// <summary>Runs the For…Next snippet, sets its front end and inserts what it makes.</summary>
+        private static string InsertForNext(Action<Form> frontEnd)
+        {
             Gui.OnDialog = form =>
             {
                 if (!(form is SnippetEditor) || !form.Visible)
                     return false;
-                ((TextBox)form.Controls.Find("txtIterationVariable", true)[0]).Text = "k";
-                ((CheckBox)form.Controls.Find("chkIntegerLoop", true)[0]).Checked = true;
+                frontEnd(form);
                 form.DialogResult = DialogResult.OK;
                 return true;
             };
@@ -212,26 +215,7 @@ namespace EditScript.Tests
                 Gui.Run(() => inserted = HostJoin.PlugIn.SnippetServer.RunSnippet("For…Next"));
             }
             finally { Gui.OnDialog = null; }
-
-            Assert.Contains("For k = 0 To 100", inserted);
-
-            Gui.OnDialog = form =>
-            {
-                if (!(form is SnippetEditor) || !form.Visible)
-                    return false;
-                ((CheckBox)form.Controls.Find("chkIntegerLoop", true)[0]).Checked = false;
-                ((NumericUpDown)form.Controls.Find("numStart", true)[0]).Value = 0.25m;
-                ((NumericUpDown)form.Controls.Find("numStep", true)[0]).Value = 0.01m;
-                form.DialogResult = DialogResult.OK;
-                return true;
-            };
-            try
-            {
-                Gui.Run(() => inserted = HostJoin.PlugIn.SnippetServer.RunSnippet("For…Next"));
-            }
-            finally { Gui.OnDialog = null; }
-
-            Assert.Contains("For i = 0.25 To 100.0 Step 0.01", inserted);
+            return inserted;
         }
     }
 }

@@ -82,9 +82,12 @@ namespace EditScript.Tests
                     Answered.Add(form.Text);
                     form.DialogResult = MessageBoxAnswer;
                 }
-                else if (FileDialogAnswer != null && Dialog<FileDialog>(form) != null)
+                else if (FileDialogAnswer != null && form.Tag == null && Dialog<FileDialog>(form) != null)
                 {
-                    // The file dialog takes the typed name and its Save or Open button.
+                    // The file dialog takes the typed name and its Save or Open button, once. The
+                    // click comes after this answer, so a question it asks (replace the file?) is
+                    // answered too.
+                    form.Tag = FileDialogAnswer;
                     foreach (Control control in AllControls(form))
                     {
                         var box = control as ComboBox;
@@ -93,12 +96,12 @@ namespace EditScript.Tests
                     }
                     foreach (Control control in AllControls(form))
                         if (control is Button && (control.Text == "Save" || control.Text == "Open"))
-                            ((Button)control).PerformClick();
+                            form.BeginInvoke(new Action(((Button)control).PerformClick));
                 }
             }
         }
 
-        internal static IEnumerable<Control> AllControls(Control parent)
+        private static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control child in parent.Controls)
             {
