@@ -41,7 +41,7 @@ public class EditScriptPlugIn : PlugIn
     /// Falls back to true when no plug-in instance exists, matching the default of the stored
     /// setting.
     /// </summary>
-    public static bool LoalizeWinForms
+    public static bool LocalizeWinForms
     {
         get
         {

@@ -39,12 +39,12 @@ namespace Commands
 
             // The window is restored only if it was visible before and hiding is switched on in
             // the settings.
-            Boolean restoreVisiblity = 
+            Boolean restoreVisibility = 
                 MainWindow.TheMainWindow.Visible && 
                 Utility.PersistentSettings.HideDuringExecution;
 
             // hide the form while script executes for event-driven scripts to work correctly!
-            if (restoreVisiblity)
+            if (restoreVisibility)
             {
                 MainWindow.TheMainWindow.WindowServer.HideShepard();
             }
@@ -52,7 +52,7 @@ namespace Commands
             ScriptServer.RunScript();
             
             // The window is shown again only after RunScript returns.
-            if (restoreVisiblity)
+            if (restoreVisibility)
             {
                 MainWindow.TheMainWindow.WindowServer.ShowShepard();
             }

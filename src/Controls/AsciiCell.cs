@@ -50,7 +50,7 @@ namespace Controls
 		/// </summary>
 		public static string[] GetAsciiData(int iIndex)
 		{
-			const int INDEXER = (int)0;
+			const int INDEXER = 0;
 
 			var a_AsciiData = new string[3];
 			if ((iIndex < 0))
@@ -113,8 +113,8 @@ namespace Controls
 		/// </summary>
 		private static void SetupCharCode_0_31(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			switch (iCode)
 			{
@@ -252,8 +252,8 @@ namespace Controls
 
 		private static void SetupCharCode_32_47(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			switch (iCode)
 			{
@@ -327,8 +327,8 @@ namespace Controls
 
 		private static void SetupCharCode_48_57(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			switch (iCode)
 			{
@@ -378,8 +378,8 @@ namespace Controls
 
 		private static void SetupCharCode_58_64(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			switch (iCode)
 			{
@@ -421,8 +421,8 @@ namespace Controls
 		/// </summary>
 		private static void SetupCharCode_65_90(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			iSlot[TEXT] = Strings.Chr(iCode).ToString();
 			iSlot[INFO] = "Uppercase " + Strings.Chr(iCode).ToString();
@@ -430,8 +430,8 @@ namespace Controls
 
 		private static void SetupCharCode_91_96(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			switch (iCode)
 			{
@@ -469,8 +469,8 @@ namespace Controls
 		/// </summary>
 		private static void SetupCharCode_97_122(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			iSlot[TEXT] = Strings.Chr(iCode).ToString();
 			iSlot[INFO] = "Lowercase " + string.Format("{0}", Strings.Chr(iCode)).ToUpperInvariant();
@@ -478,8 +478,8 @@ namespace Controls
 
 		private static void SetupCharCode_123_127(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			switch (iCode)
 			{
@@ -514,8 +514,8 @@ namespace Controls
 		/// </summary>
 		private static void SetupCharCode_Other(int iCode, string[] iSlot)
 		{
-			const int TEXT = (int)1;
-			const int INFO = (int)2;
+			const int TEXT = 1;
+			const int INFO = 2;
 
 			iSlot[TEXT] = Strings.Chr(iCode).ToString();
 			iSlot[INFO] = "Extended ASCII character";

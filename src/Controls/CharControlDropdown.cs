@@ -139,7 +139,7 @@ namespace Controls
         {
             ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(CharControlDropdown));
             this.SuspendLayout();
-            componentResourceManager.ApplyResources((object) this, "$this");
+            componentResourceManager.ApplyResources(this, "$this");
             this.AutoScaleDimensions = new SizeF(6f, 13f);
             this.AutoScaleMode = AutoScaleMode.Font;
             this.Margin = new Padding(4);

@@ -42,8 +42,7 @@ namespace Controls
 				cb.Text = sEnumArray[i];
 				cb.Dock = DockStyle.Top;
 				cb.Height = 22;
-				var ii = Convert.ToInt32(Enum.Parse(m_Enum, sEnumArray[i]));
-				cb.Tag = ii;
+				cb.Tag = Convert.ToInt32(Enum.Parse(m_Enum, sEnumArray[i]));
 				cb.AutoSize = true;
 				Controls.Add(cb);
 				cb.CheckedChanged += CheckBox_CheckedChanged;
@@ -100,15 +99,15 @@ namespace Controls
 		#region "Event handlers"
 
 		
-		private static bool static_CheckBox_CheckedChanged_HandleEvents = true;
+		private static bool m_HandleCheckedChanged = true;
 		
 		private void CheckBox_CheckedChanged(object sender, EventArgs e)
 		{
-			if (!static_CheckBox_CheckedChanged_HandleEvents)
+			if (!m_HandleCheckedChanged)
 				return;
 			// Setting Checked inside ParseEnumBitFlags raises this event again, and this flag
 			// turns those nested calls into no-ops.
-			static_CheckBox_CheckedChanged_HandleEvents = false;
+			m_HandleCheckedChanged = false;
 
 			var ctl = (CheckBox) sender;
 
@@ -133,7 +132,7 @@ namespace Controls
 
 			ParseEnumBitFlags();
 
-			static_CheckBox_CheckedChanged_HandleEvents = true;			
+			m_HandleCheckedChanged = true;			
 		}
 
 		#endregion
@@ -164,7 +163,7 @@ namespace Controls
 		{
 			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof (EnumControlDropdown));
 			this.SuspendLayout();
-			componentResourceManager.ApplyResources((object) this, "$this");
+			componentResourceManager.ApplyResources(this, "$this");
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6f, 13f);
 			this.AutoScaleMode = AutoScaleMode.Font;
 			this.Name = "EnumControlDropdown";

@@ -83,13 +83,13 @@ namespace GUI
         if (!IsValidDialog() || m_Form.Owner == null) { return; }
         var parentLocation = m_Form.Owner.Location;
         var childLocation = new Point(parentLocation.X + Offset.X, parentLocation.Y + Offset.Y);
-        var macher = FindMatchingScreen(new Rectangle(childLocation, new Size(m_Form.Width, m_Form.Height)));
-        childLocation.X = System.Math.Max(childLocation.X, macher.Bounds.X);
-        childLocation.Y = System.Math.Max(childLocation.Y, macher.Bounds.Y);
+        var screen = FindMatchingScreen(new Rectangle(childLocation, new Size(m_Form.Width, m_Form.Height)));
+        childLocation.X = System.Math.Max(childLocation.X, screen.Bounds.X);
+        childLocation.Y = System.Math.Max(childLocation.Y, screen.Bounds.Y);
         // Min is applied after Max, so a form larger than the screen ends up aligned to the right
         // or bottom edge.
-        childLocation.X = System.Math.Min(childLocation.X, macher.Bounds.Right - m_Form.Width);
-        childLocation.Y = System.Math.Min(childLocation.Y, macher.Bounds.Bottom - m_Form.Height);
+        childLocation.X = System.Math.Min(childLocation.X, screen.Bounds.Right - m_Form.Width);
+        childLocation.Y = System.Math.Min(childLocation.Y, screen.Bounds.Bottom - m_Form.Height);
         m_Form.Location = childLocation;
       }
 

@@ -20,7 +20,7 @@ namespace ScriptEditor.Forms
         {
             InitializeComponent();
 
-            FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         public DebugVariableList BreakPointList { get; private set; }

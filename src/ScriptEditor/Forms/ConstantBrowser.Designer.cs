@@ -21,7 +21,7 @@ namespace ScriptEditor.Forms
 			
 			//This call is required by the Windows Form Designer.
 			InitializeComponent();
-            FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 		
 		

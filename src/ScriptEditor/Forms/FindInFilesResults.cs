@@ -50,7 +50,7 @@ namespace ScriptEditor.Forms
             this.txtNewSearch.LostFocus +=
                 new EventHandler(this.NewSearchTextBoxLostFocus);
 
-            FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         /// <summary>

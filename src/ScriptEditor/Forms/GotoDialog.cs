@@ -46,7 +46,7 @@ namespace ScriptEditor.Forms
             this.InitializeComponent();
 
             // A designer-built form whose navigation and search logic is shown above.
-            FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         /// <summary>

@@ -28,7 +28,7 @@ namespace ScriptEditor.Forms
         {
             this.InitializeComponent();
 
-            FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         /// <summary>

@@ -358,7 +358,7 @@ namespace ScriptEditor.Forms
             DocumentEvents.OnSetActiveDocument += DocumentEvents_OnScriptSetActive;
             DocumentEvents.OnDocumentModifiedStateChange += DocumentEvents_OnScriptModifyStateChange;
             MRUFileServer.InitializeMRUFileServer();
-            FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         //

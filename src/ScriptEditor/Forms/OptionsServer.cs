@@ -35,7 +35,7 @@ namespace ScriptEditor.Forms
             // expand glyphs show.
             SetWindowTheme(PageTree.Handle, "Explorer", null);
 
-            RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         private void LoadEvent(object sender, EventArgs e)

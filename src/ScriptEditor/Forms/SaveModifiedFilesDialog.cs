@@ -120,7 +120,7 @@ namespace ScriptEditor.Forms
             InitializeComponent();
 
             m_files_to_save = files;
-            RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         #endregion

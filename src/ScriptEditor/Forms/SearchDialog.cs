@@ -31,7 +31,7 @@ namespace ScriptEditor.Forms
         {
             InitializeComponent();
 
-            FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         /// <summary>Shows the dialog for the editor, with the selected text to look for.</summary>

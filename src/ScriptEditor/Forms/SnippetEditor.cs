@@ -26,7 +26,7 @@ namespace ScriptEditor.Forms
         {
             InitializeComponent();
 
-            RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         /// <summary>

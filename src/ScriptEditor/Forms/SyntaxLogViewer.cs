@@ -23,7 +23,7 @@ namespace ScriptEditor.Forms
         {
             InitializeComponent();
 
-            RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+            RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
         }
 
         public void LoadLog(XMLLog Log)

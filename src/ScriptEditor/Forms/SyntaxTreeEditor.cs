@@ -19,7 +19,7 @@ namespace ScriptEditor.Forms
     public SyntaxTreeEditor()
     {
       InitializeComponent();
-      FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms );
+      FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms );
     }
 
     void UI_CreateNewTree()

@@ -125,7 +125,7 @@ namespace ScriptEditor.Forms
 		public SyntaxTreeExplorer()
 		{
 			InitializeComponent();
-			RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LoalizeWinForms);
+			RhinoWindows.Forms.FormUtilities.InitializeForm(this, EditScriptPlugIn.LocalizeWinForms);
 		}
 
 		protected override void Dispose(bool disposing)
