@@ -12,36 +12,35 @@ namespace Syntax
     /// </summary>
     static class CustomSyntaxCompiler
     {
-        // Methods
         public static object LoadOrCompileShellObject(SyntaxTree iTree)
         {
             // A compiled file whose recorded version matches is reused. Otherwise the tree is
             // compiled and the file is loaded again.
-            object obj2 = LoadShellObject(iTree);
-            if (obj2 != null)
+            object shellObject = LoadShellObject(iTree);
+            if (shellObject != null)
             {
-                return obj2;
+                return shellObject;
             }
             if (!CompileShellObject(iTree))
             {
                 Interaction.MsgBox("Compilation of shell object " + iTree.Name + " failed...", MsgBoxStyle.Exclamation, "RhinoScriptEditor dll compiler");
                 return null;
             }
-            obj2 = LoadShellObject(iTree);
-            if (obj2 == null)
+            shellObject = LoadShellObject(iTree);
+            if (shellObject == null)
             {
                 Interaction.MsgBox("Loading of shell object " + iTree.Name + " failed...", MsgBoxStyle.Exclamation, "RhinoScriptEditor dll loader");
                 return null;
             }
-            return obj2;
+            return shellObject;
         }
 
         private static object LoadShellObject(SyntaxTree iTree)
         {
-            object obj2 = null;
+            object shellObject = null;
             if (!File.Exists(iTree.CompilePath))
             {
-                return obj2;
+                return shellObject;
             }
             // The default of -1 means a tree with no recorded version is not loaded from a file
             // left on disk.
@@ -53,13 +52,13 @@ namespace Syntax
             try
             {
                 // The type name is looked up ignoring case.
-                obj2 = assembly.CreateInstance(iTree.Name, true);
+                shellObject = assembly.CreateInstance(iTree.Name, true);
             }
             catch (Exception)
             {
                 return null;
             }
-            return obj2;
+            return shellObject;
         }
 
         private static bool CompileShellObject(SyntaxTree iTree)
@@ -93,7 +92,7 @@ namespace Syntax
             options.GenerateExecutable = false;
             options.GenerateInMemory = memoryAssembly;
             options.IncludeDebugInformation = false;
-            CompilerResults results = new CompilerResults(new TempFileCollection(Path.GetDirectoryName(tree.CompilePath), false));
+            CompilerResults results;
             // Without a registered VB provider nothing can be compiled, and the user is told that
             // auto-completion will not work.
             if (!CodeDomProvider.IsDefinedLanguage("VB"))

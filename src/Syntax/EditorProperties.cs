@@ -20,7 +20,7 @@ namespace Syntax
     /// Wrapped editor control; every appearance, whitespace, brace and navigation property reads
     /// from and writes to this instance.
     /// </summary>
-    readonly QWhale.Editor.SyntaxEdit m_T;
+    readonly QWhale.Editor.SyntaxEdit m_Editor;
 
     /// <summary>
     /// The control must be non-null before any property is read, since most getters dereference it
@@ -29,7 +29,7 @@ namespace Syntax
     public EditorProperties(QWhale.Editor.SyntaxEdit iControl)
     {
       // Remember the control.
-      m_T = iControl;
+      m_Editor = iControl;
     }
 
     // Application properties
@@ -81,10 +81,10 @@ namespace Syntax
     {
       // Setters in this class apply the value to the live control first and then persist it, so
       // the change shows at once and survives a restart.
-      get { return m_T.HyperText.HighlightHyperText; }
+      get { return m_Editor.HyperText.HighlightHyperText; }
       set
       {
-        m_T.HyperText.HighlightHyperText = value;
+        m_Editor.HyperText.HighlightHyperText = value;
         Utility.PersistentSettings.Editor_HyperText_HighlightUrls = value;
       }
     }
@@ -93,27 +93,27 @@ namespace Syntax
     public bool LineNumbers
     {
       // Reads bit 1 of the gutter flags as the line-number flag.
-      get { return ((int)m_T.Gutter.Options & 1) == 1; }
+      get { return ((int)m_Editor.Gutter.Options & 1) == 1; }
       set
       {
-        if (value) m_T.Gutter.Options |= QWhale.Editor.GutterOptions.PaintLineNumbers;
-        else m_T.Gutter.Options &= ~QWhale.Editor.GutterOptions.PaintLineNumbers;
+        if (value) m_Editor.Gutter.Options |= QWhale.Editor.GutterOptions.PaintLineNumbers;
+        else m_Editor.Gutter.Options &= ~QWhale.Editor.GutterOptions.PaintLineNumbers;
         // Line painting and modification markers are forced on whatever the line-number choice is,
         // so turning numbers off never hides those markers.
-        m_T.Gutter.Options |= QWhale.Editor.GutterOptions.PaintLinesOnGutter | QWhale.Editor.GutterOptions.PaintLineModificators;
+        m_Editor.Gutter.Options |= QWhale.Editor.GutterOptions.PaintLinesOnGutter | QWhale.Editor.GutterOptions.PaintLineModificators;
         // The whole flag set is stored as its enum text, which keeps the forced flags along with
         // the line-number bit.
-        EditScriptPlugIn.ThePlugIn.Settings.SetString("Editor.Gutter.Options", string.Format("{0}", m_T.Gutter.Options));
+        EditScriptPlugIn.ThePlugIn.Settings.SetString("Editor.Gutter.Options", string.Format("{0}", m_Editor.Gutter.Options));
       }
     }
     [Description("Wrap lines")]
     [Category("Appearance")]
     public bool WrapLines
     {
-      get { return m_T.WordWrap; }
+      get { return m_Editor.WordWrap; }
       set
       {
-        m_T.WordWrap = value;
+        m_Editor.WordWrap = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetBool("Editor.WordWrap", value);
       }
     }
@@ -122,23 +122,23 @@ namespace Syntax
     Editor(typeof(EnumControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public QWhale.Editor.SeparatorOptions SeparatorOptions
     {
-      get { return m_T.LineSeparator.Options; }
+      get { return m_Editor.LineSeparator.Options; }
       set
       {
-        m_T.LineSeparator.Options = value;
+        m_Editor.LineSeparator.Options = value;
         // Stored as enum text read back from the control, so a combination of flags persists as a
         // comma-separated list.
-        EditScriptPlugIn.ThePlugIn.Settings.SetString("Editor.LineSeparator.Options", string.Format("{0}", m_T.LineSeparator.Options));
+        EditScriptPlugIn.ThePlugIn.Settings.SetString("Editor.LineSeparator.Options", string.Format("{0}", m_Editor.LineSeparator.Options));
       }
     }
     [Description("Enable outlining of code blocks")]
     [Category("Appearance")]
     public bool Outlining
     {
-      get { return m_T.Outlining.AllowOutlining; }
+      get { return m_Editor.Outlining.AllowOutlining; }
       set
       {
-        m_T.Outlining.AllowOutlining = value;
+        m_Editor.Outlining.AllowOutlining = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetBool("Editor.Outlining.AllowOutlining", value);
       }
     }
@@ -148,10 +148,10 @@ namespace Syntax
     [Category("Colors")]
     public Color Hyperlinks
     {
-      get { return m_T.HyperText.UrlColor; }
+      get { return m_Editor.HyperText.UrlColor; }
       set
       {
-        m_T.HyperText.UrlColor = value;
+        m_Editor.HyperText.UrlColor = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetColor(
           "Editor.HyperText.UrlColor", value);
       }
@@ -160,10 +160,10 @@ namespace Syntax
     [Category("Colors")]
     public Color WhiteSpace
     {
-      get { return m_T.WhiteSpace.SymbolColor; }
+      get { return m_Editor.WhiteSpace.SymbolColor; }
       set
       {
-        m_T.WhiteSpace.SymbolColor = value;
+        m_Editor.WhiteSpace.SymbolColor = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetColor(
           "Editor.WhiteSpace.SymbolColor", value);
       }
@@ -172,10 +172,10 @@ namespace Syntax
     [Category("Colors")]
     public Color Outlines
     {
-      get { return m_T.Outlining.OutlineColor; }
+      get { return m_Editor.Outlining.OutlineColor; }
       set
       {
-        m_T.Outlining.OutlineColor = value;
+        m_Editor.Outlining.OutlineColor = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetColor(
           "Editor.Outlining.OutlineColor", value);
       }
@@ -186,10 +186,10 @@ namespace Syntax
     [Category("White space")]
     public bool Active
     {
-      get { return m_T.WhiteSpace.Visible; }
+      get { return m_Editor.WhiteSpace.Visible; }
       set
       {
-        m_T.WhiteSpace.Visible = value;
+        m_Editor.WhiteSpace.Visible = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetBool(
           "Editor.WhiteSpace.Visible", value);
       }
@@ -199,10 +199,10 @@ namespace Syntax
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_Tab
     {
-      get { return m_T.WhiteSpace.TabSymbol; }
+      get { return m_Editor.WhiteSpace.TabSymbol; }
       set
       {
-        m_T.WhiteSpace.TabSymbol = value;
+        m_Editor.WhiteSpace.TabSymbol = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetChar(
           "Editor.WhiteSpace.TabSymbol", value);
       }
@@ -212,10 +212,10 @@ namespace Syntax
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_Space
     {
-      get { return m_T.WhiteSpace.SpaceSymbol; }
+      get { return m_Editor.WhiteSpace.SpaceSymbol; }
       set
       {
-        m_T.WhiteSpace.SpaceSymbol = value;
+        m_Editor.WhiteSpace.SpaceSymbol = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetChar(
           "Editor.WhiteSpace.SpaceSymbol", value);
       }
@@ -225,10 +225,10 @@ namespace Syntax
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_Eol
     {
-      get { return m_T.WhiteSpace.EolSymbol; }
+      get { return m_Editor.WhiteSpace.EolSymbol; }
       set
       {
-        m_T.WhiteSpace.EolSymbol = value;
+        m_Editor.WhiteSpace.EolSymbol = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetChar(
           "Editor.WhiteSpace.EolSymbol", value);
       }
@@ -238,10 +238,10 @@ namespace Syntax
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_Eof
     {
-      get { return m_T.WhiteSpace.EofSymbol; }
+      get { return m_Editor.WhiteSpace.EofSymbol; }
       set
       {
-        m_T.WhiteSpace.EofSymbol = value;
+        m_Editor.WhiteSpace.EofSymbol = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetChar(
           "Editor.WhiteSpace.EofSymbol", value);
       }
@@ -251,10 +251,10 @@ namespace Syntax
     Editor(typeof(CharControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public char Symbol_WordWrap
     {
-      get { return m_T.WhiteSpace.WordWrapSymbol; }
+      get { return m_Editor.WhiteSpace.WordWrapSymbol; }
       set
       {
-        m_T.WhiteSpace.WordWrapSymbol = value;
+        m_Editor.WhiteSpace.WordWrapSymbol = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetChar(
           "Editor.WhiteSpace.WordWrapSymbol", value);
       }
@@ -266,10 +266,10 @@ namespace Syntax
     Editor(typeof(EnumControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public QWhale.Editor.TextSource.BracesOptions BraceMatching
     {
-      get { return m_T.Braces.BracesOptions; }
+      get { return m_Editor.Braces.BracesOptions; }
       set
       {
-        m_T.Braces.BracesOptions = value;
+        m_Editor.Braces.BracesOptions = value;
         // Flag enums such as this one are persisted through their string form rather than a
         // numeric value.
         EditScriptPlugIn.ThePlugIn.Settings.SetString(
@@ -280,10 +280,10 @@ namespace Syntax
     [Category("Braces")]
     public Color Background
     {
-      get { return m_T.Braces.BackColor; }
+      get { return m_Editor.Braces.BackColor; }
       set
       {
-        m_T.Braces.BackColor = value;
+        m_Editor.Braces.BackColor = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetColor(
           "Editor.Braces.BackColor", value);
       }
@@ -292,10 +292,10 @@ namespace Syntax
     [Category("Braces")]
     public Color Foreground
     {
-      get { return m_T.Braces.ForeColor; }
+      get { return m_Editor.Braces.ForeColor; }
       set
       {
-        m_T.Braces.ForeColor = value;
+        m_Editor.Braces.ForeColor = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetColor(
           "Editor.Braces.ForeColor", value);
       }
@@ -323,10 +323,10 @@ namespace Syntax
     [Category("Intellisense")]
     public bool SyntaxErrorsHints
     {
-      get { return m_T.SyntaxPaint.SyntaxErrorsHints; }
+      get { return m_Editor.SyntaxPaint.SyntaxErrorsHints; }
       set
       {
-        m_T.SyntaxPaint.SyntaxErrorsHints = value;
+        m_Editor.SyntaxPaint.SyntaxErrorsHints = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetBool("Editor.SyntaxErrorsHints", value);
       }
     }
@@ -334,10 +334,10 @@ namespace Syntax
     [Category("Intellisense")]
     public bool AutoCorrection
     {
-      get { return m_T.AutoCorrection; }
+      get { return m_Editor.AutoCorrection; }
       set
       {
-        m_T.AutoCorrection = value;
+        m_Editor.AutoCorrection = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetBool("Editor.AutoCorrection", value);
       }
     }
@@ -363,10 +363,10 @@ namespace Syntax
     Editor(typeof(EnumControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public QWhale.Editor.SelectionOptions Selection
     {
-      get { return m_T.Selection.Options; }
+      get { return m_Editor.Selection.Options; }
       set
       {
-        m_T.Selection.Options = value;
+        m_Editor.Selection.Options = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetString(
           "Editor.Selection.Options", string.Format("{0}", value));
       }
@@ -388,10 +388,10 @@ namespace Syntax
     Editor(typeof(EnumControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public QWhale.Editor.TextSource.IndentOptions Indentation
     {
-      get { return m_T.IndentOptions; }
+      get { return m_Editor.IndentOptions; }
       set
       {
-        m_T.IndentOptions = value;
+        m_Editor.IndentOptions = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetString(
           "Editor.IndentOptions", string.Format("{0}", value));
       }
@@ -401,10 +401,10 @@ namespace Syntax
     Editor(typeof(EnumControlDropdownEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public QWhale.Editor.TextSource.NavigateOptions Navigation
     {
-      get { return m_T.NavigateOptions; }
+      get { return m_Editor.NavigateOptions; }
       set
       {
-        m_T.NavigateOptions = value;
+        m_Editor.NavigateOptions = value;
         EditScriptPlugIn.ThePlugIn.Settings.SetString(
           "Editor.NavigateOptions", string.Format("{0}", value));
       }

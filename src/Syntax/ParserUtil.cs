@@ -4,7 +4,6 @@ namespace Syntax
 {
     internal static class ParserUtil
     {
-        // Methods
         public static string StripWhiteSpace(string str)
         {
             string text = str.Replace('\t', ' ');
@@ -37,15 +36,13 @@ namespace Syntax
                 return str;
             }
             int startIndex = 0;
-            int num2;
-            while ((num2 = str.IndexOf(find, startIndex, StringComparison.OrdinalIgnoreCase)) >= 0)
+            int index;
+            while ((index = str.IndexOf(find, startIndex, StringComparison.OrdinalIgnoreCase)) >= 0)
             {
                 // The search resumes after the inserted text, so a replacement that contains find
                 // is not matched again. A null replace inserts nothing.
-                startIndex = num2 + (replace == null ? 0 : replace.Length);
-                string str2 = str.Substring(0, num2);
-                string str3 = str.Substring(num2 + find.Length);
-                str = str2 + replace + str3;
+                startIndex = index + (replace == null ? 0 : replace.Length);
+                str = str.Substring(0, index) + replace + str.Substring(index + find.Length);
             }
             return str;
         }
@@ -66,18 +63,18 @@ namespace Syntax
         /// </summary>
         public static int FindMatchingBracket(string str, int index)
         {
-            int num = 0;
-            char[] chArray = str.ToCharArray();
-            for (int i = index; i <= (chArray.Length - 1); i++)
+            int depth = 0;
+            char[] chars = str.ToCharArray();
+            for (int i = index; i <= (chars.Length - 1); i++)
             {
-                if (chArray[i] == '(')
+                if (chars[i] == '(')
                 {
-                    num++;
+                    depth++;
                 }
-                else if (chArray[i] == ')')
+                else if (chars[i] == ')')
                 {
-                    num--;
-                    if (num == 0)
+                    depth--;
+                    if (depth == 0)
                     {
                         return i;
                     }
@@ -88,11 +85,11 @@ namespace Syntax
 
         public static bool IsDotNETKeyword(string str)
         {
-            string[] strArray = new string[] { "EXIT", "IF", "THEN", "DO", "LOOP", "WHILE", "TO", "IN", "FOR", "NEXT", "ELSE", "ELSEIF", "END", "SELECT", "CASE", "SUB", "CLASS", "FUNCTION", "NOTHING", "IS", "ISNOT", "AS", "OF" };
-            foreach (string str2 in strArray)
+            string[] keywords = new string[] { "EXIT", "IF", "THEN", "DO", "LOOP", "WHILE", "TO", "IN", "FOR", "NEXT", "ELSE", "ELSEIF", "END", "SELECT", "CASE", "SUB", "CLASS", "FUNCTION", "NOTHING", "IS", "ISNOT", "AS", "OF" };
+            foreach (string keyword in keywords)
             {
                 // The match ignores case using the invariant culture.
-                if (str2.Equals(str, StringComparison.InvariantCultureIgnoreCase))
+                if (keyword.Equals(str, StringComparison.InvariantCultureIgnoreCase))
                 {
                     return true;
                 }

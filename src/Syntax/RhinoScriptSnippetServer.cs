@@ -78,12 +78,10 @@ namespace Syntax
     private IRhinoSnippet[] CreateInstanceList()
     {
       // Each snippet type needs a public parameterless constructor or CreateInstance throws.
-      IRhinoSnippet[] Snippets = new IRhinoSnippet[m_Snippets.GetUpperBound(0) +
-                                                   1];
+      IRhinoSnippet[] Snippets = new IRhinoSnippet[m_Snippets.Length];
       for (int i = 0; i <= m_Snippets.GetUpperBound(0); i++)
       {
-        IRhinoSnippet S = (IRhinoSnippet)Activator.CreateInstance(m_Snippets[i]);
-        Snippets[i] = S;
+        Snippets[i] = (IRhinoSnippet)Activator.CreateInstance(m_Snippets[i]);
       }
       return Snippets;
     }

@@ -131,20 +131,20 @@ namespace Syntax
       if (m_LineNumber < 0) return false;
       if (m_Enabled == false) return false;
 
-      ScriptEditor.Forms.BreakpointViewer iViewer = new ScriptEditor.Forms.BreakpointViewer();
-      iViewer.BreakPointList.tvwVariableList.Nodes.Clear();
-      iViewer.BreakPointList.RegisterMembers(m_Procedure_names, m_Procedure_values);
-      iViewer.BreakPointList.RegisterLocals(m_Locals_names, m_Locals_values);
-      iViewer.BreakPointList.RegisterParameters(m_Parameters_names, m_Parameters_values);
-      iViewer.BreakPointList.RegisterGlobals(m_Globals_names, m_Globals_values);
+      ScriptEditor.Forms.BreakpointViewer viewer = new ScriptEditor.Forms.BreakpointViewer();
+      viewer.BreakPointList.tvwVariableList.Nodes.Clear();
+      viewer.BreakPointList.RegisterMembers(m_Procedure_names, m_Procedure_values);
+      viewer.BreakPointList.RegisterLocals(m_Locals_names, m_Locals_values);
+      viewer.BreakPointList.RegisterParameters(m_Parameters_names, m_Parameters_values);
+      viewer.BreakPointList.RegisterGlobals(m_Globals_names, m_Globals_values);
 
-      iViewer.InheritFromMainWindow();
-      iViewer.SetLineNumber(m_LineNumber);
-      iViewer.ShowDialog(EditScriptPlugIn.ThePlugIn.MainForm);
+      viewer.InheritFromMainWindow();
+      viewer.SetLineNumber(m_LineNumber);
+      viewer.ShowDialog(EditScriptPlugIn.ThePlugIn.MainForm);
 
       // A flag outside these three leaves both engine settings unchanged. RunToEndOfScript
       // disables the engine, so later breakpoints return false straight away.
-      switch (iViewer.iDebuggingFlag)
+      switch (viewer.iDebuggingFlag)
       {
         case ScriptEditor.Controls.DebugVariableList.DebuggingContinuationFlag.StepToNextStatement:
           m_Enabled = true;
@@ -161,8 +161,8 @@ namespace Syntax
       }
 
       // Clean up !!! Also in case of X !!
-      iViewer.Hide();
-      iViewer.Dispose();
+      viewer.Hide();
+      viewer.Dispose();
 
       // True is returned whatever the user picked, including closing the window.
       return true;

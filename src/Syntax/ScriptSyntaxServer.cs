@@ -39,10 +39,10 @@ namespace Syntax
     /// </summary>
     private void LoadAllTrees()
     {
-      XMLLog iLog = new XMLLog();
+      XMLLog log = new XMLLog();
 
       // Core Tree
-      SyntaxTree CoreTree = SyntaxTree.CreateCoreTree(iLog);
+      SyntaxTree CoreTree = SyntaxTree.CreateCoreTree(log);
       if (CoreTree != null)
       {
         CoreTree.SortContent();
@@ -54,7 +54,7 @@ namespace Syntax
       if (Folder.Exists)
         foreach (System.IO.FileInfo file in Folder.GetFiles("*.syntaxml"))
         {
-          SyntaxTree tree = SyntaxTree.Read(file.FullName, iLog);
+          SyntaxTree tree = SyntaxTree.Read(file.FullName, log);
           if (tree != null)
           {
             tree.SortContent();
@@ -83,7 +83,7 @@ namespace Syntax
     {
 
       if (TreeCount == 0) return 0;
-      QWhale.Syntax.CodeCompletion.ReflectionRepository iRepository
+      QWhale.Syntax.CodeCompletion.ReflectionRepository repository
         = new QWhale.Syntax.CodeCompletion.ReflectionRepository(false, parser.SyntaxTree);
 
       int index = 0;
@@ -92,11 +92,11 @@ namespace Syntax
         if (tree.Instance == null) tree.InstantiateInstance();
         if (tree.Instance != null)
         {
-          iRepository.RegisterObject(tree.Name, tree.Instance);
+          repository.RegisterObject(tree.Name, tree.Instance);
           ++index;
         }
       }
-      parser.CompletionRepository = iRepository;
+      parser.CompletionRepository = repository;
       // This count can be lower than TreeCount when some instances could not be created.
       return index;
     }

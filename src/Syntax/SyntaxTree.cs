@@ -157,7 +157,6 @@ namespace Syntax
           // cast yields null for non-string values.
           string fname = Registry.GetValue(m_HelpFileRegKey, m_HelpFileRegValue, null) as string;
           if (fname != null && File.Exists(fname)) return fname;
-          if (File.Exists(fname)) return fname;
         }
       }
       catch (Exception ex)

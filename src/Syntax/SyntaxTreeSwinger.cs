@@ -48,9 +48,9 @@ namespace Syntax
             AbortProcess = 2
         }
 
-        public delegate IterationPropagation RecursionController1(ISyntaxNode iNode);
+        public delegate IterationPropagation RecursionController(ISyntaxNode iNode);
 
-        public delegate IterationPropagation RecursionController2(ISyntaxNode iNode, object iObject);
+        public delegate IterationPropagation CollectingRecursionController(ISyntaxNode iNode, object iObject);
 
         public void SetCurrentLine(int line)
         {
@@ -62,7 +62,7 @@ namespace Syntax
         /// children, but its siblings are still visited, because the parent stops only on
         /// AbortProcess. AbortProcess unwinds the whole walk.
         /// </summary>
-        public IterationPropagation IterateTree(ISyntaxNode node, RecursionController1 iController)
+        public IterationPropagation IterateTree(ISyntaxNode node, RecursionController iController)
         {
             IterationPropagation funcReturn;
 
@@ -124,7 +124,7 @@ namespace Syntax
         /// Same walk as the overload above, with iObject handed unchanged to every controller call
         /// so it can collect results.
         /// </summary>
-        public IterationPropagation IterateTree(ISyntaxNode node, RecursionController2 iController, object iObject)
+        public IterationPropagation IterateTree(ISyntaxNode node, CollectingRecursionController iController, object iObject)
         {
 
             IterationPropagation funcReturn;
@@ -194,7 +194,7 @@ namespace Syntax
 
         public static NetNodeType NodeType(int iInteger)
         {
-            return ((NetNodeType)(iInteger));
+            return (NetNodeType)iInteger;
         }
 
         #endregion
@@ -249,10 +249,7 @@ namespace Syntax
 
         public List<string> FindParameterVariables()
         {
-            List<string> list;
-
-            list = new List<string>();
-
+            List<string> list = new List<string>();
             IterateTree(this.m_Tree.Root, ParseParameterVariables, list);
 
             return list;
@@ -441,15 +438,15 @@ namespace Syntax
             // Declarations are checked before structural statements. A Sub or Class header
             // therefore reports a declaration objection even when it also matches a structure
             // rule.
-            BreakPointObjection BreakPointObjection = FindMetaStructure(iSyntaxTree.Root, iLine);
-            if (BreakPointObjection != SyntaxTreeSwinger.BreakPointObjection.NoObjection)
+            BreakPointObjection objection = FindMetaStructure(iSyntaxTree.Root, iLine);
+            if (objection != SyntaxTreeSwinger.BreakPointObjection.NoObjection)
             {
-                return BreakPointObjection;
+                return objection;
             }
-            BreakPointObjection = FindStructure(iSyntaxTree.Root, iLine);
-            if (BreakPointObjection != SyntaxTreeSwinger.BreakPointObjection.NoObjection)
+            objection = FindStructure(iSyntaxTree.Root, iLine);
+            if (objection != SyntaxTreeSwinger.BreakPointObjection.NoObjection)
             {
-                return BreakPointObjection;
+                return objection;
             }
             return SyntaxTreeSwinger.BreakPointObjection.NoObjection;
         }
@@ -509,12 +506,12 @@ namespace Syntax
             {
                 if (iNode.Range.EndPoint.Y >= iLine)
                 {
-                    foreach (ISyntaxNode iNode2 in iNode.Childs)
+                    foreach (ISyntaxNode child in iNode.Childs)
                     {
-                        BreakPointObjection BreakPointObjection = FindStructure(iNode2, iLine);
-                        if (BreakPointObjection != SyntaxTreeSwinger.BreakPointObjection.NoObjection)
+                        BreakPointObjection objection = FindStructure(child, iLine);
+                        if (objection != SyntaxTreeSwinger.BreakPointObjection.NoObjection)
                         {
-                            return BreakPointObjection;
+                            return objection;
                         }
                     }
                 }
@@ -556,12 +553,12 @@ namespace Syntax
             {
                 if (iNode.Range.EndPoint.Y >= iLine)
                 {
-                    foreach (ISyntaxNode iNode2 in iNode.Childs)
+                    foreach (ISyntaxNode child in iNode.Childs)
                     {
-                        BreakPointObjection BreakPointObjection = FindMetaStructure(iNode2, iLine);
-                        if (BreakPointObjection != SyntaxTreeSwinger.BreakPointObjection.NoObjection)
+                        BreakPointObjection objection = FindMetaStructure(child, iLine);
+                        if (objection != SyntaxTreeSwinger.BreakPointObjection.NoObjection)
                         {
-                            return BreakPointObjection;
+                            return objection;
                         }
                     }
                 }
