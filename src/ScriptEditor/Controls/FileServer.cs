@@ -180,9 +180,9 @@ namespace ScriptEditor.Controls
             get
             {                
                 // Get the active document's text.
-                ScriptDocument test = Documents.ActiveDocument;
-                if (test != null)
-                    return test.m_source.Text;
+                ScriptDocument document = Documents.ActiveDocument;
+                if (document != null)
+                    return document.m_source.Text;
 
                 // When there is no active document, this returns a small script that prints a
                 // message instead of document text.
@@ -744,12 +744,12 @@ namespace ScriptEditor.Controls
             switch (node.NodeType)
             {
                 // Only the node types listed get a bracket. All nodes are still descended.
-                case 76:
-                case 81:
-                case 82:
-                case 84:
-                case 88:
-                case 137:
+                case (int)NetNodeType.Block:
+                case (int)NetNodeType.IfBlock:
+                case (int)NetNodeType.DoBlock:
+                case (int)NetNodeType.SubBlock:
+                case (int)NetNodeType.WhileBlock:
+                case (int)NetNodeType.ForBlock:
                     DrawStructuralBracket(g, node.Range.StartPoint, node.Range.EndPoint);
                     break;
 
@@ -877,10 +877,9 @@ namespace ScriptEditor.Controls
 
         public static void MatchEditors(SyntaxEdit Source, SyntaxEdit Destination)
         {
-            QWhale.Editor.Serialization.XmlSyntaxEditInfo info;
             // The source editor's settings are loaded into an info object and applied to the
             // destination editor.
-            info = new QWhale.Editor.Serialization.XmlSyntaxEditInfo(Source);
+            var info = new QWhale.Editor.Serialization.XmlSyntaxEditInfo(Source);
             info.Load();
             info.FixupReferences(Destination);
         }
@@ -889,8 +888,7 @@ namespace ScriptEditor.Controls
         {
             get
             {
-                Point pt = CursorPoint;
-                return pt.X;
+                return CursorPoint.X;
             }
         }
 
@@ -898,8 +896,7 @@ namespace ScriptEditor.Controls
         {
             get
             {
-                Point pt = CursorPoint;
-                return pt.Y;
+                return CursorPoint.Y;
             }
         }
 

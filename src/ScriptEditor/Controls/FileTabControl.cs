@@ -25,7 +25,7 @@ namespace ScriptEditor.Controls
     private Bitmap m_new_file_bitmap;
 
     private readonly List<TabItem> m_tabs = new();
-    private Rectangle m_new_stage = Rectangle.Empty;
+    private Rectangle m_new_rectangle = Rectangle.Empty;
 
     public FileTabControl()
     {
@@ -148,7 +148,7 @@ namespace ScriptEditor.Controls
           return;
         }
 
-        if (m_new_stage.Contains(e.Location))
+        if (m_new_rectangle.Contains(e.Location))
         {
           Documents.NewDefaultRhinoScript(true);
         }
@@ -220,7 +220,7 @@ namespace ScriptEditor.Controls
       int left = 0;
       for (int i = 0; i < m_tabs.Count; i++)
       {
-        SizeF width = g.MeasureString(m_tabs[i].m_Tag, Font);
+        SizeF width = g.MeasureString(m_tabs[i].m_DisplayName, Font);
         // Width is text + offset + close icon + right margin. Example: text 50, offset 8, close
         // 16, margin 4 gives 78, and the close box starts at Right-20.
         Rectangle tab_rect = new Rectangle(left, ClientRectangle.Y + y, (int)(width.Width + text_offset + close_width + ytop), ClientSize.Height - ytop);
@@ -234,7 +234,7 @@ namespace ScriptEditor.Controls
       }
 
       // The new-file button starts ytop after the last tab. With no tabs it sits at x = ytop.
-      m_new_stage = new Rectangle(left + ytop, ClientRectangle.Y + y, new_width, ClientSize.Height - ytop);
+      m_new_rectangle = new Rectangle(left + ytop, ClientRectangle.Y + y, new_width, ClientSize.Height - ytop);
 
       return;
     }
@@ -244,9 +244,9 @@ namespace ScriptEditor.Controls
       if (tab == null || tab.m_tab_rectangle.IsEmpty)
         return;
 
-      var params_40 = MainWindow.ScaleInt(2);
-      var params_80 = MainWindow.ScaleInt(3);
-      var params_10 = MainWindow.ScaleInt(5);
+      var inflate = MainWindow.ScaleInt(2);
+      var text_top = MainWindow.ScaleInt(3);
+      var text_left = MainWindow.ScaleInt(5);
 
       var rect = tab.m_tab_rectangle;
 
@@ -254,8 +254,8 @@ namespace ScriptEditor.Controls
       var highlight = new Pen(Color.FromArgb(180, Color.White));
       var brush = new SolidBrush(ForeColor);
 
-      var rect0 = rect;
-      rect0.Inflate(params_40, params_40);
+      var gradient_rect = rect;
+      gradient_rect.Inflate(inflate, inflate);
       double upper = 1;
       double lower = 0.8;
 
@@ -273,14 +273,14 @@ namespace ScriptEditor.Controls
       // The gradient spans the tab inflated by 2 scaled pixels, so its end colours fall outside
       // the visible shape. Inactive tabs go 1.0 to 0.8, the active tab 1.2 to 1.0, and a hovered
       // tab 1.7 to 0.7.
-      var grad_brush = new LinearGradientBrush(rect0, MutateColor(BackColor, upper), MutateColor(BackColor, lower), LinearGradientMode.Vertical);
+      var grad_brush = new LinearGradientBrush(gradient_rect, MutateColor(BackColor, upper), MutateColor(BackColor, lower), LinearGradientMode.Vertical);
 
       var path = TabEdge(rect);
       var highlight_path = TabHighlight(rect);
       g.FillPath(grad_brush, path);
       g.DrawPath(highlight, highlight_path);
       g.DrawPath(gray, path);
-      g.DrawString(tab.m_Tag, Font, brush, rect.X + params_10, rect.Y + params_80);
+      g.DrawString(tab.m_DisplayName, Font, brush, rect.X + text_left, rect.Y + text_top);
 
       if (tab.m_close_rectangle.Contains(mouseClientPosition))
         g.DrawImage(m_active_close_bitmap, tab.m_close_rectangle);
@@ -297,11 +297,10 @@ namespace ScriptEditor.Controls
 
     private void DrawNewFileButton(Graphics g, Point mouseClientPosition)
     {
-      if (m_new_stage.IsEmpty)
+      if (m_new_rectangle.IsEmpty)
         return;
 
-      var rect = m_new_stage;
-      var rect0 = rect;
+      var rect = m_new_rectangle;
 
       var shift = 1;
       if(!DesignMode)
@@ -323,7 +322,7 @@ namespace ScriptEditor.Controls
         lower = 0.7;
       }
 
-      var grad_brush = new LinearGradientBrush(rect0, MutateColor(BackColor, upper), MutateColor(BackColor, lower), LinearGradientMode.Vertical);
+      var grad_brush = new LinearGradientBrush(rect, MutateColor(BackColor, upper), MutateColor(BackColor, lower), LinearGradientMode.Vertical);
 
       var path = TabEdge(rect);
       var highlight_path = TabHighlight(rect);
@@ -347,25 +346,25 @@ namespace ScriptEditor.Controls
       var highlight = new Pen(Color.FromArgb(180, Color.White));
       var brush = new SolidBrush(BackColor);
 
-      var params_010 = 1;
-      var params_030 = 3;
-      var params_040 = 4;
-      var params_050 = 5;
+      var one = 1;
+      var three = 3;
+      var strip_offset = 4;
+      var strip_height = 5;
       if (!DesignMode)
       {
-        params_010 = RhinoWindows.Forms.Dpi.ScaleInt(1);
-        params_030 = RhinoWindows.Forms.Dpi.ScaleInt(3);
-        params_040 = RhinoWindows.Forms.Dpi.ScaleInt(4);
-        params_050 = RhinoWindows.Forms.Dpi.ScaleInt(5);
+        one = RhinoWindows.Forms.Dpi.ScaleInt(1);
+        three = RhinoWindows.Forms.Dpi.ScaleInt(3);
+        strip_offset = RhinoWindows.Forms.Dpi.ScaleInt(4);
+        strip_height = RhinoWindows.Forms.Dpi.ScaleInt(5);
       }
 
       // The strip sits 4 scaled pixels above the bottom, with lines at +0, +1 and +3. The fill
       // starts at -1 and is 3 pixels wider than the client area so it covers both ends.
-      var bottom = ClientRectangle.Bottom - params_040;
-      g.FillRectangle(brush, -params_010, bottom, ClientSize.Width + params_030, params_050);
-      g.DrawLine(gray, -params_010, bottom, ClientRectangle.Right, bottom);
-      g.DrawLine(highlight, -params_010, bottom + params_010, ClientRectangle.Right, bottom + params_010);
-      g.DrawLine(gray, -params_010, bottom + params_030, ClientRectangle.Right, bottom + params_030);
+      var bottom = ClientRectangle.Bottom - strip_offset;
+      g.FillRectangle(brush, -one, bottom, ClientSize.Width + three, strip_height);
+      g.DrawLine(gray, -one, bottom, ClientRectangle.Right, bottom);
+      g.DrawLine(highlight, -one, bottom + one, ClientRectangle.Right, bottom + one);
+      g.DrawLine(gray, -one, bottom + three, ClientRectangle.Right, bottom + three);
 
       gray.Dispose();
       highlight.Dispose();
@@ -487,11 +486,11 @@ namespace ScriptEditor.Controls
       public Rectangle m_tab_rectangle = Rectangle.Empty;
       public Rectangle m_close_rectangle = Rectangle.Empty;
       public readonly Guid m_fileId = Guid.Empty;
-      public readonly string m_Tag = string.Empty;
+      public readonly string m_DisplayName = string.Empty;
 
       public TabItem(ScriptDocument script)
       {
-        m_Tag = script.DisplayName;
+        m_DisplayName = script.DisplayName;
         m_fileId = script.Id;
         m_File = script;
       }

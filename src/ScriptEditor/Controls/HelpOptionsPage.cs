@@ -65,7 +65,7 @@ namespace ScriptEditor.Controls {
 
         private void DefaultMSDNHelpLocationButtonClick(object sender, EventArgs e)
         {
-            this.txtMSDNHelpUrl.Text = "http://msdn.microsoft.com/library/en-us/script56/html/ddfa5183-d458-41bc-a489-070296ced968.asp";
+            this.txtMSDNHelpUrl.Text = Utility.PersistentSettings.DefaultMSDNHelpUrl;
         }
 
         private void MSDNLinkURLClickEvent(object sender, EventArgs e)

@@ -51,7 +51,7 @@ namespace ScriptEditor.Controls
     internal class HeaderOptions : IScriptEditorOptionPage
     {
 
-        private HeaderOptionsPage iPropObj;
+        private HeaderOptionsPage m_Page;
 
         public override string Name
         {
@@ -67,21 +67,21 @@ namespace ScriptEditor.Controls
             {
                 // The page is created once and then reused, so edits made in it survive until
                 // SaveSettings and are not lost when the page is read again.
-                if (iPropObj == null) iPropObj = new HeaderOptionsPage();
-                return iPropObj;
+                if (m_Page == null) m_Page = new HeaderOptionsPage();
+                return m_Page;
             }
         }
         public override void SaveSettings()
         {
             // If the page was never opened there is nothing to save.
-            if (iPropObj != null) iPropObj.SaveSettings();
+            if (m_Page != null) m_Page.SaveSettings();
         }
     }
 
 
     internal class BreakpointOptions:IScriptEditorOptionPage
     {
-        private DebuggerOptionsPage iPropObj;
+        private DebuggerOptionsPage m_Page;
 
         public override string Name
         {
@@ -95,19 +95,19 @@ namespace ScriptEditor.Controls
         {
             get
             {
-                if (iPropObj == null) iPropObj = new DebuggerOptionsPage();
-                return iPropObj;
+                if (m_Page == null) m_Page = new DebuggerOptionsPage();
+                return m_Page;
             }
         }
         public override void SaveSettings()
         {
-            if (iPropObj != null) iPropObj.SaveSettings();
+            if (m_Page != null) m_Page.SaveSettings();
         }
     }
 
     internal class HelpOptions : IScriptEditorOptionPage
     {
-        private HelpOptionsPage iPropObj;
+        private HelpOptionsPage m_Page;
 
         public override string Name
         {
@@ -121,13 +121,13 @@ namespace ScriptEditor.Controls
         {
             get
             {
-                if (iPropObj == null) iPropObj = new HelpOptionsPage();
-                return iPropObj;
+                if (m_Page == null) m_Page = new HelpOptionsPage();
+                return m_Page;
             }
         }
         public override void SaveSettings()
         {
-            if (iPropObj != null) iPropObj.SaveSettings();
+            if (m_Page != null) m_Page.SaveSettings();
         }
     }
 

@@ -32,7 +32,7 @@ namespace ScriptEditor.Controls
         	try
         	{
 	            //Turn off transpose output
-	            Syntax.Snippets.RhinoGetObjectSnippet _Snippet = m_Snippet;
+	            Syntax.Snippets.RhinoGetObjectSnippet snippet = m_Snippet;
 	            // While this is null, the change events raised by the assignments below reach
 	            // TransposeFrontEndData, which fails on the null snippet inside its try, so
 	            // half-loaded control values are never written back.
@@ -40,17 +40,17 @@ namespace ScriptEditor.Controls
 	
 	            // Checked only when the stored filter equals All exactly; any combined filter
 	            // leaves the list enabled.
-	            chkAllObjects.Checked = (_Snippet.m_Filter == Syntax.Snippets.RhinoGetObjectSnippet.ObjectType.All);
-	            chkSelectResult.Checked = _Snippet.m_Select;
-	            chkSelectMultiple.Checked = _Snippet.m_AllowMultiple;
-	            chkSelectGroups.Checked = _Snippet.m_PickEntireGroups;
-	            chkEnablePreselection.Checked = _Snippet.m_AllowPreselect;
-	            txtPrompt.Text = _Snippet.m_Prompt;
-	            txtVariable.Text = _Snippet.m_ResultVariable;
+	            chkAllObjects.Checked = (snippet.m_Filter == Syntax.Snippets.RhinoGetObjectSnippet.ObjectType.All);
+	            chkSelectResult.Checked = snippet.m_Select;
+	            chkSelectMultiple.Checked = snippet.m_AllowMultiple;
+	            chkSelectGroups.Checked = snippet.m_PickEntireGroups;
+	            chkEnablePreselection.Checked = snippet.m_AllowPreselect;
+	            txtPrompt.Text = snippet.m_Prompt;
+	            txtVariable.Text = snippet.m_ResultVariable;
 	
             
 	            //Restore transpose output
-	            m_Snippet = _Snippet;
+	            m_Snippet = snippet;
         	} 
         	catch(Exception exc) { }
         }
