@@ -144,7 +144,7 @@ namespace Syntax
 
       // A flag outside these three leaves both engine settings unchanged. RunToEndOfScript
       // disables the engine, so later breakpoints return false straight away.
-      switch (viewer.iDebuggingFlag)
+      switch (viewer.DebuggingFlag)
       {
         case ScriptEditor.Controls.DebugVariableList.DebuggingContinuationFlag.StepToNextStatement:
           m_Enabled = true;

@@ -26,7 +26,7 @@ namespace ScriptEditor.Forms
         public DebugVariableList BreakPointList { get; private set; }
 
         /// <summary>How the user chose to go on; set by the variable list's buttons.</summary>
-        public DebugVariableList.DebuggingContinuationFlag iDebuggingFlag { get; private set; }
+        public DebugVariableList.DebuggingContinuationFlag DebuggingFlag { get; private set; }
 
         /// <summary>Takes the editor window's icon and opens where it was last closed.</summary>
         public void InheritFromMainWindow()
@@ -59,7 +59,7 @@ namespace ScriptEditor.Forms
 
         private void ContinueDebuggingEvent(DebugVariableList.DebuggingContinuationFlag flag)
         {
-            iDebuggingFlag = flag;
+            DebuggingFlag = flag;
             Close();
         }
 

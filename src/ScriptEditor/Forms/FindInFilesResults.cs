@@ -116,25 +116,25 @@ namespace ScriptEditor.Forms
 
             // Get info about current item and figure out the next/previous
             // item information.
-            int item = this.lstResults.SelectedIndices[0];
+            int index = this.lstResults.SelectedIndices[0];
             if (bForward)
             {
-                item += 1;
+                index += 1;
             }
             else
             {
-                item -= 1;
+                index -= 1;
             }
 
             // Make sure we didn't go over/under
-            item = Math.Max(item, 0);
+            index = Math.Max(index, 0);
             // Clamped rather than wrapped: with 5 rows, Next on index 4 gives 5, which becomes 4
             // again.
-            item = Math.Min(item, this.lstResults.Items.Count - 1);
+            index = Math.Min(index, this.lstResults.Items.Count - 1);
 
             // Make sure we select the correct new item.
             this.lstResults.SelectedIndices.Clear();
-            this.lstResults.SelectedIndices.Add(item);
+            this.lstResults.SelectedIndices.Add(index);
         }
 
         private void LoadEvent(System.Object sender, System.EventArgs e)

@@ -592,16 +592,16 @@ namespace ScriptEditor.Forms
             if (denominator == 0)
                 return -1;
 
-            int n1 = number ^ numerator ^ denominator; // sign of the result
-            long a = Math.Abs(number);
-            long n2 = Math.Abs(numerator);
-            long n3 = Math.Abs(denominator);
-            long tempResult = (a * n2 + (n3 >> 1)) / n3;
+            int sign = number ^ numerator ^ denominator; // sign of the result
+            long absNumber = Math.Abs(number);
+            long absNumerator = Math.Abs(numerator);
+            long absDenominator = Math.Abs(denominator);
+            long result = (absNumber * absNumerator + (absDenominator >> 1)) / absDenominator;
 
-            if (tempResult > int.MaxValue)
+            if (result > int.MaxValue)
                 return -1;
 
-            return (int)(n1 < 0 ? -tempResult : tempResult);
+            return (int)(sign < 0 ? -result : result);
         }
         //
         // ---------------------------------------------------------
@@ -1256,12 +1256,12 @@ namespace ScriptEditor.Forms
             MethodBrowserToolStripMenuItem.Checked = !m_docked_content.Closed;
 
             SeparatorOptions separator_options = m_scriptserver_control.TextEditor.LineSeparator.Options;
-            ProcedureSeperatorsToolStripMenuItem.Checked = (separator_options & (SeparatorOptions)16) == (SeparatorOptions)16;
+            ProcedureSeperatorsToolStripMenuItem.Checked = (separator_options & SeparatorOptions.Content) == SeparatorOptions.Content;
 
             GutterOptions gutter_options = m_scriptserver_control.TextEditor.Gutter.Options;
-            // Line Numbers is checked when bit 1 of the gutter options is set.
-            // LineNumbersMenuItemClickEvent toggles that same bit.
-            LineNumbersToolStripMenuItem.Checked = (gutter_options & (GutterOptions)1) == (GutterOptions)1;
+            // Line Numbers is checked when PaintLineNumbers is set in the gutter options.
+            // LineNumbersMenuItemClickEvent toggles that same flag.
+            LineNumbersToolStripMenuItem.Checked = (gutter_options & GutterOptions.PaintLineNumbers) == GutterOptions.PaintLineNumbers;
 
             CodeBlocksToolStripMenuItem.Checked = m_scriptserver_control.TextEditor.Outlining.AllowOutlining;
             WhiteSpaceToolStripMenuItem.Checked = m_scriptserver_control.TextEditor.WhiteSpace.Visible;
@@ -1452,10 +1452,10 @@ namespace ScriptEditor.Forms
         private void SeparatorsMenuItemClickEvent(object sender, EventArgs e)
         {
             SeparatorOptions options = m_scriptserver_control.TextEditor.LineSeparator.Options;
-            if ((options & (SeparatorOptions)16) == (SeparatorOptions)16) {
-                options &= ~(SeparatorOptions)16;
+            if ((options & SeparatorOptions.Content) == SeparatorOptions.Content) {
+                options &= ~SeparatorOptions.Content;
             } else {
-                options |= (SeparatorOptions)16;
+                options |= SeparatorOptions.Content;
             }
             m_scriptserver_control.TextEditor.LineSeparator.Options = options;
             EditScriptPlugIn.ThePlugIn.Settings.SetString("Editor.LineSeparator.Options", string.Format("{0}", m_scriptserver_control.TextEditor.LineSeparator.Options));
@@ -1477,12 +1477,12 @@ namespace ScriptEditor.Forms
         private void LineNumbersMenuItemClickEvent(object sender, EventArgs e)
         {
             GutterOptions options = m_scriptserver_control.TextEditor.Gutter.Options;
-            // Flips only bit 1 and keeps the other gutter flags. The result is stored in the
-            // enum's text form.
-            if ((options & (GutterOptions)1) == (GutterOptions)1) {
-                options &= ~(GutterOptions)1;
+            // Flips only PaintLineNumbers and keeps the other gutter flags. The result is stored in
+            // the enum's text form.
+            if ((options & GutterOptions.PaintLineNumbers) == GutterOptions.PaintLineNumbers) {
+                options &= ~GutterOptions.PaintLineNumbers;
             } else {
-                options |= (GutterOptions)1;
+                options |= GutterOptions.PaintLineNumbers;
             }
             m_scriptserver_control.TextEditor.Gutter.Options = options;
             EditScriptPlugIn.ThePlugIn.Settings.SetString("Editor.Gutter.Options", string.Format("{0}", m_scriptserver_control.TextEditor.Gutter.Options));
@@ -1758,9 +1758,9 @@ namespace ScriptEditor.Forms
         }
         //
         // ---------------------------------------------------------
-        // FindInFiles1MenuItemClickEvent : 
+        // FindInFilesMenuItemClickEvent : 
         // ---------------------------------------------------------
-        private void FindInFiles1MenuItemClickEvent(object sender, EventArgs e)
+        private void FindInFilesMenuItemClickEvent(object sender, EventArgs e)
         {
             if (WindowServer.IsSheep("Find Results"))
                 return;
@@ -2894,7 +2894,7 @@ namespace ScriptEditor.Forms
             ReplaceToolStripMenuItem.Click += ReplaceMenuItemClickEvent;
             FindInFilesToolStripMenuItem.Name = "FindInFilesToolStripMenuItem";
             resources.ApplyResources(FindInFilesToolStripMenuItem, "FindInFilesToolStripMenuItem");
-            FindInFilesToolStripMenuItem.Click += FindInFiles1MenuItemClickEvent;
+            FindInFilesToolStripMenuItem.Click += FindInFilesMenuItemClickEvent;
             // 
             // GotoLineToolStripMenuItem
             // 

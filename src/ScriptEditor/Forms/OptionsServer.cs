@@ -76,7 +76,7 @@ namespace ScriptEditor.Forms
         {
             // Page names go under the first node loaded from the designer resources, so the tree
             // must hold at least one node.
-            var node        = PageTree.Nodes[0] as TreeNode;
+            var node        = PageTree.Nodes[0];
             var PageNames   = new string[PageList.Count];
             int index       = 0;
 

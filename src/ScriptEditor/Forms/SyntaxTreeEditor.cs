@@ -47,10 +47,10 @@ namespace ScriptEditor.Forms
       // that case also goes to Save As.
       if ( !Directory.Exists(Path.GetDirectoryName(m_Tree.Path)) ) return UI_SaveTreeAs();
 
-      XMLLog iLog = new XMLLog();
-      SyntaxTree.Write(m_Tree.Path, m_Tree, iLog);
+      XMLLog log = new XMLLog();
+      SyntaxTree.Write(m_Tree.Path, m_Tree, log);
       FixPathLabel();
-      UI_OfferLog ( iLog, "saving" );
+      UI_OfferLog ( log, "saving" );
       m_Saved = true;
       return true;
     }
@@ -81,11 +81,11 @@ namespace ScriptEditor.Forms
       od.Filter = "Script Syntax Tree Definition (*.syntaxml)|*.syntaxml";
       if ( od.ShowDialog() != DialogResult.OK ) return;
 
-      XMLLog iLog = new XMLLog();
-      SyntaxTree st = SyntaxTree.Read(od.FileName, iLog);
+      XMLLog log = new XMLLog();
+      SyntaxTree st = SyntaxTree.Read(od.FileName, log);
       // The log is offered before the null check, so a failed load still shows its entries. On
       // failure the current tree and view are left untouched.
-      UI_OfferLog(iLog, "loading");
+      UI_OfferLog(log, "loading");
       if ( st == null ) return;
 
       m_Tree = st;
@@ -169,8 +169,8 @@ namespace ScriptEditor.Forms
       tvwTree.Nodes.Clear();                   // Must clear so that we get back new guys
       m_Tree.AppendToTree(tvwTree);
       if ( toRestore != null ) {
-        IActiveTreeItem iati = toRestore as IActiveTreeItem;
-        if ( iati != null ) tvwTree.TopNode = iati.TreeNode;
+        IActiveTreeItem item = toRestore as IActiveTreeItem;
+        if ( item != null ) tvwTree.TopNode = item.TreeNode;
       }
       tvwTree.EndUpdate();
       m_Saved = false;
@@ -364,15 +364,15 @@ namespace ScriptEditor.Forms
       TreeNode currNode = tvwTree.SelectedNode;
       if ( currNode == null || currNode.Tag == null ) return;
       if ( currNode.Tag is SyntaxCategory ) {
-        SyntaxCategory member = (SyntaxCategory)currNode.Tag;
-        int idx = m_Tree.Categories.IndexOf(member);
+        SyntaxCategory category = (SyntaxCategory)currNode.Tag;
+        int idx = m_Tree.Categories.IndexOf(category);
         if ( idx < 0 ) return;
-        m_Tree.Categories.Remove(member);
+        m_Tree.Categories.Remove(category);
         // Clamped at 0, so moving up the first item puts it back where it was.
-        m_Tree.Categories.Insert(Math.Max(idx - 1, 0), member);
+        m_Tree.Categories.Insert(Math.Max(idx - 1, 0), category);
         RebuildTree();
-        // Selects through member.TreeNode because RebuildTree replaced currNode with a new node.
-        tvwTree.SelectedNode = member.TreeNode;
+        // Selects through category.TreeNode because RebuildTree replaced currNode with a new node.
+        tvwTree.SelectedNode = category.TreeNode;
         return;
       }
       if ( currNode.Tag is SyntaxMember ) {
@@ -396,16 +396,16 @@ namespace ScriptEditor.Forms
       TreeNode currNode = tvwTree.SelectedNode;
       if ( currNode == null || currNode.Tag == null ) return;
       if ( currNode.Tag is SyntaxCategory ) {
-        SyntaxCategory member = (SyntaxCategory)currNode.Tag;
-        int idx = m_Tree.Categories.IndexOf(member);
+        SyntaxCategory category = (SyntaxCategory)currNode.Tag;
+        int idx = m_Tree.Categories.IndexOf(category);
         if ( idx < 0 ) return;
-        m_Tree.Categories.Remove(member);
+        m_Tree.Categories.Remove(category);
         // The item was removed first, so Count is already one less. With 5 categories, index 2
         // goes to 3, while the last one, index 4, is reinserted at 4 (Count is now 4) and stays
         // last.
-        m_Tree.Categories.Insert(Math.Min(idx + 1, m_Tree.Categories.Count), member);
+        m_Tree.Categories.Insert(Math.Min(idx + 1, m_Tree.Categories.Count), category);
         RebuildTree();
-        tvwTree.SelectedNode = member.TreeNode;
+        tvwTree.SelectedNode = category.TreeNode;
         return;
       }
       if ( currNode.Tag is SyntaxMember ) {
@@ -488,10 +488,10 @@ namespace ScriptEditor.Forms
 
     void GridPropertiesPropertyValueChangedEvent(object s, PropertyValueChangedEventArgs e)
     {
-      IActiveTreeItem iati = gridProperties.SelectedObject as IActiveTreeItem;
-      if ( iati != null ) {
+      IActiveTreeItem item = gridProperties.SelectedObject as IActiveTreeItem;
+      if ( item != null ) {
         // Only tree items refresh their node text and mark the tree unsaved.
-        iati.UpdateTreeNode();
+        item.UpdateTreeNode();
         m_Saved = false;
       }
     }
@@ -510,8 +510,8 @@ namespace ScriptEditor.Forms
         e.CancelEdit = true;
         return;
       }
-      IActiveTreeItem iati = e.Node.Tag as IActiveTreeItem;
-      if ( iati != null ) iati.Name = e.Label;
+      IActiveTreeItem item = e.Node.Tag as IActiveTreeItem;
+      if ( item != null ) item.Name = e.Label;
     }
 
     void TreeViewAfterSelectEvent(object sender, TreeViewEventArgs e)
